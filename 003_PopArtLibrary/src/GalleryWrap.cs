@@ -1,0 +1,158 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using FotoviewLibrary;
+
+namespace PopArtLibrary
+{
+	/// <summary>
+	/// Description of GalleryWrap.
+	/// </summary>
+	public class GalleryWrap : Filter
+	{
+		public GalleryWrap() {
+			Init();
+		}
+
+		public override void Init() {
+			effectType = EffectType.GalleryWrap;
+			info.Initialize(effectType, true, true, false, new IntParameter(LocalLanguage.Default_Horizontal, 360, 0, 1000, LocalLanguage.Filter_Pixels, ""),
+				new IntParameter(LocalLanguage.Default_Horizontal, 360, 0, 1000, LocalLanguage.Filter_SeamlessPlanet, ""), new IntParameter(LocalLanguage.Default_Horizontal, 0, 0, 10, LocalLanguage.Filter_HorConnect, ""),
+				null, null, null, null, new ColorParameter(LocalLanguage.Default_Horizontal, Color.White, LocalLanguage.Edge_FillColor), null, null, null, null);
+		}
+
+		public override IFilter Clone() {
+			return base.Clone(new GalleryWrap());
+		}
+
+		/// <summary>
+		/// The file holds horizontal pixels, vertical pixels, wrap type and fill colour, in that
+		/// order. A parse error is reported and leaves any fields already read changed.
+		/// </summary>
+		public override void OpenCSV(string fileName) {
+			try {
+				if (!Utility.ValidString(fileName)) {
+					return;
+				}
+				string[] array = filterIO.Split(fileName);
+				var i = 0;
+				HorizontalPixels = int.Parse(array[i++]);
+				VerticalPixels = int.Parse(array[i++]);
+				GalleryWrapType = (GalleryWrapType)int.Parse(array[i++]);
+				FillColor = FilterIO.StringToColor(array[i++]);
+			} catch (Exception e) {
+				MyMsgBox.ErrorBoxDev(e);
+			}
+		}
+
+		public override int GetParamCount() {
+			return 12;
+		}
+
+		public override void SetParam(int index) {
+			// Preset i gives borders of 5 + 5i pixels on both sides, from 5 to 60.
+			HorizontalPixels = VerticalPixels = 5 + 5 * index;
+			GalleryWrapType = GalleryWrapType.Wrap;
+		}
+
+		public override string GetParamName(int language, int index) {
+            SetParam(index);
+			return LP.Text(language, LocalLanguage.Filter_GalleryWrapInfo) + " = " + LP.Text(language, LocalLanguage.FilterType_GalleryWrap);
+		}
+
+		public int HorizontalPixels {
+			get {
+				return info.Int1;
+			}
+			set {
+				info.Int1 = value;
+			}
+		}
+
+		public int VerticalPixels {
+			get {
+				return info.Int2;
+			}
+			set {
+				info.Int2 = value;
+			}
+		}
+
+		public GalleryWrapType GalleryWrapType {
+			get {
+				return (GalleryWrapType)info.Int3;
+			}
+			set {
+				info.Int3 = (int)value;
+			}
+		}
+
+		public Color FillColor {
+			get {
+				return info.Color1;
+			}
+			set {
+				info.Color1 = value;
+			}
+		}
+
+		public override Bitmap Apply(Bitmap srcImg) {
+			if (srcImg == null) {
+				return null;
+			}
+			// A negative border, or zero on both sides, leaves the image as is.
+			if (info.Int1 < 0 || info.Int2 < 0 || (info.Int1 == 0 && info.Int2 == 0)) {
+				return (Bitmap)srcImg.Clone();
+			}
+            int width = srcImg.Width;
+			int height = srcImg.Height;
+			// Border is capped at the image size, because the mirrored strips are cut from the
+			// image.
+			int num = Math.Min(width, info.Int1);
+			int num2 = Math.Min(height, info.Int2);
+			Bitmap inImg = null;
+			Rectangle destRect;
+			if (GalleryWrapType == GalleryWrapType.Wrap || GalleryWrapType == GalleryWrapType.WrapSwap) {
+				// The canvas grows by the border on every side and is filled with the fill colour;
+				// WrapSwap keeps that plain border.
+				inImg = MyImage.NewImage(srcImg, width + 2 * num, height + 2 * num2, info.Color1);
+				destRect = new Rectangle(num, num2, width, height);
+				// The centre is cleared first so transparent source pixels are not mixed with the
+				// fill colour.
+				MyImage.Clear(inImg, destRect);
+				Graphics graphics = Graphics.FromImage(inImg);
+				graphics.DrawImage(srcImg, destRect, 0, 0, width, height, GraphicsUnit.Pixel);
+				// Each edge strip is mirrored and drawn beside the edge it came from;
+				// Rotate180FlipX is a vertical flip for the top and bottom strips.
+				if (GalleryWrapType == GalleryWrapType.Wrap) {
+					Bitmap bitmap = MyImage.Clone(srcImg, new Rectangle(0, 0, num, height));
+					bitmap.RotateFlip(RotateFlipType.RotateNoneFlipX);
+					graphics.DrawImage(bitmap, 0, num2);
+					Utility.DisposeImage(ref bitmap);
+					bitmap = MyImage.Clone(srcImg, new Rectangle(width - num, 0, num, height));
+					bitmap.RotateFlip(RotateFlipType.RotateNoneFlipX);
+					graphics.DrawImage(bitmap, width + num, num2);
+					Utility.DisposeImage(ref bitmap);
+					bitmap = MyImage.Clone(srcImg, new Rectangle(0, 0, width, num2));
+					bitmap.RotateFlip(RotateFlipType.Rotate180FlipX);
+					graphics.DrawImage(bitmap, num, 0);
+					Utility.DisposeImage(ref bitmap);
+					bitmap = MyImage.Clone(srcImg, new Rectangle(0, height - num2, width, num2));
+					bitmap.RotateFlip(RotateFlipType.Rotate180FlipX);
+					graphics.DrawImage(bitmap, num, height + num2);
+					Utility.DisposeImage(ref bitmap);
+				}
+				graphics.Dispose();
+				graphics = null;
+			} else if (GalleryWrapType == GalleryWrapType.Balloon) {
+				// Balloon stretches the whole image onto the bigger canvas and uses the uncapped
+				// border values.
+				Resize resize = new Resize(width + 2 * info.Int1, height + 2 * info.Int2, InterpolationMode.Bicubic);
+				inImg = resize.Apply(srcImg);
+			} else {
+				inImg = (Bitmap)srcImg.Clone();
+			}
+			return inImg;
+		}
+	}
+}
