@@ -1,0 +1,17 @@
+//===========================================================================================
+using System.Drawing;
+
+namespace FotoviewLibrary
+{
+	//===========================================================================================
+	/// <summary>
+	/// What a host calls on a filter it holds.
+	/// </summary>
+	public interface IFilter
+	{
+		Bitmap Apply(Bitmap srcImg);
+		IFilter Clone();
+		EffectType GetEffectType();
+		FilterInfo GetFilterInfo();
+	}
+}
