@@ -13,5 +13,10 @@ namespace FotoviewLibrary
 		IFilter Clone();
 		EffectType GetEffectType();
 		FilterInfo GetFilterInfo();
+		EffectBrushType GetEffectBrushType();
+		void IsPreview(bool preview);
+		void IsOnline(bool online);
+		void ServerPath(string path);
+		string Name(int language);
 	}
 }
