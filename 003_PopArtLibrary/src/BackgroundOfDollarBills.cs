@@ -11,7 +11,7 @@ public class BackgroundOfDollarBills : Filter
 {
     public override void Init()
     {
-        effectType = PopArtLibrary.EffectType.PopArtBackgroundOfDollarBills_;
+        effectType = EffectType.PopArtBackgroundOfDollarBills_;
 
         info.Initialize(effectType, false, true, false,
             new IntParameter(LanguageItem.Darkness, 40, 0, 100, LanguageItem.Aht, ""),

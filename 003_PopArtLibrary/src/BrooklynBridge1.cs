@@ -12,13 +12,13 @@ namespace PopArtLibrary
 
 			info.Initialize(effectType
 				, false, false, true
-				, new IntParameter(LanguageData.Threshold, LanguageData.Threshold2), null, null, null
-				, new BoolParameter(LanguageData.BlurFirst, false, LanguageData.Blur), null, null
-				, new ColorParameter(Color.FromArgb(192, 0, 0), LanguageData.Color1)
-				, new ColorParameter(Color.FromArgb(255, 0, 96), LanguageData.Color2)
-				, new ColorParameter(Color.FromArgb(255, 255, 96), LanguageData.Color3)
-				, new ColorParameter(Color.FromArgb(0, 128, 255), LanguageData.Color4)
-				, new ColorParameter(Color.FromArgb(0, 0, 128), LanguageData.Color5)
+				, new IntParameter(LanguageItem.Threshold, LanguageItem.Threshold2), null, null, null
+				, new BoolParameter(LanguageItem.BlurFirst, false, LanguageItem.Blur), null, null
+				, new ColorParameter(Color.FromArgb(192, 0, 0), LanguageItem.Color1)
+				, new ColorParameter(Color.FromArgb(255, 0, 96), LanguageItem.Color2)
+				, new ColorParameter(Color.FromArgb(255, 255, 96), LanguageItem.Color3)
+				, new ColorParameter(Color.FromArgb(0, 128, 255), LanguageItem.Color4)
+				, new ColorParameter(Color.FromArgb(0, 0, 128), LanguageItem.Color5)
 				);
 		}
 

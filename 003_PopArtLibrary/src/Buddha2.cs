@@ -24,10 +24,10 @@ namespace PopArtLibrary
 
 		public override void Init() {
 			effectType = EffectType.Buddha2;
-			info.Initialize(effectType, false, false, true, new IntParameter(LocalLanguage.Settings_Threshold, 80, 10, 500, LocalLanguage.UnDistort_Threshold, ""),
+			info.Initialize(effectType, false, false, true, new IntParameter(LanguageItem.Settings_Threshold, 80, 10, 500, LanguageItem.UnDistort_Threshold, ""),
 				null, null, null,
-				new BoolParameter(LocalLanguage.Glow_Smart, false, LocalLanguage.Effects_EnhanceContrast),
-				null, null, new ColorParameter(Color.FromArgb(0, 0, 0), LocalLanguage.Adjustment_Shadows), new ColorParameter(Color.FromArgb(98, 24, 25), LocalLanguage.Filter_Buddha2Color2), new ColorParameter(Color.FromArgb(216, 111, 56), LocalLanguage.Filter_Buddha2Color3), new ColorParameter(Color.FromArgb(218, 125, 68), LocalLanguage.Filter_Buddha2Color4), new ColorParameter(Color.FromArgb(232, 174, 124), LocalLanguage.Filter_Buddha2Color5));
+				new BoolParameter(LanguageItem.Glow_Smart, false, LanguageItem.Effects_EnhanceContrast),
+				null, null, new ColorParameter(Color.FromArgb(0, 0, 0), LanguageItem.Adjustment_Shadows), new ColorParameter(Color.FromArgb(98, 24, 25), LanguageItem.Filter_Buddha2Color2), new ColorParameter(Color.FromArgb(216, 111, 56), LanguageItem.Filter_Buddha2Color3), new ColorParameter(Color.FromArgb(218, 125, 68), LanguageItem.Filter_Buddha2Color4), new ColorParameter(Color.FromArgb(232, 174, 124), LanguageItem.Filter_Buddha2Color5));
 		}
 
 		public override IFilter Clone() {

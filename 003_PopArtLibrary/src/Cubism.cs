@@ -15,7 +15,7 @@ public class Cubism : Filter
 {
     public override void Init()
     {
-        effectType = PopArtLibrary.EffectType.PopArtCubism;
+        effectType = EffectType.PopArtCubism;
 
         info.Initialize(effectType, false, true, true,
             new IntParameter(LanguageItem.Piece, 8, 2, 100, LanguageItem.Level, "")

@@ -18,11 +18,11 @@ namespace PopArtLibrary
                 hasScale: false,
                 hasBlur: false,
                 hasIntensity: true,
-                new IntParameter(LP.ShiftAmount, 50, 1, 100, LP.PERCENT, "%"),
-                new IntParameter(LP.OuterShiftAmount, 10, 1, 100, LP.RELATIONSHIP, "%"),
-                new IntParameter(LP.Amount, 40, 1, 100, LP.SHIFT_TOP_BOTTOM, ""),
+                new IntParameter(LanguageItem.ShiftAmount, 50, 1, 100, LanguageItem.PERCENT, "%"),
+                new IntParameter(LanguageItem.OuterShiftAmount, 10, 1, 100, LanguageItem.RELATIONSHIP, "%"),
+                new IntParameter(LanguageItem.Amount, 40, 1, 100, LanguageItem.SHIFT_TOP_BOTTOM, ""),
                 null,
-                new BoolParameter(LP.ReduceSaturation, true, LP.REDUCE_SATURATION),
+                new BoolParameter(LanguageItem.ReduceSaturation, true, LanguageItem.REDUCE_SATURATION),
                 null,
                 null,
                 null,
@@ -327,7 +327,7 @@ namespace PopArtLibrary
                 hasScale: false,
                 hasBlur: true,
                 hasIntensity: false,
-                new IntParameter(LP.Zoom, 40, 0, 100, LP.OPTICS, ""));
+                new IntParameter(LanguageItem.Zoom, 40, 0, 100, LanguageItem.OPTICS, ""));
         }
 
         public override IFilter Clone()
@@ -639,18 +639,18 @@ namespace PopArtLibrary
                 hasScale: true,
                 hasBlur: true,
                 hasIntensity: true,
-                new IntParameter(LP.SquareCount, 10, 1, 100, LP.COUNT, ""),
+                new IntParameter(LanguageItem.SquareCount, 10, 1, 100, LanguageItem.COUNT, ""),
                 null, // int2
                 null, // int3
                 null, // int4
-                new BoolParameter(LP.NoBorder, false, LP.FULL_IMAGE),
-                new BoolParameter(LP.Outline, true, LP.OUTLINE),
+                new BoolParameter(LanguageItem.NoBorder, false, LanguageItem.FULL_IMAGE),
+                new BoolParameter(LanguageItem.Outline, true, LanguageItem.OUTLINE),
                 null, // bool3
                 null, // bool4
-                new ColorParameter(LP.BackgroundColor, Color.FromArgb(208, 46, 69), LP.BACKGROUND), // color1 default red
-                new ColorParameter(Color.FromArgb(248, 153, 105), LP.COLOR_1),
-                new ColorParameter(Color.FromArgb(0, 168, 163), LP.COLOR_2),
-                new ColorParameter(Color.FromArgb(122, 84, 40), LP.COLOR_3),
+                new ColorParameter(LanguageItem.BackgroundColor, Color.FromArgb(208, 46, 69), LanguageItem.BACKGROUND), // color1 default red
+                new ColorParameter(Color.FromArgb(248, 153, 105), LanguageItem.COLOR_1),
+                new ColorParameter(Color.FromArgb(0, 168, 163), LanguageItem.COLOR_2),
+                new ColorParameter(Color.FromArgb(122, 84, 40), LanguageItem.COLOR_3),
                 null, // general color 1
                 null, // general color 2
                 null); // general color 3

@@ -179,10 +179,10 @@ namespace PopArtLibrary
                 EffectType effect = (filter == null ? EffectType.Original : filter.GetEffectType());
                 // Liquify is only possible when this brush is an effect brush and its filter is
                 // one of the five liquify filters.
-                bool isLiquify = (effectType == PopArtLibrary.EffectType.EffectBrush && (
-                    effect == PopArtLibrary.EffectType.LiquifyMove ||
-                    effect == PopArtLibrary.EffectType.LiquifyPushLeft ||
-                    effect == PopArtLibrary.EffectType.LiquifyGrow ||
+                bool isLiquify = (effectType == EffectType.EffectBrush && (
+                    effect == EffectType.LiquifyMove ||
+                    effect == EffectType.LiquifyPushLeft ||
+                    effect == EffectType.LiquifyGrow ||
                     effect == EffectType.LiquifyShrink ||
                     effect == EffectType.LiquifyRotate));
 
@@ -206,12 +206,12 @@ namespace PopArtLibrary
 
                 // Move and push need a direction from the previous dab; a dab at the same spot
                 // gives no movement, so it is skipped.
-                if (effect == PopArtLibrary.EffectType.LiquifyMove &&
+                if (effect == EffectType.LiquifyMove &&
                     prevX == size.X && prevY == size.Y)
                     {
                     return;
                     }
-                else if (effect == PopArtLibrary.EffectType.LiquifyPushLeft &&
+                else if (effect == EffectType.LiquifyPushLeft &&
                     prevX == size.X && prevY == size.Y)
                     {
                     return;
@@ -254,7 +254,7 @@ namespace PopArtLibrary
                 #region Size
                 System.Drawing.Rectangle rect = size;
 
-                if (effect == PopArtLibrary.EffectType.LiquifyMove)
+                if (effect == EffectType.LiquifyMove)
                     {
                     // Move uses a rectangle 7/5 the size of the brush, widened by 1/5 on each
                     // side, so pixels pulled in from just outside the tip are covered. Example: a
@@ -375,7 +375,7 @@ namespace PopArtLibrary
                                 {
                                 var info = filter.GetFilterInfo();
 
-                                if (effect == PopArtLibrary.EffectType.LiquifyMove)
+                                if (effect == EffectType.LiquifyMove)
                                     {
                                     info.Int3 = hardness;
 
@@ -395,7 +395,7 @@ namespace PopArtLibrary
                                     prevX = startX;
                                     prevY = startY;
                                     }
-                                else if (effect == PopArtLibrary.EffectType.LiquifyPushLeft)
+                                else if (effect == EffectType.LiquifyPushLeft)
                                     {
                                     if (prevX == -1 && prevY == -1)
                                         {
@@ -440,20 +440,20 @@ namespace PopArtLibrary
                                     }
                                 }
 
-                            if (effect == PopArtLibrary.EffectType.LiquifyMove)
+                            if (effect == EffectType.LiquifyMove)
                                 {
                                 t = ((LiquifyMove)filter).Move(srcTmp, orgImg, defmap, startX, startY);
                                 }
-                            else if (effect == PopArtLibrary.EffectType.LiquifyPushLeft)
+                            else if (effect == EffectType.LiquifyPushLeft)
                                 {
                                 t = ((LiquifyPushLeft)filter).Move(srcTmp, orgImg, defmap, startX, startY);
                                 }
-                            else if (effect == PopArtLibrary.EffectType.LiquifyGrow ||
+                            else if (effect == EffectType.LiquifyGrow ||
                                 effect == EffectType.LiquifyShrink)
                                 {
                                 t = ((LiquifyGrow)filter).Bulge(srcTmp, orgImg, defmap, startX, startY);
                                 }
-                            else if (effect == PopArtLibrary.EffectType.LiquifyRotate)
+                            else if (effect == EffectType.LiquifyRotate)
                                 {
                                 t = ((LiquifyRotate)filter).Rotate(srcTmp, orgImg, defmap, startX, startY);
                                 }

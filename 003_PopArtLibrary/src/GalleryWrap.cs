@@ -16,9 +16,9 @@ namespace PopArtLibrary
 
 		public override void Init() {
 			effectType = EffectType.GalleryWrap;
-			info.Initialize(effectType, true, true, false, new IntParameter(LocalLanguage.Default_Horizontal, 360, 0, 1000, LocalLanguage.Filter_Pixels, ""),
-				new IntParameter(LocalLanguage.Default_Horizontal, 360, 0, 1000, LocalLanguage.Filter_SeamlessPlanet, ""), new IntParameter(LocalLanguage.Default_Horizontal, 0, 0, 10, LocalLanguage.Filter_HorConnect, ""),
-				null, null, null, null, new ColorParameter(LocalLanguage.Default_Horizontal, Color.White, LocalLanguage.Edge_FillColor), null, null, null, null);
+			info.Initialize(effectType, true, true, false, new IntParameter(LanguageItem.Default_Horizontal, 360, 0, 1000, LanguageItem.Filter_Pixels, ""),
+				new IntParameter(LanguageItem.Default_Horizontal, 360, 0, 1000, LanguageItem.Filter_SeamlessPlanet, ""), new IntParameter(LanguageItem.Default_Horizontal, 0, 0, 10, LanguageItem.Filter_HorConnect, ""),
+				null, null, null, null, new ColorParameter(LanguageItem.Default_Horizontal, Color.White, LanguageItem.Edge_FillColor), null, null, null, null);
 		}
 
 		public override IFilter Clone() {
@@ -57,7 +57,7 @@ namespace PopArtLibrary
 
 		public override string GetParamName(int language, int index) {
             SetParam(index);
-			return LP.Text(language, LocalLanguage.Filter_GalleryWrapInfo) + " = " + LP.Text(language, LocalLanguage.FilterType_GalleryWrap);
+			return LP.Text(language, LanguageItem.Filter_GalleryWrapInfo) + " = " + LP.Text(language, LanguageItem.FilterType_GalleryWrap);
 		}
 
 		public int HorizontalPixels {

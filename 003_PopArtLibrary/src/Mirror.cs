@@ -13,9 +13,9 @@ namespace PopArtLibrary
 
 			info.Initialize(effectType
 				, false, false, true
-				, new IntParameter(LanguageData.Position, 50, 0, 100, LanguageData.Position2, "%")
-				, new BoolParameter(LanguageData.VerticalMirror, false, LanguageData.Orientation)
-				, new BoolParameter(LanguageData.Trim, true, LanguageData.Optimize)
+				, new IntParameter(LanguageItem.Position, 50, 0, 100, LanguageItem.Position2, "%")
+				, new BoolParameter(LanguageItem.VerticalMirror, false, LanguageItem.Orientation)
+				, new BoolParameter(LanguageItem.Trim, true, LanguageItem.Optimize)
 				);
 		}
 

@@ -1,6 +1,6 @@
 using System;
 using ColorSpace;
-using PriberoLibrary;
+using FotoviewLibrary;
 using System.Drawing;
 using System.Drawing.Text;
 using System.Drawing.Imaging;

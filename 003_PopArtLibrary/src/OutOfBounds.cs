@@ -19,8 +19,8 @@ namespace PopArtLibrary
 			PointF[,] points = new PointF[4, 1];
 			InitPoints(points);
 			info.Initialize(effectType, false, false, true, null, null,
-				new BoolParameter(LocalLanguage.Filter_OutOfBoundsImg, false, LocalLanguage.Filter_OutOfBoundsGradient),
-				null, null, null, null, null, new ColorParameter(LocalLanguage.Adjustment_Shadows, Color.White, LocalLanguage.Edge_Color),
+				new BoolParameter(LanguageItem.Filter_OutOfBoundsImg, false, LanguageItem.Filter_OutOfBoundsGradient),
+				null, null, null, null, null, new ColorParameter(LanguageItem.Adjustment_Shadows, Color.White, LanguageItem.Edge_Color),
 				null, points);
 			MCGradient mCGradient = new MCGradient();
 			mCGradient.SilverGradient();

@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
-using PriberoLibrary;
+using FotoviewLibrary;
 
 namespace PopArtLibrary
 {

@@ -11,7 +11,7 @@ public class Poster : Filter
 {
     public override void Init()
     {
-        effectType = PopArtLibrary.EffectType.PopArtPoster_;
+        effectType = EffectType.PopArtPoster_;
 
         info.Initialize(effectType, false, false, true,
             new IntParameter(LanguageItem.Filter, 0, 0, 100, LanguageItem.Text_, ""),

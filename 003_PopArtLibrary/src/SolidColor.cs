@@ -31,11 +31,11 @@ namespace PopArtLibrary
 			info.Initialize(effectType
 				, false, true, true
 				, null, null
-				, new BoolParameter(LanguageData.UseForeColor, false, LanguageData.Solid)
+				, new BoolParameter(LanguageItem.UseForeColor, false, LanguageItem.Solid)
 				, null
-				, new ColorParameter(LanguageData.ForeColor, Color.Black, LanguageData.FColor)
-				, new ColorParameter(LanguageData.BackColor, Color.White, LanguageData.BColor)
-				, new ListParameter(LanguageData.Hatch, defaultIndex, LanguageData.HatchStyle, "", listItems.ToArray())
+				, new ColorParameter(LanguageItem.ForeColor, Color.Black, LanguageItem.FColor)
+				, new ColorParameter(LanguageItem.BackColor, Color.White, LanguageItem.BColor)
+				, new ListParameter(LanguageItem.Hatch, defaultIndex, LanguageItem.HatchStyle, "", listItems.ToArray())
 				);
 
 			UseImage = false;

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using ColorSpace;
-using PriberoLibrary;
+using FotoviewLibrary;
 //===========================================================================================
 namespace PopArtLibrary
 {
