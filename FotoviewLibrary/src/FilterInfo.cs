@@ -22,13 +22,13 @@ namespace FotoviewLibrary
 		public bool hasScale, hasBlur, hasIntensity;
 
 		public IntParameter[] intPar = new IntParameter[6];
-		public BoolParameter[] boolPar = new BoolParameter[5];
+		public BoolParameter[] boolPar = new BoolParameter[6];
 		public ColorParameter[] colorPar = new ColorParameter[7];
 		public ListParameter[] listPar = new ListParameter[3];
 		public StringParameter stringPar;
 
 		int[] ints = new int[6];
-		bool[] bools = new bool[5];
+		bool[] bools = new bool[6];
 		Color[] colors = new Color[7];
 		int[] lists = new int[3];
 		string string1 = "";
@@ -119,12 +119,12 @@ namespace FotoviewLibrary
 			this.hasBlur = hasBlur;
 			this.hasIntensity = hasIntensity;
 			intPar = Slots(i, 6);
-			boolPar = Slots(b, 5);
+			boolPar = Slots(b, 6);
 			colorPar = Slots(c, 7);
 			listPar = Slots(l, 3);
 			stringPar = null;
 			ints = new int[6];
-			bools = new bool[5];
+			bools = new bool[6];
 			colors = new Color[7];
 			lists = new int[3];
 			string1 = "";
@@ -273,7 +273,7 @@ namespace FotoviewLibrary
 		internal void CopyTo(FilterInfo dst)
 		{
 			for (int i = 0; i < 6; i++) dst.SetInt(i, GetInt(i));
-			for (int i = 0; i < 5; i++) dst.SetBool(i, GetBool(i));
+			for (int i = 0; i < 6; i++) dst.SetBool(i, GetBool(i));
 			for (int i = 0; i < 7; i++) dst.SetColor(i, GetColor(i));
 			for (int i = 0; i < 3; i++) dst.SetList(i, GetList(i));
 			dst.String1 = String1;
@@ -296,7 +296,7 @@ namespace FotoviewLibrary
 		// joined by commas. The numbers are 1-based (Int k, Bool k); an undeclared one is left out.
 		//===========================================================================================
 		string TextI(int language, int k) { IntParameter p = k >= 1 && k <= 6 ? intPar[k - 1] : null; return p == null || p.dummy ? "" : p.Text(language); }
-		string TextB(int language, int k) { BoolParameter p = k >= 1 && k <= 5 ? boolPar[k - 1] : null; return p == null ? "" : p.Text(language); }
+		string TextB(int language, int k) { BoolParameter p = k >= 1 && k <= 6 ? boolPar[k - 1] : null; return p == null ? "" : p.Text(language); }
 		string TextL(int language, int k, int value) { ListParameter p = k >= 1 && k <= 3 ? listPar[k - 1] : null; return p == null ? "" : p.Name(language) + " = " + p.Text(language, value); }
 		string TextL(int language, int k) { return TextL(language, k, GetList(k - 1)); }
 		static string Join(params string[] parts) { return string.Join(", ", Array.FindAll(parts, s => s.Length > 0)); }
