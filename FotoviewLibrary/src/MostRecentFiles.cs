@@ -75,7 +75,7 @@ namespace FotoviewLibrary
 		public void UpdateMRUMenuItem(ToolStripMenuItem item, int index)
 		{
 			item.Visible = index < files.Count;
-			if (!item.Visible) return;
+			if (index >= files.Count) return;
 
 			RecentFile file = files[files.Count - 1 - index];
 			item.Text = "&" + ((index + 1) % 10) + " " + Path.GetFileName(file.FileName.Replace('\\', Path.DirectorySeparatorChar));

@@ -111,7 +111,7 @@ namespace FotoviewLibrary
 						SaveJPG(image, stream, quality);
 						break;
 					case "GIF":
-						using (Bitmap gif = GIFImage(image, threshold, dithering)) gif.Save(stream, ImageFormat.Gif);
+						SaveGIF(image, stream, threshold, dithering);
 						break;
 					case "PNG":
 						image.Save(stream, ImageFormat.Png);
@@ -135,6 +135,30 @@ namespace FotoviewLibrary
 				parameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)Math.Max(1, Math.Min(100, quality)));
 				image.Save(stream, codec, parameters);
 			}
+		}
+		//===========================================================================================
+		/// <summary>
+		/// Writes GIFImage as a GIF89a whose palette entry 216 is transparent: the encoder writes
+		/// no transparency, so a graphic control extension naming that entry is put in front of
+		/// the image.
+		/// </summary>
+		static void SaveGIF(Bitmap image, Stream stream, int threshold, int dithering)
+		{
+			byte[] gif;
+			using (MemoryStream memory = new MemoryStream())
+			{
+				using (Bitmap gifImg = GIFImage(image, threshold, dithering)) gifImg.Save(memory, ImageFormat.Gif);
+				gif = memory.ToArray();
+			}
+			int pos = 13 + ((gif[10] & 0x80) != 0 ? 3 << ((gif[10] & 7) + 1) : 0);
+			if (gif[pos] == 0x2C)
+			{
+				gif[4] = (byte)'9';
+				stream.Write(gif, 0, pos);
+				stream.Write(new byte[] { 0x21, 0xF9, 4, 1, 0, 0, 216, 0 }, 0, 8);
+				stream.Write(gif, pos, gif.Length - pos);
+			}
+			else stream.Write(gif, 0, gif.Length);
 		}
 		//===========================================================================================
 		/// <summary>
