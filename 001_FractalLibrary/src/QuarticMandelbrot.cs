@@ -31,7 +31,7 @@ namespace FractalLibrary
         public QuarticMandelbrot()
         {
             effectType = EffectType.GenerateQuarticMandelbrot;
-            fractalType = FractalType.CubicMandelbrot;
+            fractalType = FractalType.QuarticMandelbrot;
             Init();
         }
 

@@ -307,5 +307,8 @@ namespace FotoviewLibrary
 		legoMinisteck = 1136,
 		FilterEffect = 268435456,
 		NeedFullscreenEffect = 536870912,
+		GenerateCubicMandelbrot = 2100,
+		GenerateJulia = 2101,
+		GenerateNewton = 2102,
 	}
 }
