@@ -31,8 +31,8 @@ namespace FotoviewLibrary
 			StartPosition = FormStartPosition.CenterScreen;
 			MinimizeBox = MaximizeBox = ShowInTaskbar = false;
 
-			for (LanguageType l = LanguageType.English; l <= LanguageType.Polish; l++) cmbLanguage.Items.Add(l.ToString());
-			cmbLanguage.SelectedIndex = LP.GetLanguageType(language) - LanguageType.English;
+			cmbLanguage.Items.AddRange(new object[] { "English", "French", "German", "Spanish", "Italian", "Portuguese", "Dutch", "Russian", "Polish" });
+			cmbLanguage.SelectedIndex = (int)LP.GetLanguageType(language);
 			cmbLanguage.SelectedIndexChanged += (s, e) => language = cmbLanguage.SelectedIndex;
 
 			string[] labels = { LP.Name(sv.language, EffectType.Language), "Name", "Key" };
