@@ -22,7 +22,7 @@ namespace FotoviewLibrary
 		public static Cursor CURSOR_PENCIL = Cursors.Cross;
 		public static Cursor CURSOR_PAINTBUCKET = Cursors.Hand;
 
-		public string NAME_VERSION;
+		public readonly string NAME_VERSION;
 		readonly string path;
 		readonly Dictionary<string, string> values = new Dictionary<string, string>();
 

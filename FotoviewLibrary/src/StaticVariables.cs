@@ -24,8 +24,8 @@ namespace FotoviewLibrary
 	/// </summary>
 	public class StaticVariables
 	{
-		public ProgramType programType;
-		public string startupPath;
+		internal readonly ProgramType programType;
+		internal readonly string startupPath;
 		public Settings settings;
 		/// <summary>
 		/// The language as a number; languageType is the same value as a LanguageType.
