@@ -73,6 +73,7 @@ namespace Tests.Library
 				Assert.Contains("f5", item.Text);
 
 				mru.RemoveMru(settings, "f5");
+				Assert.Equal("f11", mru.GetFileList()[mru.Count - 1].FileName);
 				mru.ClearMru(settings);
 				loaded = null;
 				MostRecentFiles.LoadMruList(ref loaded, create().settings);
