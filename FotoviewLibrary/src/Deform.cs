@@ -35,7 +35,8 @@ namespace FotoviewLibrary
 			int kind = (mode == InterpolationMode.Bicubic || mode == InterpolationMode.HighQualityBicubic) ? 2
 				: (mode == InterpolationMode.NearestNeighbor ? 0 : 1);
 			Bitmap dstImg = new Bitmap(width, height, PixelFormat.Format32bppArgb);
-			dstImg.SetResolution(srcImg.HorizontalResolution, srcImg.VerticalResolution);
+			if (srcImg.HorizontalResolution > 0 && srcImg.VerticalResolution > 0)
+				dstImg.SetResolution(srcImg.HorizontalResolution, srcImg.VerticalResolution);
 			BitmapData srcData = srcImg.LockBits(new Rectangle(0, 0, sw, sh), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
 			BitmapData dstData = dstImg.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
 			byte* src = (byte*)srcData.Scan0;
@@ -80,7 +81,8 @@ namespace FotoviewLibrary
 		{
 			int width = srcImg.Width, height = srcImg.Height;
 			Bitmap dstImg = new Bitmap(width, height, PixelFormat.Format32bppArgb);
-			dstImg.SetResolution(srcImg.HorizontalResolution, srcImg.VerticalResolution);
+			if (srcImg.HorizontalResolution > 0 && srcImg.VerticalResolution > 0)
+				dstImg.SetResolution(srcImg.HorizontalResolution, srcImg.VerticalResolution);
 			BitmapData srcData = srcImg.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
 			BitmapData dstData = dstImg.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
 			int mw = points.GetLength(0), mh = points.GetLength(1);
@@ -195,7 +197,7 @@ namespace FotoviewLibrary
 			dst[0] = ToByte(b / a);
 			dst[1] = ToByte(g / a);
 			dst[2] = ToByte(r / a);
-			dst[3] = ToByte(a / 255.0);
+			dst[3] = ToByte(a);
 		}
 		//===========================================================================================
 		/// <summary>

@@ -40,7 +40,8 @@ namespace FotoviewLibrary
 			}
 			if (fit && angle % 360 != 0)
 			{
-				float s = Math.Min(1f, Math.Min(w / Math.Max(maxX - minX, 1e-6f), h / Math.Max(maxY - minY, 1e-6f)));
+				float s = Math.Min(1f, Math.Min(w / 2 / Math.Max(Math.Max(cx - minX, maxX - cx), 1e-6f),
+					h / 2 / Math.Max(Math.Max(cy - minY, maxY - cy), 1e-6f)));
 				for (int i = 0; i < pts.Length; i++)
 					pts[i] = new PointF(cx + (pts[i].X - cx) * s, cy + (pts[i].Y - cy) * s);
 			}
@@ -138,7 +139,7 @@ namespace FotoviewLibrary
 				case ShapeType.ArrowUp:
 				case ShapeType.ArrowDown:
 					return Normalize(Turn(Pts(0, 0.3f, 0.55f, 0.3f, 0.55f, 0, 1, 0.5f, 0.55f, 1, 0.55f, 0.7f, 0, 0.7f),
-						90 * (type - ShapeType.ArrowRight == 1 ? 2 : (type - ShapeType.ArrowRight == 2 ? 3 : type - ShapeType.ArrowRight))));
+						new[] { 0, 180, 270, 90 }[type - ShapeType.ArrowRight]));
 				case ShapeType.DoubleArrow: return Pts(0, 0.5f, 0.3f, 0, 0.3f, 0.3f, 0.7f, 0.3f, 0.7f, 0, 1, 0.5f, 0.7f, 1, 0.7f, 0.7f, 0.3f, 0.7f, 0.3f, 1);
 				case ShapeType.Chevron: return Pts(0, 0, 0.5f, 0, 1, 0.5f, 0.5f, 1, 0, 1, 0.5f, 0.5f);
 				case ShapeType.Parallelogram: return Pts(0.25f, 0, 1, 0, 0.75f, 1, 0, 1);
@@ -183,12 +184,12 @@ namespace FotoviewLibrary
 				case ShapeType.House: return Pts(0.5f, 0, 1, 0.45f, 0.85f, 0.45f, 0.85f, 1, 0.15f, 1, 0.15f, 0.45f, 0, 0.45f);
 				case ShapeType.Shield:
 					{
+						// Straight top, sides curving in to a point at the bottom.
 						List<PointF> p = new List<PointF> { new PointF(0, 0), new PointF(1, 0) };
-						for (int k = 0; k <= 20; k++)
-						{
-							double a = k * Math.PI / 20;
-							p.Add(new PointF(0.5f + 0.5f * (float)Math.Cos(a), 0.45f + 0.55f * (float)Math.Pow(Math.Sin(a), 0.7)));
-						}
+						for (int k = 0; k <= 10; k++)
+							p.Add(new PointF(1 - 0.5f * k * k / 100, 0.45f + 0.055f * k));
+						for (int k = 9; k >= 0; k--)
+							p.Add(new PointF(0.5f * k * k / 100, 0.45f + 0.055f * k));
 						return p.ToArray();
 					}
 				case ShapeType.SpeechBubble:
@@ -209,7 +210,7 @@ namespace FotoviewLibrary
 				case ShapeType.Bowtie: return Pts(0, 0, 0.5f, 0.35f, 1, 0, 1, 1, 0.5f, 0.65f, 0, 1);
 				case ShapeType.Hourglass: return Pts(0, 0, 1, 0, 0.55f, 0.5f, 1, 1, 0, 1, 0.45f, 0.5f);
 				case ShapeType.Egg: return Curve(s => new PointF((float)(Math.Sin(s) * (1 - 0.18 * Math.Cos(s))), (float)-Math.Cos(s)));
-				case ShapeType.Leaf: return Normalize(Turn(Curve(s => new PointF((float)(0.6 * Math.Sin(s) * Math.Sqrt(1 - Math.Abs(Math.Cos(s)))), (float)-Math.Cos(s))), 45));
+				case ShapeType.Leaf: return Normalize(Turn(Sub(Curve(s => new PointF((float)(Math.Sin(s) * Math.Sqrt(1 - Math.Abs(Math.Cos(s)))), (float)-Math.Cos(s))), 0, 0, 0.4f, 1), 45));
 				case ShapeType.Wave:
 					{
 						List<PointF> p = new List<PointF>();
@@ -364,19 +365,19 @@ namespace FotoviewLibrary
 		}
 		//===========================================================================================
 		/// <summary>
-		/// One polygon of several closed parts: each later part is reached from the first point of
-		/// the first part and left back to it along the same line.
+		/// One polygon of several closed parts: each part is reached from the first point of the one
+		/// before, and the way back runs along the same lines.
 		/// </summary>
 		private static PointF[] Join(params PointF[][] parts)
 		{
-			List<PointF> p = new List<PointF>(parts[0]);
-			p.Add(parts[0][0]);
-			for (int i = 1; i < parts.Length; i++)
+			List<PointF> p = new List<PointF>();
+			foreach (PointF[] part in parts)
 			{
-				p.AddRange(parts[i]);
-				p.Add(parts[i][0]);
-				p.Add(parts[0][0]);
+				p.AddRange(part);
+				p.Add(part[0]);
 			}
+			for (int i = parts.Length - 2; i >= 0; i--)
+				p.Add(parts[i][0]);
 			return p.ToArray();
 		}
 	}

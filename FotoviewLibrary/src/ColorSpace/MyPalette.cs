@@ -8,15 +8,15 @@ namespace ColorSpace
 {
 	//===========================================================================================
 	/// <summary>
-	/// Palette extraction by median cut.
+	/// Palette extraction by box cutting (median cut with the cut at the mean).
 	/// </summary>
 	public static class MyPalette
 	{
 		//===========================================================================================
 		/// <summary>
 		/// Splits the image's colours (transparent pixels left out, at most about 65000 samples)
-		/// into at most count boxes, each time halving the box with the widest channel range at
-		/// its median, and returns the mean colour of each box. hsb receives the palette in HSB;
+		/// into at most count boxes, each time cutting at its mean the box and channel with the
+		/// largest squared error, and returns the mean colour of each box. hsb receives the palette in HSB;
 		/// maxR, maxG, maxB (length 3) the colours of the three most populous boxes and nh their
 		/// palette indices, -1 where there are fewer boxes.
 		/// </summary>
@@ -45,15 +45,17 @@ namespace ColorSpace
 			List<int[]> boxes = new List<int[]> { new int[] { 0, px.Length } };
 			while (boxes.Count < Math.Max(1, count))
 			{
-				int best = -1, bestRange = 0, bestShift = 0;
+				int best = -1, bestShift = 0;
+				// Integer channels: any box with two different values has an error of at least 0.5.
+				double bestError = 0.49;
 				for (int i = 0; i < boxes.Count; i++)
 				{
 					for (int shift = 0; shift <= 16; shift += 8)
 					{
-						int range = Range(px, boxes[i][0], boxes[i][1], shift);
-						if (range > bestRange)
+						double error = SquaredError(px, boxes[i][0], boxes[i][1], shift);
+						if (error > bestError)
 						{
-							best = i; bestRange = range; bestShift = shift;
+							best = i; bestError = error; bestShift = shift;
 						}
 					}
 				}
@@ -62,7 +64,14 @@ namespace ColorSpace
 				int[] box = boxes[best];
 				int sh = bestShift;
 				Array.Sort(px, box[0], box[1] - box[0], Comparer<int>.Create((a, b) => ((a >> sh) & 255) - ((b >> sh) & 255)));
-				int mid = (box[0] + box[1]) / 2;
+				// Cut at the mean, which keeps clusters of one colour together.
+				double mean = 0;
+				for (int k = box[0]; k < box[1]; k++)
+					mean += (px[k] >> sh) & 255;
+				mean /= box[1] - box[0];
+				int mid = box[0];
+				while (((px[mid] >> sh) & 255) <= mean)
+					mid++;
 				boxes.Add(new int[] { mid, box[1] });
 				box[1] = mid;
 			}
@@ -95,16 +104,19 @@ namespace ColorSpace
 			return cols;
 		}
 		//===========================================================================================
-		private static int Range(int[] px, int start, int end, int shift)
+		/// <summary>
+		/// Sum of the squared differences from the mean of one channel in px[start..end).
+		/// </summary>
+		private static double SquaredError(int[] px, int start, int end, int shift)
 		{
-			int min = 255, max = 0;
+			double sum = 0, sumSq = 0;
 			for (int k = start; k < end; k++)
 			{
 				int v = (px[k] >> shift) & 255;
-				if (v < min) min = v;
-				if (v > max) max = v;
+				sum += v;
+				sumSq += v * v;
 			}
-			return end - start < 2 ? 0 : max - min;
+			return end - start < 2 ? 0 : sumSq - sum * sum / (end - start);
 		}
 	}
 }
