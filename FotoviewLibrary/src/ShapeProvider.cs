@@ -80,22 +80,21 @@ namespace FotoviewLibrary
 		private static PointF[] Unit(ShapeType type)
 		{
 			const float t = 1 / 3f, u = 2 / 3f;
-			PointF[] star = Star(5, 0.382);
+			PointF[] square = Pts(0, 0, 1, 0, 1, 1, 0, 1), star = Star(5, 0.382);
 			switch (type)
 			{
-				case ShapeType.RECTANGLE: return Pts(0, 0, 1, 0, 1, 1, 0, 1);
+				case ShapeType.RECTANGLE: return square;
 				case ShapeType.CIRCLE: return Polar(a => 1);
 				case ShapeType.GRID:
 					{
-						List<PointF[]> parts = new List<PointF[]> { Pts(0, 0, 1, 0, 1, 1, 0, 1) };
+						List<PointF[]> parts = new List<PointF[]> { square };
 						for (int i = 0; i < 3; i++)
 							for (int j = 0; j < 3; j++)
-								parts.Add(Hole(Sub(Pts(0, 0, 1, 0, 1, 1, 0, 1), 0.1f + 0.3f * i, 0.1f + 0.3f * j, 0.2f, 0.2f)));
+								parts.Add(Hole(Sub(square, 0.1f + 0.3f * i, 0.1f + 0.3f * j, 0.2f, 0.2f)));
 						return Join(parts.ToArray());
 					}
 				case ShapeType.Lines:
-					return Join(Sub(Pts(0, 0, 1, 0, 1, 1, 0, 1), 0, 0, 1, 0.16f), Sub(Pts(0, 0, 1, 0, 1, 1, 0, 1), 0, 0.28f, 1, 0.16f),
-						Sub(Pts(0, 0, 1, 0, 1, 1, 0, 1), 0, 0.56f, 1, 0.16f), Sub(Pts(0, 0, 1, 0, 1, 1, 0, 1), 0, 0.84f, 1, 0.16f));
+					return Join(Sub(square, 0, 0, 1, 0.16f), Sub(square, 0, 0.28f, 1, 0.16f), Sub(square, 0, 0.56f, 1, 0.16f), Sub(square, 0, 0.84f, 1, 0.16f));
 				case ShapeType.RoundedSquare:
 					{
 						List<PointF> p = new List<PointF>();
@@ -262,7 +261,7 @@ namespace FotoviewLibrary
 						}
 						return Normalize(p.ToArray());
 					}
-				default: return Pts(0, 0, 1, 0, 1, 1, 0, 1);
+				default: return square;
 			}
 		}
 		//===========================================================================================
