@@ -66,7 +66,8 @@ namespace FotoviewLibrary
 		public static Bitmap NewImage(int width, int height, float dpiX, float dpiY)
 		{
 			Bitmap dstImg = new Bitmap(Math.Max(1, width), Math.Max(1, height), PixelFormat.Format32bppArgb);
-			dstImg.SetResolution(dpiX, dpiY);
+			// A bitmap made without a resolution reports 0 dpi under Mono; the new one keeps the default then.
+			if (dpiX > 0 && dpiY > 0) dstImg.SetResolution(dpiX, dpiY);
 			return dstImg;
 		}
 		//===========================================================================================
