@@ -370,7 +370,7 @@ namespace FotoviewLibrary
 		//===========================================================================================
 		public string Name(int language)
 		{
-			return effectType.ToString();
+			return LP.Name(language, effectType);
 		}
 		//===========================================================================================
 		public EffectType GetEffectType()

@@ -217,20 +217,20 @@ namespace FotoviewLibrary
 		/// <summary>
 		/// New random colours for the declared colour parameters and the per-cell colours.
 		/// </summary>
-		public void RandomColors(Random rand, bool light)
+		public void RandomColors(Random rand, bool popArt)
 		{
 			foreach (ColorParameter p in colorPar)
-				if (p != null) p.Value = RandomColor(rand, light);
+				if (p != null) p.Value = RandomColor(rand, popArt);
 			foreach (Color[,] grid in new[] { colors1, colors2 })
 				if (grid != null)
 					for (int x = 0; x < grid.GetLength(0); x++)
 						for (int y = 0; y < grid.GetLength(1); y++)
-							grid[x, y] = RandomColor(rand, light);
+							grid[x, y] = RandomColor(rand, popArt);
 		}
 		//===========================================================================================
-		static Color RandomColor(Random rand, bool light)
+		static Color RandomColor(Random rand, bool popArt)
 		{
-			return Color.FromArgb(rand.Next(256), rand.Next(256), rand.Next(256));
+			return ColorSpace.PMS.RandomColor(rand, popArt);
 		}
 		//===========================================================================================
 		/// <summary>

@@ -39,7 +39,7 @@ namespace FotoviewLibrary
 		//===========================================================================================
 		protected static string Text(int language, LanguageItem item)
 		{
-			return item.ToString();
+			return LP.Text(language, item);
 		}
 	}
 }

@@ -47,7 +47,7 @@ namespace FotoviewLibrary
 		public string Text(int language, int index)
 		{
 			if (items != null) return index >= 0 && index < items.Length ? Text(language, items[index]) : "";
-			if (effects != null) return index >= 0 && index < effects.Length ? effects[index].ToString() : "";
+			if (effects != null) return index >= 0 && index < effects.Length ? LP.Name(language, effects[index]) : "";
 			if (strings != null) return index >= 0 && index < strings.Length ? strings[index] : "";
 			return index.ToString();
 		}

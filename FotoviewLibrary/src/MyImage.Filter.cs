@@ -34,7 +34,8 @@ namespace FotoviewLibrary
 		public static unsafe Bitmap Clone(Bitmap srcImg, Rectangle rect)
 		{
 			Bitmap dstImg = new Bitmap(Math.Max(1, rect.Width), Math.Max(1, rect.Height), PixelFormat.Format32bppArgb);
-			dstImg.SetResolution(srcImg.HorizontalResolution, srcImg.VerticalResolution);
+			if (srcImg.HorizontalResolution > 0 && srcImg.VerticalResolution > 0)
+				dstImg.SetResolution(srcImg.HorizontalResolution, srcImg.VerticalResolution);
 			Rectangle part = Rectangle.Intersect(rect, new Rectangle(0, 0, srcImg.Width, srcImg.Height));
 			if (part.Width <= 0 || part.Height <= 0) return dstImg;
 			BitmapData srcData = srcImg.LockBits(part, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);

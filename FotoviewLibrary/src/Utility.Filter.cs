@@ -144,7 +144,7 @@ namespace FotoviewLibrary
 		public static string GetDirection(int language, int direction)
 		{
 			LanguageItem[] names = { LanguageItem.Up, LanguageItem.Down, LanguageItem.Left, LanguageItem.Right };
-			return direction >= 0 && direction < names.Length ? names[direction].ToString() : "";
+			return direction >= 0 && direction < names.Length ? LP.Text(language, names[direction]) : "";
 		}
 	}
 }
