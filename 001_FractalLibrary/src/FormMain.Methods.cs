@@ -505,9 +505,9 @@ namespace FractalLibrary
 			realCTextBox.Text = filter.RealC.ToString();
 			imaginaryCTextBox.Text = filter.ImgC.ToString();
 
-			// Inverse of the list built in Init, index = (A - 0.5) / 0.05 truncated, so A = 0.75
+			// Inverse of the list built in Init, index = (A - 0.5) / 0.05 rounded, so A = 0.75
 			// selects index 5. Values below 0.5 are clamped to index 0.
-			cmbA.SelectedIndex = (int)Math.Max(0, (filter.A - 0.5) / 0.05);
+			cmbA.SelectedIndex = (int)Math.Max(0, Math.Round((filter.A - 0.5) / 0.05));
 
 			this.Text = settings.NAME_VERSION + ((filter.filename == "") ? "" : " - " + filter.filename);
 

@@ -60,7 +60,6 @@ namespace FractalLibrary
 		public MCGradient linearGradient;
 		private int[] colorMap;
 
-		//===========================================================================================
 		protected FractalSet()
 		{
 			// An alternating gradient ends on the colour it starts with, so the colours run on
@@ -89,7 +88,6 @@ namespace FractalLibrary
 		/// </summary>
 		protected abstract double GetIndex(double x, double dx, double y, double dy, ref double size);
 
-		//===========================================================================================
 		public static string GetName(FractalType type)
 		{
 			switch (type)
@@ -103,7 +101,6 @@ namespace FractalLibrary
 			}
 		}
 
-		//===========================================================================================
 		/// <summary>
 		/// The fractal in the size of srcImg.
 		/// </summary>
@@ -174,7 +171,6 @@ namespace FractalLibrary
 			if (storeIndexMap && (right >= w)) mapComplete = true;
 		}
 
-		//===========================================================================================
 		/// <summary>
 		/// Colour of one point of the map. Points that never escape are black. The 3D styles light
 		/// the counts as a relief from the upper left; the left and upper neighbours are always
@@ -239,7 +235,6 @@ namespace FractalLibrary
 			}
 		}
 
-		//===========================================================================================
 		/// <summary>
 		/// Rebuilds the colour map from linearGradient. The map covers one pass through the
 		/// gradient, which repeats every CYCLE iterations; opacity shows the black ground.
@@ -257,9 +252,7 @@ namespace FractalLibrary
 			colorMap = map;
 		}
 
-		//===========================================================================================
 		// Navigation, in pixels of the picture that indexMap was made for.
-		//===========================================================================================
 		public void Select(int x, int y)
 		{
 			RealCenter += (x - indexMap.Width / 2.0) * Scale;
@@ -285,9 +278,7 @@ namespace FractalLibrary
 			Scale *= 2;
 		}
 
-		//===========================================================================================
 		// History
-		//===========================================================================================
 		/// <summary>
 		/// Stores a copy of the finished picture with the current settings after the entry on
 		/// screen; entries after that one are dropped, and the oldest goes when all 100 are taken.
@@ -347,9 +338,7 @@ namespace FractalLibrary
 			return history[index];
 		}
 
-		//===========================================================================================
 		// Settings and .fractal files (XmlSerializer XML of FractalSettings)
-		//===========================================================================================
 		/// <summary>
 		/// The settings stored in a .fractal file, or null when it cannot be read.
 		/// </summary>
@@ -424,9 +413,7 @@ namespace FractalLibrary
 				new XmlSerializer(typeof(FractalSettings)).Serialize(fs, CreateSettings(name));
 		}
 
-		//===========================================================================================
 		// Gradient strings
-		//===========================================================================================
 		/// <summary>
 		/// Reads a gradient string into linearGradient and rebuilds the colour map. Two formats:
 		/// '|' separated: 20 colours "R,G,B", 20 positions, count, alternating;
