@@ -9,7 +9,7 @@ namespace PopArtLibrary
 	{
 		public override void Init()
 		{
-			effectType=EffectType.LIQUIFY_GROW;
+			effectType=EffectType.LiquifyGrow;
 			info.Initialize(effectType,
 				false, false, true, 
 				new IntParameter(LanguageItem.INTENSITY, 10, 0, 100, LanguageItem.PERCENTAGE, ""),

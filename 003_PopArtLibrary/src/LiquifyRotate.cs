@@ -8,7 +8,7 @@ namespace PopArtLibrary
     {
         public override void Init()
         {
-            effectType = EffectType.IDE_EFFECT_MUSCIAL_LIQUIFY_ROTATE;
+            effectType = EffectType.LiquifyRotate;
             info.Initialize(effectType, false, false, true, new IntParameter(LanguageItem.IDS_EFFECT_RADIUS, 10, 0, 100, LanguageItem.IDE_HELP_radius, ""), new BoolParameter(LanguageItem.IDS_EFFECT_ROTATE_DIR_CLOCKWISE, true, LanguageItem.IDS_EFFECT_ROTATE_DIR));
         }
 

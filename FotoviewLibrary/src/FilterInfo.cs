@@ -12,7 +12,7 @@ namespace FotoviewLibrary
 	/// ListK). A declared value lives in its parameter, which keeps it in range; an undeclared
 	/// slot still holds a value for the filter's own use.
 	/// </summary>
-	public class FilterInfo
+	public partial class FilterInfo
 	{
 		/// <summary>
 		/// The editor previews the filter alone, not over an image.

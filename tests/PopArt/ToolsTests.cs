@@ -1,0 +1,119 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using FotoviewLibrary;
+using PopArtLibrary;
+using Xunit;
+
+namespace Tests.PopArt
+{
+	public class ToolsTests
+	{
+		// A 64 x 64 picture: the left half black, the right half white, a red square at the top
+		// right and a dark spot in the middle of the right half.
+		static Bitmap Picture()
+		{
+			var bm = new Bitmap(64, 64, PixelFormat.Format32bppArgb);
+			using (var g = Graphics.FromImage(bm))
+			{
+				g.Clear(Color.White);
+				g.FillRectangle(Brushes.Black, 0, 0, 32, 64);
+				g.FillRectangle(Brushes.Red, 44, 4, 12, 12);
+			}
+			return bm;
+		}
+
+		static Rectangle Tip(int x, int y, int d) { return new Rectangle(x - d / 2, y - d / 2, d, d); }
+
+		[Fact]
+		public void EraserClearsTheTipWithAFeatheredRimAndLeavesTheRest()
+		{
+			Bitmap org = Picture(), img = Picture();
+			var eraser = new Eraser(EffectType.Original, BrushTipType.ROUND, 50, 0, Color.White, Tip(32, 40, 20), null);
+			eraser.Apply(img, org);
+			Assert.Equal(255, img.GetPixel(32, 40).A);	// no stroke started: nothing happens
+
+			eraser.Start = true;
+			eraser.Apply(img, org);
+			Assert.Equal(1, img.GetPixel(32, 40).A);
+			int rim = img.GetPixel(32 + 9, 40).A;
+			Assert.InRange(rim, 2, 254);
+			Assert.Equal(255, img.GetPixel(32, 40 - 12).A);
+			Assert.Equal(255, img.GetPixel(5, 5).A);
+
+			// Alpha is only ever lowered: a softer dab does not bring the centre back.
+			eraser.Hardness = 0;
+			eraser.Apply(img, org);
+			Assert.Equal(1, img.GetPixel(32, 40).A);
+		}
+
+		[Fact]
+		public void EraserExErasesOnlyColoursWithinToleranceOfTheChosenColour()
+		{
+			Bitmap org = Picture(), img = Picture();
+			var eraser = new Eraser(EffectType.ERASER_EX, BrushTipType.ROUND, 100, 20, Color.FromArgb(10, 10, 10), Tip(32, 40, 20), null) { Start = true };
+			eraser.Apply(img, org);
+			Assert.Equal(1, img.GetPixel(28, 40).A);	// black lies within 20 of (10, 10, 10)
+			Assert.Equal(255, img.GetPixel(36, 40).A);	// white does not
+		}
+
+		[Fact]
+		public void SmudgeDragsTheColourAlongTheStroke()
+		{
+			Bitmap org = Picture(), img = Picture();
+			var smudge = new SmudgeTool(BrushTipType.Round, 80, Tip(24, 40, 16)) { Start = true };
+			smudge.Apply(img, org);
+			Assert.Equal(Color.White.ToArgb(), img.GetPixel(34, 40).ToArgb());	// the first dab only takes the position
+			for (int x = 28; x <= 36; x += 4)
+			{
+				smudge.FillSize = Tip(x, 40, 16);
+				smudge.Apply(img, org);
+			}
+			Assert.True(img.GetPixel(34, 40).R < 200);
+			Assert.Equal(Color.White.ToArgb(), img.GetPixel(60, 60).ToArgb());
+			Assert.Equal(Color.Black.ToArgb(), img.GetPixel(4, 40).ToArgb());
+		}
+
+		[Fact]
+		public void PaintBucketFillsByFloodModeWithinTolerance()
+		{
+			var img = new Bitmap(40, 20, PixelFormat.Format32bppArgb);
+			using (var g = Graphics.FromImage(img))
+			{
+				g.Clear(Color.White);
+				g.FillRectangle(new SolidBrush(Color.FromArgb(200, 0, 0)), 2, 2, 8, 8);
+				g.FillRectangle(new SolidBrush(Color.FromArgb(210, 0, 0)), 20, 2, 8, 8);	// 10 away, not touching
+				g.FillRectangle(new SolidBrush(Color.FromArgb(240, 0, 0)), 30, 2, 8, 8);	// 40 away
+			}
+			Bitmap continuous = new PaintBucket(new Point(5, 5), Color.Blue, FloodModeType.CONTINUOUS, 15, 100, false).Apply(img);
+			Bitmap whole = new PaintBucket(new Point(5, 5), Color.Blue, FloodModeType.COLORDIST, 15, 100, false).Apply(img);
+			Bitmap half = new PaintBucket(new Point(5, 5), Color.Blue, FloodModeType.Diff, 15, 50, false).Apply(img);
+
+			Assert.Equal(Color.Blue.ToArgb(), continuous.GetPixel(5, 5).ToArgb());
+			Assert.Equal(210, continuous.GetPixel(24, 5).R);	// within tolerance but not connected
+			Assert.Equal(Color.Blue.ToArgb(), whole.GetPixel(24, 5).ToArgb());
+			Assert.Equal(240, whole.GetPixel(34, 5).R);		// beyond tolerance
+			Assert.Equal(Color.White.ToArgb(), whole.GetPixel(15, 15).ToArgb());
+			Assert.Equal(Color.FromArgb(100, 0, 127).ToArgb(), half.GetPixel(5, 5).ToArgb());
+		}
+
+		[Fact]
+		public void SpotHealingFillsTheMaskedSpotFromItsSurroundings()
+		{
+			Bitmap img = Picture();
+			using (var g = Graphics.FromImage(img)) g.FillEllipse(Brushes.Black, 44, 36, 8, 8);
+			var mask = new Bitmap(64, 64, PixelFormat.Format32bppArgb);
+			using (var g = Graphics.FromImage(mask))
+			{
+				g.Clear(Color.White);
+				g.FillEllipse(Brushes.Black, 42, 34, 12, 12);
+			}
+			var heal = new SpotHealingBrush { MaskImage = mask };
+			heal.info.Int1 = 100;
+			Bitmap result = heal.Apply(img);
+			Assert.True(result.GetPixel(48, 40).R > 200);
+			Assert.Equal(Color.Red.ToArgb(), result.GetPixel(50, 10).ToArgb());
+			Assert.Equal(Color.Black.ToArgb(), result.GetPixel(10, 40).ToArgb());
+		}
+	}
+}
