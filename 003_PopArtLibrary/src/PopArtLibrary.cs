@@ -175,6 +175,28 @@ namespace PopArtLibrary
 
 		int[] pos = new int[MAX];
 		int[] width = new int[MAX];
+		int frameWidth, frameHeight;
+		ShapeType frameShapeType;
+
+		/// <summary>
+		/// Draws the source unscaled inside the frame of dstImg, cut to the frame shape.
+		/// </summary>
+		private void DrawOrgImage(Graphics g, Bitmap srcImg, Bitmap dstImg)
+		{
+			Rectangle rect = new Rectangle(frameWidth, frameHeight, dstImg.Width - 2 * frameWidth, dstImg.Height - 2 * frameHeight);
+			if (frameShapeType == ShapeType.RECTANGLE)
+			{
+				g.DrawImage(srcImg, rect, 0, 0, rect.Width, rect.Height, GraphicsUnit.Pixel);
+				return;
+			}
+			g.SmoothingMode = SmoothingMode.AntiAlias;
+			using (TextureBrush br = new TextureBrush(srcImg))
+			{
+				br.TranslateTransform(frameWidth, frameHeight);
+				if (frameShapeType == ShapeType.CIRCLE) g.FillEllipse(br, rect);
+				else g.FillPolygon(br, ShapeProvider.GetShape(frameShapeType, rect, 0, false), FillMode.Winding);
+			}
+		}
 
 		public override Bitmap Apply(Bitmap srcImg)
 		{

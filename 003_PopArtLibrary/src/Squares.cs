@@ -65,6 +65,16 @@ namespace PopArtLibrary
             Init();
         }
 
+        /// <summary>
+        /// Fills a frame frameWidth/frameHeight wide along the edges of a width×height image.
+        /// </summary>
+        private void DrawFrame(Graphics g, Color color, int width, int height, int frameWidth, int frameHeight)
+        {
+            using (SolidBrush brush = new SolidBrush(color))
+                g.FillRectangles(brush, new Rectangle[] { new Rectangle(0, 0, width, frameHeight), new Rectangle(0, height - frameHeight, width, frameHeight),
+                    new Rectangle(0, 0, frameWidth, height), new Rectangle(width - frameWidth, 0, frameWidth, height) });
+        }
+
         public override Bitmap Apply(Bitmap srcImg)
         {
             // Int1 counts frame squares along the width including both corners, so subtracting 2

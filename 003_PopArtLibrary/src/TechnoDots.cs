@@ -116,6 +116,30 @@ namespace PopArtLibrary
             return ApplyDots(srcImg);
         }
 
+        /// <summary>
+        /// Runs effect on the source turned by angle degrees (on a canvas its diagonal wide, so
+        /// nothing is cut), turns the result back and keeps the middle, the source's size.
+        /// </summary>
+        private Bitmap RotateEffect(System.Func<Bitmap, Bitmap> effect, Bitmap srcImg, int angle)
+        {
+            if (angle % 360 == 0) return effect(srcImg);
+            int size = (int)System.Math.Ceiling(MyMath.Pythagoras(srcImg.Width, srcImg.Height));
+            Bitmap rotated = MyImage.NewImage(srcImg, size, size);
+            Graphics g = Graphics.FromImage(rotated);
+            MyMath.RotateGraphics(g, new RectangleF((size - srcImg.Width) / 2f, (size - srcImg.Height) / 2f, srcImg.Width, srcImg.Height), angle);
+            g.DrawImage(srcImg, 0, 0, srcImg.Width, srcImg.Height);
+            g.Dispose();
+            Bitmap result = effect(rotated);
+            Bitmap dstImg = MyImage.NewImage(srcImg, srcImg.Width, srcImg.Height);
+            g = Graphics.FromImage(dstImg);
+            MyMath.RotateGraphics(g, new RectangleF((srcImg.Width - size) / 2f, (srcImg.Height - size) / 2f, size, size), -angle);
+            g.DrawImage(result, 0, 0, size, size);
+            g.Dispose();
+            Utility.DisposeImage(ref rotated);
+            Utility.DisposeImage(ref result);
+            return dstImg;
+        }
+
         public Bitmap ApplyDots(Bitmap srcImg)
         {
 

@@ -11,15 +11,6 @@ namespace PopArtLibrary
 	public partial class Tessellation : Filter
 	{
 
-		#region Private fields
-
-		private string[] preset1;
-		private string[] preset2;
-		private string[] preset3;
-
-		#endregion
-
-
 		#region Private Methods
 
 		/// <summary>

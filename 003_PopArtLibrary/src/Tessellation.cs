@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using FotoviewLibrary;
-using Graph;
 
 namespace PopArtLibrary
 {
@@ -26,6 +25,12 @@ namespace PopArtLibrary
 							"20;#DF0202;#ff22aa;6", "20;#DF0202;#ff22aa;4", "20;#DF0202;#ff22aa;2",
 							"20;#DF0202;#aaaaaa;6", "20;#DF0202;#aaaaaa;4", "20;#DF0202;#aaaaaa;2"};
 
+		public Tessellation(EffectType effectType)
+		{
+			this.effectType = effectType;
+			Init();
+		}
+
 		public override void Init()
 		{
 			if (isOnline)
@@ -33,9 +38,9 @@ namespace PopArtLibrary
 				// The online setups add a preset list whose range 0..Length-1 matches the preset
 				// array for this variant. If entries are added or removed, that range follows
 				// automatically.
-				if (effectType == EffectType.Tessellation1) info.Initialize(effectType, false, true, true, new IntParameter(LanguageItem.Size, 8, 1, 100, LanguageItem.SizeHint, ""), null, null, null, null, new BoolParameter(LanguageItem.ContouringStars, false, LanguageItem.ContouringStarsHint), null, null, null, null,
+				if (effectType == EffectType.Tessellation_Triangles) info.Initialize(effectType, false, true, true, new IntParameter(LanguageItem.Size, 8, 1, 100, LanguageItem.SizeHint, ""), null, null, null, null, new BoolParameter(LanguageItem.ContouringStars, false, LanguageItem.ContouringStarsHint), null, null, null, null,
 																				new ColorParameter(LanguageItem.Color1, Color.Black, LanguageItem.Dark, true), new ColorParameter(LanguageItem.Color2, Color.White, LanguageItem.Color2Hint, true), new ColorParameter(LanguageItem.Stars, Color.LightGray, LanguageItem.StarsHint), null, null, new ListParameter(LanguageItem.BrushSize, 1, 1, 10, LanguageItem.BrushSizeHint, "", true), new ListParameter(LanguageItem.Preset, 0, 0, preset1.Length - 1, LanguageItem.PresetHint, ""), MAX_SIZE);
-				else if (effectType == EffectType.Tessellation2) info.Initialize(effectType, false, true, true, new IntParameter(LanguageItem.Size, 8, 1, 100, LanguageItem.SizeHint, ""), null, null, null, null, new BoolParameter(LanguageItem.ContouringStars, false, LanguageItem.ContouringStarsHint), new BoolParameter(LanguageItem.ContouringSquares, false, LanguageItem.ContouringSquaresHint), null, null, null,
+				else if (effectType == EffectType.Tessellation_Hexagons) info.Initialize(effectType, false, true, true, new IntParameter(LanguageItem.Size, 8, 1, 100, LanguageItem.SizeHint, ""), null, null, null, null, new BoolParameter(LanguageItem.ContouringStars, false, LanguageItem.ContouringStarsHint), new BoolParameter(LanguageItem.ContouringSquares, false, LanguageItem.ContouringSquaresHint), null, null, null,
 																				 new ColorParameter(LanguageItem.Color1, Color.Black, LanguageItem.Dark, true), new ColorParameter(LanguageItem.Color2, Color.White, LanguageItem.Color2Hint, true), new ColorParameter(LanguageItem.Stars, Color.LightGray, LanguageItem.StarsHint), null, null, new ListParameter(LanguageItem.BrushSize, 2, 1, 10, LanguageItem.BrushSizeHint, "", true), new ListParameter(LanguageItem.Preset, 0, 0, preset2.Length - 1, LanguageItem.PresetHint, ""), MAX_SIZE);
 				else info.Initialize(effectType, false, true, true, new IntParameter(LanguageItem.Size, 8, 1, 100, LanguageItem.SizeHint, ""), null, null, null, null, new BoolParameter(LanguageItem.ContouringStars, false, LanguageItem.ContouringStarsHint), null, null, null, null,
 																				new ColorParameter(LanguageItem.Color1, Color.Black, LanguageItem.Dark, true), new ColorParameter(LanguageItem.Color2, Color.White, LanguageItem.Color2Hint, true), new ColorParameter(LanguageItem.Stars, Color.LightGray, LanguageItem.StarsHint), null, null, new ListParameter(LanguageItem.BrushSize, 4, 2, 20, LanguageItem.BrushSizeHint, "", true), new ListParameter(LanguageItem.Preset, 0, 0, preset3.Length - 1, LanguageItem.PresetHint, ""), MAX_SIZE);
@@ -44,9 +49,9 @@ namespace PopArtLibrary
 			{
 				// The offline setups pass null where the preset list goes, so no preset parameter
 				// is offered there.
-				if (effectType == EffectType.Tessellation1) info.Initialize(effectType, false, true, true, new IntParameter(LanguageItem.Size, 8, 1, 100, LanguageItem.SizeHint, ""), null, null, null, null, new BoolParameter(LanguageItem.ContouringStars, false, LanguageItem.ContouringStarsHint), null, null, null, null,
+				if (effectType == EffectType.Tessellation_Triangles) info.Initialize(effectType, false, true, true, new IntParameter(LanguageItem.Size, 8, 1, 100, LanguageItem.SizeHint, ""), null, null, null, null, new BoolParameter(LanguageItem.ContouringStars, false, LanguageItem.ContouringStarsHint), null, null, null, null,
 																				new ColorParameter(LanguageItem.Color1, Color.Black, LanguageItem.Dark), new ColorParameter(LanguageItem.Color2, Color.White, LanguageItem.Color2Hint), new ColorParameter(LanguageItem.Stars, Color.LightGray, LanguageItem.StarsHint), null, null, new ListParameter(LanguageItem.BrushSize, 1, 1, 10, LanguageItem.BrushSizeHint, ""), null, MAX_SIZE);
-				else if (effectType == EffectType.Tessellation2) info.Initialize(effectType, false, true, true, new IntParameter(LanguageItem.Size, 8, 1, 100, LanguageItem.SizeHint, ""), null, null, null, null, new BoolParameter(LanguageItem.ContouringStars, false, LanguageItem.ContouringStarsHint), new BoolParameter(LanguageItem.ContouringSquares, false, LanguageItem.ContouringSquaresHint), null, null, null,
+				else if (effectType == EffectType.Tessellation_Hexagons) info.Initialize(effectType, false, true, true, new IntParameter(LanguageItem.Size, 8, 1, 100, LanguageItem.SizeHint, ""), null, null, null, null, new BoolParameter(LanguageItem.ContouringStars, false, LanguageItem.ContouringStarsHint), new BoolParameter(LanguageItem.ContouringSquares, false, LanguageItem.ContouringSquaresHint), null, null, null,
 																				 new ColorParameter(LanguageItem.Color1, Color.Black, LanguageItem.Dark), new ColorParameter(LanguageItem.Color2, Color.White, LanguageItem.Color2Hint), new ColorParameter(LanguageItem.Stars, Color.LightGray, LanguageItem.StarsHint), null, null, new ListParameter(LanguageItem.BrushSize, 2, 1, 10, LanguageItem.BrushSizeHint, ""), null, MAX_SIZE);
 				else info.Initialize(effectType, false, true, true, new IntParameter(LanguageItem.Size, 8, 1, 100, LanguageItem.SizeHint, ""), null, null, null, null, new BoolParameter(LanguageItem.ContouringStars, false, LanguageItem.ContouringStarsHint), null, null, null, null,
 																				new ColorParameter(LanguageItem.Color1, Color.Black, LanguageItem.Dark), new ColorParameter(LanguageItem.Color2, Color.White, LanguageItem.Color2Hint), new ColorParameter(LanguageItem.Stars, Color.LightGray, LanguageItem.StarsHint), null, null, new ListParameter(LanguageItem.BrushSize, 4, 2, 20, LanguageItem.BrushSizeHint, ""), null, MAX_SIZE);
@@ -65,7 +70,7 @@ namespace PopArtLibrary
 				// info.RandomValues chose.
 				info.Bool1 = false;
 			}
-			else if (effectType == EffectType.Tessellation1)
+			else if (effectType == EffectType.Tessellation_Triangles)
 			{
 				// Each preset entry holds four semicolon-separated fields that info.Open parses.
 				// Whatever Open sets for Int1 and the two main colours is overwritten below, so
@@ -73,7 +78,7 @@ namespace PopArtLibrary
 				info.Open(preset1[Utility.Rand(rand, preset1.Length)]);
 				info.Int1 = Utility.Rand(rand, 4, 7);
 			}
-			else if (effectType == EffectType.Tessellation2)
+			else if (effectType == EffectType.Tessellation_Hexagons)
 			{
 				info.Open(preset2[Utility.Rand(rand, preset2.Length)]);
 				info.Int1 = Utility.Rand(rand, 2, 9);
@@ -119,8 +124,8 @@ namespace PopArtLibrary
 			// Loads the preset into the live info object as a side effect, so after this call the
 			// filter holds the settings of that index rather than the user's current ones.
 			SetParam(index);
-			if (effectType == EffectType.Tessellation1) return info.TextInt1(language);
-			// For variants other than Tessellation1, the name also includes the first list
+			if (effectType == EffectType.Tessellation_Triangles) return info.TextInt1(language);
+			// For variants other than the triangles, the name also includes the first list
 			// parameter's text, so presets that share a size can still be told apart.
 			return info.TextInt1(language) + ", " + info.listPar[0].Text(language);
 		}

@@ -1,0 +1,80 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using FotoviewLibrary;
+using PopArtLibrary;
+using Xunit;
+
+namespace Tests.PopArt
+{
+	public class CollectionTests
+	{
+		// A picture as a host hands it over: 32 bpp with a resolution.
+		static Bitmap Picture(int w, int h, Color c)
+		{
+			var bm = new Bitmap(w, h, PixelFormat.Format32bppArgb);
+			bm.SetResolution(96, 96);
+			using (var g = Graphics.FromImage(bm)) g.Clear(c);
+			return bm;
+		}
+
+		static int Argb(Bitmap bm, int x, int y) { return bm.GetPixel(x, y).ToArgb(); }
+
+		[Fact]
+		public void TessellationVariantsFollowTheirCodes()
+		{
+			var squares = new Tessellation(EffectType.Tessellation_Squares);
+			var triangles = new Tessellation(EffectType.Tessellation_Triangles);
+			var hexagons = new Tessellation(EffectType.Tessellation_Hexagons);
+			// Init's parameters and Apply's tiling belong to the same variant: presets, colour
+			// counts, and Bool2 (the quarter turn) only where the hexagons read it.
+			Assert.Equal(new[] { 21, 10, 15 }, new[] { squares.GetParamCount(), triangles.GetParamCount(), hexagons.GetParamCount() });
+			Assert.Equal(new[] { 4, 1, 2 }, new[] { squares.info.List1, triangles.info.List1, hexagons.info.List1 });
+			Assert.NotNull(hexagons.info.boolPar[1]);
+			Assert.Null(triangles.info.boolPar[1]);
+			Assert.Equal(EffectType.Tessellation_Hexagons, hexagons.Clone().GetEffectType());
+
+			foreach (var t in new[] { squares, triangles, hexagons })
+			{
+				t.info.Int1 = 2;
+				for (int i = 0; i < Tessellation.MAX_SIZE; i++)
+					for (int j = 0; j < Tessellation.MAX_SIZE; j++)
+						t.info.SetColor1(i + j == 0 ? Color.Red : Color.Blue, i, j);
+			}
+			// Squares: 2 colours, twice across 120 px, so 30 px cells in a checkerboard of the grid.
+			squares.info.List1 = 2;
+			using (var src = Picture(120, 80, Color.White))
+			using (var sq = squares.Apply(src))
+			using (var tr = triangles.Apply(src))
+			{
+				Assert.Equal(Array.ConvertAll(new[] { Color.Red, Color.Blue, Color.Red, Color.Blue }, c => c.ToArgb()),
+					new[] { Argb(sq, 15, 15), Argb(sq, 45, 15), Argb(sq, 75, 15), Argb(sq, 15, 45) });
+				// Triangles: one red triangle among the blue ones of each tile.
+				int red = 0;
+				for (int x = 0; x < tr.Width; x++)
+					for (int y = 0; y < tr.Height; y++)
+						if (Argb(tr, x, y) == Color.Red.ToArgb()) red++;
+				Assert.InRange(red, tr.Width * tr.Height / 20, tr.Width * tr.Height / 4);
+			}
+		}
+
+		[Fact]
+		public void SquaresFramesThePictureInAlternatingSquares()
+		{
+			var squares = new Squares();
+			squares.info.Int1 = 5;
+			squares.info.Color1 = Color.Black;
+			squares.info.Color2 = Color.White;
+			using (var src = Picture(300, 200, Color.Red))
+			using (var dst = squares.Apply(src))
+			{
+				// 3 inner cells of 100 px across, 2 down: a frame one cell wide around them.
+				Assert.Equal(new Size(500, 400), dst.Size);
+				int[] top = { Argb(dst, 50, 50), Argb(dst, 150, 50), Argb(dst, 250, 50), Argb(dst, 450, 50) };
+				Assert.Equal(Array.ConvertAll(new[] { Color.White, Color.Black, Color.White, Color.White }, c => c.ToArgb()), top);
+				Assert.Equal(Color.Black.ToArgb(), Argb(dst, 50, 150));
+				Assert.Equal(Color.Red.ToArgb(), Argb(dst, 250, 200));
+			}
+		}
+	}
+}
