@@ -13,7 +13,7 @@ namespace FotoviewLibrary
 	/// <summary>
 	/// Base of every filter: its identity, its parameters and the overridable steps.
 	/// </summary>
-	public class Filter : IFilter
+	public partial class Filter : IFilter
 	{
 		public EffectType effectType;
 		public FilterInfo info = new FilterInfo();

@@ -161,8 +161,34 @@ namespace Tests.PopArt
 		public static Bitmap Filled(int w, int h, Color c)
 		{
 			var bm = new Bitmap(w, h, PixelFormat.Format32bppArgb);
+			// Pictures from files carry a resolution; new bitmaps under libgdiplus have none.
+			bm.SetResolution(96, 96);
 			using (var g = Graphics.FromImage(bm)) g.Clear(c);
 			return bm;
+		}
+		/// <summary>Left half black, right half white.</summary>
+		public static Bitmap Halves(int w, int h)
+		{
+			var bm = Filled(w, h, Color.White);
+			using (var g = Graphics.FromImage(bm)) g.FillRectangle(Brushes.Black, 0, 0, w / 2, h);
+			return bm;
+		}
+		/// <summary>Grey from black at the left to white at the right.</summary>
+		public static Bitmap Ramp(int w, int h)
+		{
+			var bm = Filled(w, h, Color.Black);
+			for (int x = 0; x < w; x++) for (int y = 0; y < h; y++) { int v = x * 255 / (w - 1); bm.SetPixel(x, y, Color.FromArgb(v, v, v)); }
+			return bm;
+		}
+		public static bool Same(Color a, Color b, int tolerance = 0)
+		{
+			return Math.Abs(a.R - b.R) <= tolerance && Math.Abs(a.G - b.G) <= tolerance && Math.Abs(a.B - b.B) <= tolerance && Math.Abs(a.A - b.A) <= tolerance;
+		}
+		public static int Colors(Bitmap bm)
+		{
+			var set = new System.Collections.Generic.HashSet<int>();
+			for (int x = 0; x < bm.Width; x++) for (int y = 0; y < bm.Height; y++) set.Add(bm.GetPixel(x, y).ToArgb());
+			return set.Count;
 		}
 	}
 }

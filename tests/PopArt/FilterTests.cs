@@ -1,0 +1,332 @@
+using System.Drawing;
+using System.Xml;
+using FotoviewLibrary;
+using PopArtLibrary;
+using Xunit;
+using static Tests.PopArt.Images;
+
+namespace Tests.PopArt
+{
+	/// One test per 003 filter in the build, through its own Apply.
+	public class FilterTests
+	{
+		[Fact]
+		public void CoupeTintsWhiteAndKeepsBlack()
+		{
+			using (var src = Halves(20, 10))
+			using (var r = new Coupe(255, 0, 0, 0).Apply(src))
+			{
+				Assert.True(Same(Color.FromArgb(255, 0, 0), r.GetPixel(15, 5)));
+				Assert.True(Same(Color.Black, r.GetPixel(3, 5)));
+			}
+		}
+
+		[Fact]
+		public void MirrorKeepsTheLeftHalfAndMirrorsItRight()
+		{
+			using (var src = Ramp(40, 10))
+			using (var r = new Mirror().Apply(src))
+			{
+				Assert.True(Same(src.GetPixel(5, 5), r.GetPixel(5, 5), 1));
+				Assert.True(Same(r.GetPixel(5, 5), r.GetPixel(34, 5), 12));
+			}
+		}
+
+		[Fact]
+		public void BevelEdgesChangesTheRimOnly()
+		{
+			using (var src = Filled(100, 100, Color.Gray))
+			using (var r = new BevelEdges().Apply(src))
+			{
+				Assert.True(Same(Color.Gray, r.GetPixel(50, 50), 2));
+				Assert.False(Same(Color.Gray, r.GetPixel(2, 50), 10));
+			}
+		}
+
+		[Fact]
+		public void BulgeSwirlAndSphereMoveTheMiddleNotTheCorner()
+		{
+			foreach (Filter f in new Filter[] { new Bulge(), new Swirl { info = { Int1 = 90 } }, new Sphere() })
+				using (var src = Ramp(80, 80))
+				using (var r = f.Apply(src))
+				{
+					Assert.True(Same(src.GetPixel(0, 0), r.GetPixel(0, 0), 3), f.GetType().Name);
+					Assert.False(Same(src.GetPixel(30, 40), r.GetPixel(30, 40), 3), f.GetType().Name);
+				}
+		}
+
+		[Fact]
+		public void ColoredCirclesCoversThePictureWithRings()
+		{
+			using (var src = Filled(200, 200, Color.Gray))
+			using (var r = new ColoredCircles().Apply(src))
+				Assert.True(Colors(r) > 4 && !Same(Color.Gray, r.GetPixel(50, 50)));
+		}
+
+		[Fact]
+		public void ContentAwareScaleWidensToTheNewBounds()
+		{
+			var f = new ContentAwareScale();
+			f.SetXY(1, 150);
+			using (var src = Halves(100, 20))
+			using (var r = f.Apply(src))
+			{
+				Assert.Equal(150, r.Width);
+				Assert.True(Same(Color.White, r.GetPixel(149, 10), 8));
+			}
+		}
+
+		[Fact]
+		public void DiscoLightsDrawsOneDotPerBlockOnTheBackground()
+		{
+			using (var src = Filled(40, 40, Color.Red))
+			using (var r = new DiscoLights().Apply(src))
+			{
+				Assert.True(Same(Color.Black, r.GetPixel(0, 0), 8));
+				Assert.True(r.GetPixel(10, 10).R > 200);
+			}
+		}
+
+		[Fact]
+		public void DodgeBrightensByTheLoadedExposure()
+		{
+			var doc = new XmlDocument();
+			doc.LoadXml("<CustomData><Exposure>50</Exposure></CustomData>");
+			var f = new DodgeBurn(EffectType.Dodge);
+			f.SetXML(false, doc, doc.DocumentElement);
+			using (var src = Filled(10, 10, Color.FromArgb(100, 60, 60)))
+			using (var r = f.Apply(src))
+				Assert.True(r.GetPixel(5, 5).GetBrightness() > src.GetPixel(5, 5).GetBrightness() + 0.05);
+		}
+
+		[Fact]
+		public void FoldShadesTheFolds()
+		{
+			using (var src = Filled(120, 80, Color.Gray))
+			using (var r = new Fold().Apply(src))
+				Assert.True(Colors(r) > 10);
+		}
+
+		[Fact]
+		public void HealingBrushPullsColoursToTheMean()
+		{
+			using (var src = Halves(60, 60))
+			using (var r = new HealingBrush().Apply(src))
+				Assert.InRange(r.GetPixel(28, 30).R, 20, 235);
+		}
+
+		[Fact]
+		public void InsideCirclesDrawsRingsInBothColours()
+		{
+			using (var src = Filled(100, 100, Color.Red))
+			using (var r = new InsideCircles(EffectType.INSIDE_CIRCLES_EVEN).Apply(src))
+			{
+				bool black = false, white = false;
+				for (int x = 0; x < 50; x++) { var c = r.GetPixel(x, 50); black |= Same(c, Color.Black, 30); white |= Same(c, Color.White, 30); }
+				Assert.True(black && white);
+			}
+		}
+
+		[Fact]
+		public void KleeJittersTheTileColours()
+		{
+			using (var src = Filled(60, 60, Color.Gray))
+			using (var r = new Klee().Apply(src))
+				Assert.True(Colors(r) > 3);
+		}
+
+		[Fact]
+		public void LiquifyToolsDeformOnlyInsideTheBrush()
+		{
+			using (var org = Ramp(60, 60))
+			{
+				var map = new double[60, 60, 2];
+				for (int x = 0; x < 60; x++) for (int y = 0; y < 60; y++) { map[x, y, 0] = x; map[x, y, 1] = y; }
+				var move = new LiquifyMove();
+				move.info.Int1 = 10;
+				using (var area = MyImage.Clone(org, new Rectangle(10, 10, 40, 40)))
+				foreach (var r in new[] { move.Move(area, org, map, 10, 10), new LiquifyRotate().Rotate(area, org, map, 10, 10), new LiquifyGrow().Bulge(area, org, map, 10, 10) })
+					using (r)
+					{
+						Assert.True(Same(org.GetPixel(10, 10), r.GetPixel(0, 0), 3));
+						Assert.False(Same(org.GetPixel(25, 30), r.GetPixel(15, 20), 2));
+					}
+			}
+		}
+
+		[Fact]
+		public void MosaicTilesOutlinesEveryTile()
+		{
+			using (var src = Filled(60, 60, Color.Gray))
+			using (var r = new MosaicTiles().Apply(src))
+				Assert.NotEqual(r.GetPixel(10, 10).GetBrightness(), r.GetPixel(0, 10).GetBrightness());
+		}
+
+		[Fact]
+		public void OffsetWrapsTheImageAround()
+		{
+			var f = new Offset();
+			f.info.Int1 = 50;
+			using (var src = Ramp(40, 10))
+			using (var r = f.Apply(src))
+				Assert.True(Same(src.GetPixel(5, 5), r.GetPixel(25, 5), 1));
+		}
+
+		[Fact]
+		public void PaintBucketFillsTheConnectedArea()
+		{
+			using (var src = Halves(20, 10))
+			using (var r = new PaintBucket(new Point(2, 2), Color.Blue, FloodModeType.CONTINUOUS, 10, 100, false).Apply(src))
+			{
+				Assert.True(Same(Color.Blue, r.GetPixel(8, 8)));
+				Assert.True(Same(Color.White, r.GetPixel(12, 2)));
+			}
+		}
+
+		[Fact]
+		public void PolarCoordinatesTurnsColumnsIntoRays()
+		{
+			// The picture's x becomes the angle around the centre, its y the distance.
+			using (var src = Ramp(60, 60))
+			using (var r = new PolarCoordinates().Apply(src))
+			{
+				Assert.True(Same(r.GetPixel(36, 30), r.GetPixel(50, 30), 6));
+				Assert.False(Same(r.GetPixel(40, 30), r.GetPixel(30, 20), 20));
+			}
+		}
+
+		[Fact]
+		public void PsychedelicRemapsTonesByValue()
+		{
+			using (var src = Ramp(64, 4))
+			using (var r = new Psychedelic().Apply(src))
+			{
+				Assert.Equal(r.GetPixel(20, 0), r.GetPixel(20, 3));
+				Assert.NotEqual(src.GetPixel(20, 0), r.GetPixel(20, 0));
+			}
+		}
+
+		[Fact]
+		public void ReduceColorsKeepsAtMostTheNumber()
+		{
+			using (var src = Ramp(128, 4))
+			using (var r = new ReduceColors().Apply(src))
+				Assert.InRange(Colors(r), 2, 10);
+		}
+
+		[Fact]
+		public void RetroPopHexagonsLieOnThePaper()
+		{
+			using (var src = Filled(200, 200, Color.Gray))
+			using (var r = new RetroPopCircles(EffectType.RetroPopHexagons).Apply(src))
+				Assert.True(Colors(r) > 3);
+		}
+
+		[Fact]
+		public void SeamlessTileMatchesTheOppositeEdges()
+		{
+			using (var src = Ramp(100, 20))
+			using (var r = new SeamlessTile().Apply(src))
+				Assert.True(r.Width < 100 && Same(r.GetPixel(0, 8), r.GetPixel(r.Width - 1, 8), 20));
+		}
+
+		[Fact]
+		public void ShiftMovesBandsOfRows()
+		{
+			using (var src = Ramp(100, 40))
+			using (var r = new Shift().Apply(src))
+			{
+				bool moved = false;
+				for (int y = 0; y < 40; y++) moved |= !Same(src.GetPixel(50, y), r.GetPixel(50, y), 2);
+				Assert.True(moved);
+			}
+		}
+
+		[Fact]
+		public void SkewWidensTheCanvasByItsPercentage()
+		{
+			var f = new Skew();
+			f.info.Int1 = 50;
+			using (var src = Filled(100, 40, Color.Red))
+			using (var r = f.Apply(src))
+				Assert.Equal(150, r.Width);
+		}
+
+		[Fact]
+		public void SmudgeDragsTheNeighbourColourAlong()
+		{
+			var f = new SmudgeTool(BrushTipType.Round, 100, new Rectangle(12, 5, 1, 1)) { Start = true };
+			using (var img = Halves(20, 10))
+			{
+				f.Apply(img, img);
+				f.FillSize = new Rectangle(9, 5, 1, 1);
+				f.Apply(img, img);
+				Assert.True(Same(Color.White, img.GetPixel(9, 5)));
+			}
+		}
+
+		[Fact]
+		public void SolarizeInvertsTheMiddleTonesOnly()
+		{
+			using (var src = Ramp(256, 2))
+			using (var r = new Solarize().Apply(src))
+			{
+				Assert.Equal(127, r.GetPixel(128, 0).R);
+				Assert.Equal(10, r.GetPixel(10, 0).R);
+			}
+		}
+
+		[Fact]
+		public void SolidColorFillsWithTheForeColour()
+		{
+			var f = new SolidColor(Color.Navy, Color.White, System.Drawing.Drawing2D.HatchStyle.Cross, 100, true);
+			using (var src = Halves(20, 10))
+			using (var r = f.Apply(src))
+				Assert.True(Same(Color.Navy, r.GetPixel(3, 3)) && Same(Color.Navy, r.GetPixel(17, 8)));
+		}
+
+		[Fact]
+		public void SpotHealingFillsTheMaskedSpot()
+		{
+			var f = new SpotHealingBrush();
+			using (var src = Filled(30, 30, Color.Green))
+			using (var mask = Filled(30, 30, Color.White))
+			{
+				using (var g = Graphics.FromImage(src)) g.FillRectangle(Brushes.Red, 12, 12, 5, 5);
+				using (var g = Graphics.FromImage(mask)) g.FillRectangle(Brushes.Black, 11, 11, 7, 7);
+				f.MaskImage = mask;
+				using (var r = f.Apply(src)) Assert.True(r.GetPixel(14, 14).G > r.GetPixel(14, 14).R);
+			}
+		}
+
+		[Fact]
+		public void TransitionStretchesTheSecondImageIntoABand()
+		{
+			using (var a = Filled(40, 40, Color.Red))
+			using (var b = Filled(40, 40, Color.Blue))
+			using (var r = new Transition(TransitionEffect.HStretch).Apply(a, b, 1, 2))
+			{
+				Assert.True(Same(Color.Red, r.GetPixel(20, 2)));
+				Assert.True(Same(Color.Blue, r.GetPixel(20, 20)));
+			}
+		}
+
+		[Fact]
+		public void ArcadeStyleBuildsAWalledMazeAndExportsItsWalls()
+		{
+			var f = new ArcadeStyle();
+			f.ExportLayers(true);
+			using (var src = Halves(100, 100))
+			using (var r = f.Apply(src))
+			{
+				// The dark half becomes green cells between black walls; the light half black.
+				int green = 0, black = 0;
+				for (int x = 0; x < 50; x++) { var c = r.GetPixel(x, 33); green += Same(f.info.Color2, c) ? 1 : 0; black += Same(Color.Black, c) ? 1 : 0; }
+				Assert.True(green > 10 && black > 2);
+				Assert.True(Same(Color.Black, r.GetPixel(75, 33)));
+				Assert.Single(f.GetLayerInfo());
+			}
+			f.Dispose();
+		}
+	}
+}
