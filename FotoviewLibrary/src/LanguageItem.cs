@@ -831,5 +831,7 @@ namespace FotoviewLibrary
 		MinPercentHint = 1252,
 		RectSelectionHint = 1253,
 		CursorPosition = 1474,
+		Cyan = 2500,
+		Magenta = 2501,
 	}
 }
