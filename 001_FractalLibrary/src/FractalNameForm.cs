@@ -17,7 +17,7 @@ namespace FractalLibrary
 		{
 			ClientSize = new Size(320, 86);
 			FormBorderStyle = FormBorderStyle.FixedDialog;
-			StartPosition = FormStartPosition.CenterParent;
+			StartPosition = FormStartPosition.CenterScreen;
 			MinimizeBox = MaximizeBox = ShowInTaskbar = false;
 
 			Controls.AddRange(new Control[] { txtName, btnOK, btnCancel });

@@ -40,7 +40,7 @@ namespace FotoviewLibrary
 		{
 			ClientSize = new Size(560, 398);
 			FormBorderStyle = FormBorderStyle.FixedDialog;
-			StartPosition = FormStartPosition.CenterParent;
+			StartPosition = FormStartPosition.CenterScreen;
 			MinimizeBox = MaximizeBox = ShowInTaskbar = false;
 
 			Control[] boxes = { numCount, numAngle, cmbType };
