@@ -139,14 +139,16 @@ namespace FractalLibrary
 			if (!useIndexMap)
 			{
 				double size = 0;
+				double half = scale / 2;
 
+				// Each pixel is sampled at its middle: the corner plus half a pixel.
 				for (int x = left; x < right; x++)
 				{
 					double re = RealCenter + (x - w / 2.0) * scale;
 
 					for (int y = 0; y < h; y++)
 					{
-						map.indexMap[x, y] = GetIndex(re, 0, ImgCenter - (y - h / 2.0) * scale, 0, ref size);
+						map.indexMap[x, y] = GetIndex(re, half, ImgCenter - (y + 1 - h / 2.0) * scale, half, ref size);
 						map.sizeMap[x, y] = size;
 					}
 				}
@@ -255,8 +257,8 @@ namespace FractalLibrary
 		// Navigation, in pixels of the picture that indexMap was made for.
 		public void Select(int x, int y)
 		{
-			RealCenter += (x - indexMap.Width / 2.0) * Scale;
-			ImgCenter -= (y - indexMap.Height / 2.0) * Scale;
+			RealCenter += (x + 0.5 - indexMap.Width / 2.0) * Scale;
+			ImgCenter -= (y + 0.5 - indexMap.Height / 2.0) * Scale;
 		}
 
 		/// <summary>
@@ -264,7 +266,8 @@ namespace FractalLibrary
 		/// </summary>
 		public void Zoom(int left, int top, int right, int bottom)
 		{
-			Select((left + right) / 2, (top + bottom) / 2);
+			RealCenter += ((left + right) / 2.0 - indexMap.Width / 2.0) * Scale;
+			ImgCenter -= ((top + bottom) / 2.0 - indexMap.Height / 2.0) * Scale;
 			Scale *= Math.Max((right - left) / (double)indexMap.Width, (bottom - top) / (double)indexMap.Height);
 		}
 
