@@ -60,14 +60,18 @@ namespace FotoviewLibrary
 		//===========================================================================================
 		public override IFilter Clone()
 		{
-			MCGradient gradient = (MCGradient)MemberwiseClone();
+			MCGradient gradient = (MCGradient)Clone(new MCGradient());
 
+			gradient.effectType = effectType;
 			gradient.Colors = (Color[])Colors.Clone();
 			gradient.Positions = (float[])Positions.Clone();
 			gradient.Opacities = (int[])Opacities.Clone();
-			// The copy gets its own parameters, so a change of its info leaves this one alone.
-			gradient.info = new FilterInfo();
-			gradient.info.previewSingle = info.previewSingle;
+			gradient.Count = Count;
+			gradient.Angle = Angle;
+			gradient.GradientType = GradientType;
+			gradient.Alternating = Alternating;
+			gradient.X = X;
+			gradient.Y = Y;
 
 			return gradient;
 		}
@@ -75,7 +79,7 @@ namespace FotoviewLibrary
 		/// <summary>
 		/// New random colours, evenly spaced, with a random count, angle, type and alternation.
 		/// </summary>
-		public void RandomValues()
+		public override void RandomValues()
 		{
 			Count = rand.Next(2, 11);
 
