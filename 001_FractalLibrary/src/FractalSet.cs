@@ -156,13 +156,15 @@ namespace FractalLibrary
 
 			if (right > left)
 			{
-				BitmapData data = img.LockBits(new Rectangle(left, 0, right - left, h), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
+				// The whole image is locked: libgdiplus misplaces a locked part that does not start
+				// at 0,0.
+				BitmapData data = img.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
 
 				unsafe
 				{
 					for (int y = 0; y < h; y++)
 					{
-						int* p = (int*)((byte*)data.Scan0 + y * data.Stride);
+						int* p = (int*)((byte*)data.Scan0 + y * data.Stride) + left;
 						for (int x = left; x < right; x++) *p++ = GetColor(map, x, y);
 					}
 				}

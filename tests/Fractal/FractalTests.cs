@@ -592,14 +592,16 @@ namespace Tests.Fractal
 		[Fact]
 		public void MapIsCompleteOnlyWhenAPassReachesTheRightEdge()
 		{
-			Mandelbrot set = new Mandelbrot();
-			Bitmap bm = new Bitmap(30, 20);
-			set.Apply(bm, 0, 30, false, true);
+			Mandelbrot set = new Mandelbrot { Scale = 0.1 };
+			Bitmap whole = new Bitmap(30, 20), bm = new Bitmap(30, 20);
+			set.Apply(whole, 0, 30, false, true);
 			Assert.True(set.mapComplete);
 			set.Apply(bm, 0, 10, false, true);
 			Assert.False(set.mapComplete);
 			set.Apply(bm, 10, 25, false, true);
 			Assert.True(set.mapComplete);
+			// The strips make the same picture as one pass.
+			for (int x = 0; x < 30; x++) for (int y = 0; y < 20; y++) Assert.Equal(whole.GetPixel(x, y), bm.GetPixel(x, y));
 
 			// An export does not touch the map.
 			IndexMap map = set.indexMap;
