@@ -536,6 +536,17 @@ namespace Tests.Fractal
 			finally { Click(form, "menuEnglish"); }
 		}
 
+		[Fact]
+		public void HelpPageShipsBesideTheProgramAndAboutOpens()
+		{
+			// ShowHelp opens <program folder>\Fractals\Help\help<language>.htm.
+			string folder = Path.GetDirectoryName(new Uri(typeof(FormMain).Assembly.CodeBase).LocalPath);
+			Assert.True(File.Exists(Path.Combine(folder, "Fractals", "Help", "help" + (int)LanguageType.English + ".htm")));
+
+			FormMain form = Start();
+			Assert.Equal(new[] { "FormAbout" }, Answer(() => Click(form, "menuAbout"), Press(DialogResult.OK)));
+		}
+
 		// ---- the rules the jobs rest on ------------------------------------------------------
 
 		[Fact]
