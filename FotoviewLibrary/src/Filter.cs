@@ -298,6 +298,16 @@ namespace FotoviewLibrary
 		}
 		//===========================================================================================
 		/// <summary>
+		/// Loads settings saved as XML: &lt;Filter name="..."&gt; with FilterData and CustomData.
+		/// </summary>
+		public void Open(string xml)
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml(xml);
+			XML.SetFilterData(false, doc, doc.DocumentElement, this);
+		}
+		//===========================================================================================
+		/// <summary>
 		/// Called once the settings have been loaded.
 		/// </summary>
 		public virtual void AfterOpen()

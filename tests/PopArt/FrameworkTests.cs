@@ -147,6 +147,24 @@ namespace Tests.PopArt
 		}
 
 		[Fact]
+		public void SavedFilterXmlLoadsBack()
+		{
+			var f = new TwoLevels();
+			f.Open("<Filter name=\"TwoLevels\"><FilterData><Int><Int1 name=\"Size\">9</Int1></Int><Color><Color1 name=\"Size\">255,128,0</Color1></Color>"
+				+ "<BaseData><Opacity>40</Opacity><BrushIndex>1</BrushIndex><BrushInvert>True</BrushInvert></BaseData></FilterData><CustomData /></Filter>");
+			Assert.Equal(9, f.info.Int1);
+			Assert.Equal(Color.FromArgb(255, 128, 0), f.info.Color1);
+			Assert.Equal(new object[] { 40, 1, true }, new object[] { f.info.Opacity, f.brushIndex, f.brushInvert });
+			// Saved inside another filter's data and read into a fresh one.
+			var doc = new System.Xml.XmlDocument();
+			doc.AppendChild(doc.CreateElement("CustomData"));
+			XML.SetFilter(true, doc, doc.DocumentElement, "Inner", f);
+			var g = new TwoLevels();
+			XML.SetFilter(false, doc, doc.DocumentElement, "Inner", g);
+			Assert.Equal(new object[] { 9, f.info.Color1, 40, true }, new object[] { g.info.Int1, g.info.Color1, g.info.Opacity, g.brushInvert });
+		}
+
+		[Fact]
 		public void PresetNameAppliesThePreset()
 		{
 			var f = new TwoLevels();
