@@ -38,12 +38,13 @@ namespace FotoviewLibrary
 				dstImg.SetResolution(srcImg.HorizontalResolution, srcImg.VerticalResolution);
 			Rectangle part = Rectangle.Intersect(rect, new Rectangle(0, 0, srcImg.Width, srcImg.Height));
 			if (part.Width <= 0 || part.Height <= 0) return dstImg;
-			BitmapData srcData = srcImg.LockBits(part, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
-			BitmapData dstData = dstImg.LockBits(new Rectangle(part.X - rect.X, part.Y - rect.Y, part.Width, part.Height), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
+			// Whole-image locks: libgdiplus does not honour the origin of a partial lock.
+			BitmapData srcData = Utility.LockBits(srcImg, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+			BitmapData dstData = Utility.LockBits(dstImg, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
 			for (int y = 0; y < part.Height; y++)
 			{
-				uint* s = (uint*)((byte*)srcData.Scan0 + y * srcData.Stride);
-				uint* d = (uint*)((byte*)dstData.Scan0 + y * dstData.Stride);
+				uint* s = (uint*)((byte*)srcData.Scan0 + (part.Y + y) * srcData.Stride) + part.X;
+				uint* d = (uint*)((byte*)dstData.Scan0 + (part.Y - rect.Y + y) * dstData.Stride) + (part.X - rect.X);
 				for (int x = 0; x < part.Width; x++) d[x] = s[x];
 			}
 			dstImg.UnlockBits(dstData);

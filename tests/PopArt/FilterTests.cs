@@ -328,5 +328,121 @@ namespace Tests.PopArt
 			}
 			f.Dispose();
 		}
+		[Fact]
+		public void AboriginalArtPaintsDotsOnABackground()
+		{
+			using (var src = Filled(120, 120, Color.Red))
+			using (var r = new AboriginalArt().Apply(src))
+			{
+				int red = 0;
+				for (int x = 0; x < 120; x++) red += Same(Color.Red, r.GetPixel(x, 60), 40) ? 1 : 0;
+				Assert.InRange(red, 10, 110);
+			}
+		}
+
+		[Fact]
+		public void AdvancedMultiplyRepeatsThePicture()
+		{
+			using (var src = Halves(40, 30))
+			using (var r = new AdvancedMultiply().Apply(src))
+			{
+				Assert.Equal(new Size(80, 60), r.Size);
+				Assert.True(Same(r.GetPixel(5, 5), r.GetPixel(45, 35), 8) && Same(r.GetPixel(35, 5), r.GetPixel(75, 35), 8));
+			}
+		}
+
+		[Fact]
+		public void BasicEffectTintsEachTileDifferently()
+		{
+			// Every tile takes the hue of its own random colour.
+			using (var src = Filled(40, 30, Color.Red))
+			using (var r = new BasicEffect().Apply(src))
+				Assert.True(r.Size == new Size(80, 60) && Colors(r) > 1);
+		}
+
+		[Fact]
+		public void DrosteEffectNestsSmallerCopies()
+		{
+			var f = new DrosteEffect();
+			f.info.Int4 = 0;
+			f.info.Bool1 = false;
+			using (var src = Filled(100, 100, Color.White))
+			{
+				using (var g = Graphics.FromImage(src)) g.FillRectangle(Brushes.Red, 0, 0, 20, 20);
+				// The first copy is 60 % in size, 18 % in from the corner: its red corner lies at 18..30.
+				using (var r = f.Apply(src)) Assert.True(Same(Color.Red, r.GetPixel(24, 24), 10));
+			}
+		}
+
+		[Fact]
+		public void GalleryWrapAddsFoldedBorders()
+		{
+			using (var src = Halves(40, 30))
+			using (var r = new GalleryWrap().Apply(src))
+				Assert.True(r.Width > 40 && r.Height > 30 && Same(Color.White, r.GetPixel(r.Width / 2 + 10, r.Height / 2), 8));
+		}
+
+		[Fact]
+		public void Kaleidoscope30MirrorsItsWedge()
+		{
+			using (var src = Ramp(90, 60))
+			using (var r = new Kaleidoscope30().Apply(src))
+				Assert.True(Same(r.GetPixel(r.Width / 2 - 10, r.Height / 2), r.GetPixel(r.Width - 1 - (r.Width / 2 - 10), r.Height / 2), 16));
+		}
+
+		[Fact]
+		public void MapImageWrapsThePictureOnASphere()
+		{
+			using (var src = Filled(80, 60, Color.Red))
+			using (var r = new MapImage(EffectType.MapSphere).Apply(src))
+			{
+				Assert.Equal(0, r.GetPixel(0, 0).A);
+				Assert.True(r.GetPixel(r.Width / 2, r.Height / 2).A == 255 && r.GetPixel(r.Width / 2, r.Height / 2).R > 100);
+			}
+		}
+
+		[Fact]
+		public void PhotoMosaicTilesTheBackgroundWithThePicture()
+		{
+			using (var src = Halves(60, 60))
+			using (var r = new PhotoMosaicSimple().Apply(src))
+			{
+				bool light = false;
+				for (int x = 0; x < 20; x++) light |= r.GetPixel(x, 30).R > 60;
+				Assert.True(light);
+			}
+		}
+
+		[Fact]
+		public void PopArtGirlsPrintsInAFewFlatColours()
+		{
+			using (var src = Ramp(100, 20))
+			using (var r = new PopArtGirls(EffectType.PopArtGirls1).Apply(src))
+				Assert.InRange(Colors(r), 2, 12);
+		}
+
+		[Fact]
+		public void PosterReducesToAFewTones()
+		{
+			using (var src = Ramp(100, 20))
+			using (var r = new Poster().Apply(src))
+				Assert.InRange(Colors(r), 2, 12);
+		}
+
+		[Fact]
+		public void VignetteDarkensTheCorners()
+		{
+			using (var src = Filled(80, 60, Color.Gray))
+			using (var r = new Vignette().Apply(src))
+				Assert.True(r.GetPixel(1, 1).GetBrightness() < r.GetPixel(40, 30).GetBrightness() - 0.1);
+		}
+
+		[Fact]
+		public void Whisky4FramesThePictureOnALargerCanvas()
+		{
+			using (var src = Halves(80, 60))
+			using (var r = new Whisky4().Apply(src))
+				Assert.True(r.Width > 80 && r.Height > 60);
+		}
 	}
 }
