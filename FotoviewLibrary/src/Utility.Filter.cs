@@ -139,6 +139,23 @@ namespace FotoviewLibrary
 		}
 		//===========================================================================================
 		/// <summary>
+		/// A width x height canvas at srcImg's resolution: Background is the plain colour; Wood and
+		/// Paper lay the texture (the host's wood or paper picture) or, without one, the gradient;
+		/// Clouds, drawn by the filter itself, starts from the colour.
+		/// </summary>
+		public static Bitmap GetBackGroundImage(Bitmap srcImg, int width, int height, BackgroundType type, Color color, MCGradient gradient, TextureBrush texture)
+		{
+			Bitmap dstImg = MyImage.NewImage(srcImg, width, height, color);
+			if (type != BackgroundType.Wood && type != BackgroundType.Paper) return dstImg;
+			using (Graphics g = Graphics.FromImage(dstImg))
+			{
+				if (texture != null) g.FillRectangle(texture, 0, 0, width, height);
+				else if (gradient != null) gradient.Draw(g, new RectangleF(0, 0, width, height));
+			}
+			return dstImg;
+		}
+		//===========================================================================================
+		/// <summary>
 		/// The name of direction 0..3: up, down, left, right.
 		/// </summary>
 		public static string GetDirection(int language, int direction)
