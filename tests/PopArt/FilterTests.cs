@@ -444,5 +444,200 @@ namespace Tests.PopArt
 			using (var r = new Whisky4().Apply(src))
 				Assert.True(r.Width > 80 && r.Height > 60);
 		}
+		[Fact]
+		public void PopArtPortraitsPrintInAFewFlatColours()
+		{
+			foreach (Filter f in new Filter[] { new BrooklynBridge3(), new Buddha1(), new Buddha2(), new WillyBrandt() })
+				using (var src = Ramp(120, 40))
+				using (var r = f.Apply(src))
+					Assert.True(Colors(r) <= 8, f.GetType().Name + " " + Colors(r));
+		}
+
+		[Fact]
+		public void PopArtColourisersPaintAGreyPicture()
+		{
+			foreach (Filter f in new Filter[] { new BrooklynBridge1(), new KarenKain(), new MildredScheel() })
+				using (var src = Ramp(120, 40))
+				using (var r = f.Apply(src))
+				{
+					bool coloured = false;
+					for (int x = 0; x < r.Width; x += 3) { var c = r.GetPixel(x, r.Height / 2); coloured |= System.Math.Abs(c.R - c.B) > 40 || System.Math.Abs(c.G - c.B) > 40; }
+					Assert.True(coloured, f.GetType().Name);
+				}
+		}
+
+		[Fact]
+		public void GraffitiPosterizes()
+		{
+			using (var src = Ramp(120, 40))
+			using (var r = new Graffiti().Apply(src))
+				Assert.True(Colors(r) < Colors(src) / 2);
+		}
+
+		[Fact]
+		public void ColorAccentKeepsTheAccentAndGreysTheRest()
+		{
+			using (var src = Filled(20, 10, Color.Red))
+			{
+				using (var g = Graphics.FromImage(src)) g.FillRectangle(Brushes.Blue, 10, 0, 10, 10);
+				using (var r = new ColorAccent().Apply(src))
+				{
+					var c = r.GetPixel(15, 5);
+					Assert.True(Same(Color.Red, r.GetPixel(5, 5), 8) && c.R == c.G && c.G == c.B);
+				}
+			}
+		}
+
+		[Fact]
+		public void DiscoBallWrapsMirrorTilesRoundACylinder()
+		{
+			using (var src = Ramp(100, 80))
+			using (var r = new DiscoBall().Apply(src))
+				Assert.True(r.Height > 80 && Colors(r) > 20);
+		}
+
+		[Fact]
+		public void ImpressionismPaintsOverThePicture()
+		{
+			using (var src = Ramp(60, 40))
+			using (var r = new Impressionism().Apply(src))
+				Assert.False(Same(src.GetPixel(30, 20), r.GetPixel(30, 20), 3));
+		}
+
+		[Fact]
+		public void LegoBuildsBricksWithGaps()
+		{
+			foreach (var type in new[] { EffectType.Lego, EffectType.legoMinisteck })
+				using (var src = Filled(100, 100, Color.Red))
+				using (var r = new Lego(type).Apply(src))
+					Assert.True(Colors(r) > 2, type.ToString());
+		}
+
+		[Fact]
+		public void MartiniSetsThePictureInASquareOfFrames()
+		{
+			using (var src = Halves(120, 80))
+			using (var r = new Martini().Apply(src))
+				Assert.Equal(r.Width, r.Height);
+		}
+
+		[Fact]
+		public void MondriaanMosaicUsesItsFewColours()
+		{
+			using (var src = Ramp(100, 100))
+			using (var r = new MondriaanMosaic().Apply(src))
+				Assert.InRange(Colors(r), 2, 8);
+		}
+
+		[Fact]
+		public void NightVisionIsGreenInsideTheScope()
+		{
+			using (var src = Filled(100, 80, Color.Gray))
+			using (var r = new NightVision().Apply(src))
+			{
+				var c = r.GetPixel(50, 40);
+				Assert.True(c.G > c.R + 20 && c.G > c.B + 20);
+				Assert.True(r.GetPixel(1, 1).GetBrightness() < c.GetBrightness());
+			}
+		}
+
+		[Fact]
+		public void OldPhotoTurnsSepia()
+		{
+			using (var src = Filled(60, 40, Color.Gray))
+			using (var r = new OldPhoto().Apply(src))
+			{
+				var c = r.GetPixel(30, 20);
+				Assert.True(c.R > c.B + 10);
+			}
+		}
+
+		[Fact]
+		public void PanelsGiveEachPanelItsOwnHue()
+		{
+			using (var src = Filled(100, 100, Color.Red))
+			using (var r = new Panels(EffectType.Panels_Hue).Apply(src))
+				Assert.NotEqual(r.GetPixel(25, 25).GetHue(), r.GetPixel(75, 75).GetHue());
+		}
+
+		[Fact]
+		public void PointillismRainAndSnowTextureAFlatPicture()
+		{
+			foreach (Filter f in new Filter[] { new Pointillism(), new Rain(), new Snow() })
+				using (var src = Filled(80, 80, Color.FromArgb(40, 60, 120)))
+				using (var r = f.Apply(src))
+					Assert.True(Colors(r) > 10, f.GetType().Name);
+		}
+
+		[Fact]
+		public void StainedGlassAndTetrisDrawOutlinedPieces()
+		{
+			foreach (Filter f in new Filter[] { new StainedGlass(), new Tetris() })
+				using (var src = Halves(100, 100))
+				using (var r = f.Apply(src))
+					Assert.True(Colors(r) > 2, f.GetType().Name);
+		}
+
+		[Fact]
+		public void ThresholdLinesHatchTheDarkPart()
+		{
+			using (var src = Halves(100, 60))
+			using (var r = new ThresholdLines().Apply(src))
+			{
+				int dark = 0;
+				for (int x = 0; x < 50; x++) dark += r.GetPixel(x, 30).GetBrightness() < 0.5 ? 1 : 0;
+				Assert.InRange(dark, 1, 49);
+				Assert.True(r.GetPixel(80, 30).GetBrightness() > 0.9);
+			}
+		}
+
+		[Fact]
+		public void WindBlowsBrightPixelsSideways()
+		{
+			using (var src = Filled(80, 40, Color.Black))
+			{
+				using (var g = Graphics.FromImage(src)) g.FillRectangle(Brushes.White, 50, 15, 6, 10);
+				// List1 2 is to the left.
+				using (var r = new Wind().Apply(src))
+					Assert.True(r.GetPixel(44, 20).GetBrightness() > 0.05 && r.GetPixel(62, 20).GetBrightness() < r.GetPixel(44, 20).GetBrightness());
+			}
+		}
+
+		[Fact]
+		public void YesWeCanPrintsAPosterWithItsWord()
+		{
+			using (var src = Ramp(120, 100))
+			using (var r = new YesWeCan().Apply(src))
+				Assert.True(r.Height > 100 && Colors(r) > 3);
+		}
+
+		[Fact]
+		public void RippleMovesPixels()
+		{
+			using (var src = Ramp(80, 80))
+			using (var r = new Ripple().Apply(src))
+			{
+				bool moved = false;
+				for (int x = 10; x < 70; x++) moved |= !Same(src.GetPixel(x, 60), r.GetPixel(x, 60), 3);
+				Assert.True(moved);
+			}
+		}
+
+		[Fact]
+		public void RetroSquaresDotsAndPencilReplaceThePicture()
+		{
+			foreach (Filter f in new Filter[] { new RetroPopSquares(), new RandomSizedDots(), new BlackPencil() })
+				using (var src = Ramp(80, 80))
+				using (var r = f.Apply(src))
+					Assert.False(Same(src.GetPixel(40, 40), r.GetPixel(40, 40), 3) && Same(src.GetPixel(10, 70), r.GetPixel(10, 70), 3), f.GetType().Name);
+		}
+
+		[Fact]
+		public void GunsPrintsInTwoTones()
+		{
+			using (var src = Ramp(80, 40))
+			using (var r = new Guns().Apply(src))
+				Assert.InRange(Colors(r), 2, 3);
+		}
 	}
 }
