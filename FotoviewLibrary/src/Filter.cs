@@ -13,7 +13,7 @@ namespace FotoviewLibrary
 	/// <summary>
 	/// Base of every filter: its identity, its parameters and the overridable steps.
 	/// </summary>
-	public class Filter : IFilter
+	public partial class Filter : IFilter
 	{
 		public EffectType effectType;
 		public FilterInfo info = new FilterInfo();
@@ -295,6 +295,16 @@ namespace FotoviewLibrary
 		public virtual void SetXML(bool save, XmlDocument xmlDoc, XmlElement xmlCustomData)
 		{
 			// The parameters are all a plain filter has; they are stored with the filter data.
+		}
+		//===========================================================================================
+		/// <summary>
+		/// Loads settings saved as XML: &lt;Filter name="..."&gt; with FilterData and CustomData.
+		/// </summary>
+		public void Open(string xml)
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml(xml);
+			XML.SetFilterData(false, doc, doc.DocumentElement, this);
 		}
 		//===========================================================================================
 		/// <summary>

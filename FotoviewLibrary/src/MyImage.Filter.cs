@@ -38,9 +38,9 @@ namespace FotoviewLibrary
 				dstImg.SetResolution(srcImg.HorizontalResolution, srcImg.VerticalResolution);
 			Rectangle part = Rectangle.Intersect(rect, new Rectangle(0, 0, srcImg.Width, srcImg.Height));
 			if (part.Width <= 0 || part.Height <= 0) return dstImg;
-			// Whole images are locked: libgdiplus places a locked part that does not start at 0,0 wrongly.
-			BitmapData srcData = srcImg.LockBits(new Rectangle(0, 0, srcImg.Width, srcImg.Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
-			BitmapData dstData = dstImg.LockBits(new Rectangle(0, 0, dstImg.Width, dstImg.Height), ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
+			// Whole-image locks: libgdiplus does not honour the origin of a partial lock.
+			BitmapData srcData = Utility.LockBits(srcImg, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+			BitmapData dstData = Utility.LockBits(dstImg, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
 			for (int y = 0; y < part.Height; y++)
 			{
 				uint* s = (uint*)((byte*)srcData.Scan0 + (part.Y + y) * srcData.Stride) + part.X;

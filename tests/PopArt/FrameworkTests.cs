@@ -147,6 +147,24 @@ namespace Tests.PopArt
 		}
 
 		[Fact]
+		public void SavedFilterXmlLoadsBack()
+		{
+			var f = new TwoLevels();
+			f.Open("<Filter name=\"TwoLevels\"><FilterData><Int><Int1 name=\"Size\">9</Int1></Int><Color><Color1 name=\"Size\">255,128,0</Color1></Color>"
+				+ "<BaseData><Opacity>40</Opacity><BrushIndex>1</BrushIndex><BrushInvert>True</BrushInvert></BaseData></FilterData><CustomData /></Filter>");
+			Assert.Equal(9, f.info.Int1);
+			Assert.Equal(Color.FromArgb(255, 128, 0), f.info.Color1);
+			Assert.Equal(new object[] { 40, 1, true }, new object[] { f.info.Opacity, f.brushIndex, f.brushInvert });
+			// Saved inside another filter's data and read into a fresh one.
+			var doc = new System.Xml.XmlDocument();
+			doc.AppendChild(doc.CreateElement("CustomData"));
+			XML.SetFilter(true, doc, doc.DocumentElement, "Inner", f);
+			var g = new TwoLevels();
+			XML.SetFilter(false, doc, doc.DocumentElement, "Inner", g);
+			Assert.Equal(new object[] { 9, f.info.Color1, 40, true }, new object[] { g.info.Int1, g.info.Color1, g.info.Opacity, g.brushInvert });
+		}
+
+		[Fact]
 		public void PresetNameAppliesThePreset()
 		{
 			var f = new TwoLevels();
@@ -161,8 +179,34 @@ namespace Tests.PopArt
 		public static Bitmap Filled(int w, int h, Color c)
 		{
 			var bm = new Bitmap(w, h, PixelFormat.Format32bppArgb);
+			// Pictures from files carry a resolution; new bitmaps under libgdiplus have none.
+			bm.SetResolution(96, 96);
 			using (var g = Graphics.FromImage(bm)) g.Clear(c);
 			return bm;
+		}
+		/// <summary>Left half black, right half white.</summary>
+		public static Bitmap Halves(int w, int h)
+		{
+			var bm = Filled(w, h, Color.White);
+			using (var g = Graphics.FromImage(bm)) g.FillRectangle(Brushes.Black, 0, 0, w / 2, h);
+			return bm;
+		}
+		/// <summary>Grey from black at the left to white at the right.</summary>
+		public static Bitmap Ramp(int w, int h)
+		{
+			var bm = Filled(w, h, Color.Black);
+			for (int x = 0; x < w; x++) for (int y = 0; y < h; y++) { int v = x * 255 / (w - 1); bm.SetPixel(x, y, Color.FromArgb(v, v, v)); }
+			return bm;
+		}
+		public static bool Same(Color a, Color b, int tolerance = 0)
+		{
+			return Math.Abs(a.R - b.R) <= tolerance && Math.Abs(a.G - b.G) <= tolerance && Math.Abs(a.B - b.B) <= tolerance && Math.Abs(a.A - b.A) <= tolerance;
+		}
+		public static int Colors(Bitmap bm)
+		{
+			var set = new System.Collections.Generic.HashSet<int>();
+			for (int x = 0; x < bm.Width; x++) for (int y = 0; y < bm.Height; y++) set.Add(bm.GetPixel(x, y).ToArgb());
+			return set.Count;
 		}
 	}
 }
