@@ -36,6 +36,7 @@ namespace PopArtLibrary
 				stop = restart = false;
 				dstImg = MyImage.Clone(srcImg);
 				BitmapData dstData = Utility.LockBits(dstImg, width, height, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
+				// The threshold turns the light part of the mask black: that is the area to fill.
 				Bitmap bw = mskImg == null ? null : threshold.Apply(mskImg);
 				BitmapData bwData = bw == null ? null : Utility.LockBits(bw, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
 				bool[,] mask = new bool[width, height];
@@ -44,7 +45,7 @@ namespace PopArtLibrary
 					for (int x = 0; x < width; x++)
 					{
 						if (bwData == null) mask[x, y] = *((byte*)dstData.Scan0 + y * dstData.Stride + 4 * x + 3) < 128;
-						else mask[x, y] = x < bw.Width && y < bw.Height && *((byte*)bwData.Scan0 + y * bwData.Stride + 4 * x) > 127;
+						else mask[x, y] = x < bw.Width && y < bw.Height && *((byte*)bwData.Scan0 + y * bwData.Stride + 4 * x) < 128;
 						if (!mask[x, y]) continue;
 						left = Math.Min(left, x); right = Math.Max(right, x);
 						top = Math.Min(top, y); bottom = Math.Max(bottom, y);

@@ -76,5 +76,36 @@ namespace Tests.PopArt
 				Assert.Equal(Color.Red.ToArgb(), Argb(dst, 250, 200));
 			}
 		}
+
+		[Fact]
+		public void ContentAwareFillContinuesThePictureIntoTheHole()
+		{
+			// Stripes 8 px high, red and blue; the hole is 12 px square in the middle.
+			Func<int, Color> row = y => (y / 8) % 2 == 0 ? Color.Red : Color.Blue;
+			using (var painted = Picture(64, 64, Color.White))
+			using (var holed = Picture(64, 64, Color.White))
+			using (var mask = Picture(64, 64, Color.Black))
+			{
+				for (int y = 0; y < 64; y++)
+					for (int x = 0; x < 64; x++)
+					{
+						bool hole = x >= 26 && x < 38 && y >= 26 && y < 38;
+						painted.SetPixel(x, y, hole ? Color.Lime : row(y));
+						holed.SetPixel(x, y, hole ? Color.Transparent : row(y));
+						if (hole) mask.SetPixel(x, y, Color.White);
+					}
+				// The hole (lime) as the white of a mask, then as transparent pixels.
+				var byMask = new ContentAwareFill { MaskImage = mask };
+				var byAlpha = new ContentAwareFill();
+				foreach (var (filter, src) in new[] { (byMask, painted), (byAlpha, holed) })
+					using (var dst = filter.Apply(src))
+					{
+						for (int y = 20; y < 44; y++)
+							for (int x = 20; x < 44; x++)
+								Assert.Equal(row(y).ToArgb(), Argb(dst, x, y));
+						Assert.Equal(new Point(32, 32), filter.GetCenter());
+					}
+			}
+		}
 	}
 }
