@@ -117,7 +117,25 @@ namespace Tests.PopArt
 			Assert.Equal(Color.Red.ToArgb(), result.GetPixel(50, 10).ToArgb());
 			Assert.Equal(Color.Black.ToArgb(), result.GetPixel(10, 40).ToArgb());
 		}
-			class Tiles : TessellationControl
+			[Fact]
+		public void RetroPenStampsItsShapesAlongTheStroke()
+		{
+			Bitmap org = Picture(), img = Picture();
+			var pen = new RetroPen { FillSize = Tip(12, 40, 8) };
+			pen.Apply(img, org);
+			Assert.Equal(Color.Black.ToArgb(), img.GetPixel(12, 40).ToArgb());	// no stroke started
+
+			pen.Start = true;
+			pen.Apply(img, org);
+			pen.FillSize = Tip(24, 40, 8);
+			pen.Apply(img, org);
+			foreach (int x in new[] { 12, 18, 24 })
+				Assert.NotEqual(Color.Black.ToArgb(), img.GetPixel(x, 40).ToArgb());
+			Assert.Equal(Color.Black.ToArgb(), img.GetPixel(12, 50).ToArgb());
+			Assert.Equal(Color.White.ToArgb(), img.GetPixel(60, 60).ToArgb());
+		}
+
+		class Tiles : TessellationControl
 		{
 			public Tiles() : base(new Container()) { }
 			public void Click(int x, int y, MouseButtons button)
