@@ -1,14 +1,14 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using PriberoLibrary;
+using FotoviewLibrary;
 
 namespace GraphingLibrary
 {
     public partial class FormMain : System.Windows.Forms.Form
     {
-        public static PriberoLibrary.StaticVariables staticVariables = new PriberoLibrary.StaticVariables(PriberoLibrary.ProgramType.PLOTTER, Application.StartupPath);
-        public static PriberoLibrary.StaticVariables staticPasVariables = null;
+        public static FotoviewLibrary.StaticVariables staticVariables = new FotoviewLibrary.StaticVariables(FotoviewLibrary.ProgramType.PLOTTER, Application.StartupPath);
+        public static FotoviewLibrary.StaticVariables staticPasVariables = null;
 
         /// <summary>
         /// Applies the interface language: sets the language field, the flag image, the menu ticks

@@ -148,7 +148,7 @@ namespace GraphingLibrary
 				hisIndex = 0;
 
 				btnUndo.Enabled = false;
-				btnRedo.Enabled = false;
+				menuRedo.Enabled = btnRedo.Enabled = false;
 				timerRefresh.Enabled = false;
 			}
 			catch {}
@@ -624,14 +624,12 @@ namespace GraphingLibrary
 				if (newImageForm == null)
 					newImageForm = new NewImageForm(staticVariables, new HelpDelegate(ShowHelp));                
 				newImageForm.Init();
-				// On cancel saveImg keeps its previous value. If an earlier image exists,
-				// SaveImage then copies or saves that older bitmap.
+				// The old bitmap is disposed first, so only one export bitmap is held and on cancel
+				// saveImg is null: SaveImage then does nothing.
+				Utility.DisposeImage(ref saveImg);
 				if (newImageForm.ShowDialog() != DialogResult.OK)
 					return;
 
-				Utility.DisposeImage(ref saveImg);
-				// The old bitmap is disposed before a new one replaces it, so only one export
-				// bitmap is held.
 				saveImg = new Bitmap(newImageForm.ImageWidth,newImageForm.ImageHeight,System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                 this.Refresh();
 				expPlotter.Apply(saveImg);
@@ -780,13 +778,19 @@ namespace GraphingLibrary
 			expPlotter.Select();
 		}
 
+		private bool writingText;
+
 		private void txtExpression_TextChanged(object sender, EventArgs e)
 		{
+			// WriteText rewrites the box, which raises this event again; those calls pass.
+			if (writingText) return;
+			writingText = true;
 			// The caret position is saved because WriteText may rewrite the text, which would move
 			// the caret to the start.
 			int i = txtExpression.SelectionStart;
 			WriteText(txtExpression.Text);
 			txtExpression.SelectionStart = i;
+			writingText = false;
 		}
 
 		#endregion
@@ -813,7 +817,7 @@ namespace GraphingLibrary
 
 				btnUndo.Enabled = (hisIndex > 0);
 				// The bound check runs first so history[1000] is never read.
-				btnRedo.Enabled = ((hisIndex < 999) && (history[hisIndex + 1] != null));
+				menuRedo.Enabled = btnRedo.Enabled = ((hisIndex < 999) && (history[hisIndex + 1] != null));
 			}
 			catch (Exception ex) {MyMsgBox.ErrorBox(this, ex, staticVariables);}
 		}
@@ -930,7 +934,7 @@ namespace GraphingLibrary
 				    history[hisIndex] = new History(listFunctions);
 
 			    btnUndo.Enabled = (hisIndex > 0);
-			    btnRedo.Enabled = ((hisIndex < 999) && (history[hisIndex + 1] != null));
+			    menuRedo.Enabled = btnRedo.Enabled = ((hisIndex < 999) && (history[hisIndex + 1] != null));
             }
             catch { }
 		}
