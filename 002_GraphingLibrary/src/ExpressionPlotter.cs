@@ -209,6 +209,13 @@ namespace GraphingLibrary
 				HistoryChanged(this, EventArgs.Empty);
 		}
 
+		// The range is told as soon as there is a window to show it in.
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			base.OnHandleCreated(e);
+			OnScaleChanged();
+		}
+
 		protected override void OnResize(EventArgs e)
 		{
 			base.OnResize(e);

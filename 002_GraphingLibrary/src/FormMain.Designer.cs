@@ -407,6 +407,7 @@ namespace GraphingLibrary
 
             // toolbar
             toolStripMain = new ToolStrip();
+            toolStripMain.LayoutStyle = ToolStripLayoutStyle.Flow;
             btnOpen = TBtn("Open", btnOpen_Click);
             btnSave = TBtn("Save", btnSave_Click);
             btnSaveImage = TBtn("Image", btnSaveImage_Click);
