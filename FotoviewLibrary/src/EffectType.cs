@@ -310,5 +310,12 @@ namespace FotoviewLibrary
 		GenerateCubicMandelbrot = 2100,
 		GenerateJulia = 2101,
 		GenerateNewton = 2102,
+		BendImage = 403,
+		Curls = 406,
+		Twist = 420,
+		Kaleidoscope60 = 455,
+		MazeGenerator = 464,
+		PhotosInTheSky = 526,
+		CornerPin = 673,
 	}
 }
