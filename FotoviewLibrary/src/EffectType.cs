@@ -343,5 +343,12 @@ namespace FotoviewLibrary
 		Pixelate = 411,
 		Canvas = 494,
 		Threshold = 561,
+		BendImage = 403,
+		Curls = 406,
+		Twist = 420,
+		Kaleidoscope60 = 455,
+		MazeGenerator = 464,
+		PhotosInTheSky = 526,
+		CornerPin = 673,
 	}
 }
