@@ -75,7 +75,6 @@ namespace PopArtLibrary
 	internal class MCShape : RegistryFilter { public MCShape() : base((EffectType)719) { } }
 	internal class Maze : RegistryFilter { public Maze() : base((EffectType)391) { } }
 	internal class MazeFromShape : RegistryFilter { public MazeFromShape() : base((EffectType)463) { } }
-	internal class MazeGenerator : RegistryFilter { public MazeGenerator() : base((EffectType)464) { } }
 	internal class Mean : RegistryFilter { public Mean() : base((EffectType)14) { } }
 	internal class Meander : RegistryFilter { public Meander(EffectType effectType) : base(effectType) { } }
 	internal class Median : RegistryFilter { public Median() : base((EffectType)320) { } }

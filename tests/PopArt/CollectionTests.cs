@@ -107,5 +107,56 @@ namespace Tests.PopArt
 					}
 			}
 		}
+
+		[Fact]
+		public void FramePartyDrawsThePictureUnscaledInsideItsFrame()
+		{
+			using (var src = Picture(300, 200, Color.Red))
+			{
+				using (var g = Graphics.FromImage(src)) g.FillRectangle(Brushes.Blue, 150, 0, 150, 200);
+				using (var dst = new FrameParty(EffectType.COLLAGE_MONGLES).Apply(src))
+				{
+					// A 50 px frame on each side; the party shapes stay near the edges.
+					Assert.Equal(new Size(400, 300), dst.Size);
+					Assert.Equal(Color.Red.ToArgb(), Argb(dst, 50 + 149, 150));
+					Assert.Equal(Color.Blue.ToArgb(), Argb(dst, 50 + 150, 150));
+				}
+			}
+		}
+
+		[Fact]
+		public void TechnoGradientDotsTurnsTheEffectAboutTheMiddle()
+		{
+			// Mean brightness of the 30 px corners: top left, top right, bottom right, bottom left.
+			Func<Bitmap, double[]> corners = bm => Array.ConvertAll(new[] { new Point(0, 0), new Point(90, 0), new Point(90, 90), new Point(0, 90) }, p =>
+			{
+				double sum = 0;
+				for (int y = p.Y; y < p.Y + 30; y++)
+					for (int x = p.X; x < p.X + 30; x++) { Color c = bm.GetPixel(x, y); sum += c.R + c.G + c.B; }
+				return sum / 2700;
+			});
+			var dots = new TechnoDots(EffectType.TechnoGradientDots);
+			using (var src = Picture(120, 120, Color.Gray))
+			{
+				double[][] turned = new double[3][];
+				for (int i = 0; i < 3; i++)
+				{
+					dots.info.Int4 = 90 * i;
+					using (var dst = dots.Apply(src))
+					{
+						Assert.Equal(src.Size, dst.Size);
+						turned[i] = corners(dst);
+					}
+				}
+				// The gradient's dark corner is top left unturned; a quarter turn brings it to the
+				// bottom left, a half turn to the bottom right.
+				Assert.True(turned[0][2] - turned[0][0] > 20);
+				for (int c = 0; c < 4; c++)
+				{
+					Assert.InRange(turned[1][(c + 3) % 4] - turned[0][c], -8, 8);
+					Assert.InRange(turned[2][(c + 2) % 4] - turned[0][c], -8, 8);
+				}
+			}
+		}
 	}
 }
