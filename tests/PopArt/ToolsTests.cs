@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -117,7 +118,157 @@ namespace Tests.PopArt
 			Assert.Equal(Color.Red.ToArgb(), result.GetPixel(50, 10).ToArgb());
 			Assert.Equal(Color.Black.ToArgb(), result.GetPixel(10, 40).ToArgb());
 		}
-			[Fact]
+			// The filter the effect brush paints in the tests: all blue.
+		class Blue : Filter
+		{
+			public override Bitmap Apply(Bitmap srcImg) { return Images.Filled(srcImg.Width, srcImg.Height, Color.Blue); }
+		}
+
+		static Bitmap Brush(Effectbrush brush, int x, int y, int d, int dx = 0, Bitmap org = null)
+		{
+			org = org ?? Picture();
+			Bitmap img = MyImage.Clone(org);
+			brush.Start = true;
+			for (int i = 0; i <= dx; i += 2)
+			{
+				brush.FillSize = Tip(x + i, y, d);
+				brush.Apply(img, org);
+			}
+			return img;
+		}
+
+		[Fact]
+		public void EffectBrushPaintsItsEffectThroughTheTipWithHardnessFallOff()
+		{
+			Bitmap hard = Brush(new Effectbrush(EffectType.EffectBrush) { Filter = new Blue() }, 48, 40, 20);
+			Assert.Equal(Color.Blue.ToArgb(), hard.GetPixel(48, 40).ToArgb());
+			Assert.Equal(Color.Blue.ToArgb(), hard.GetPixel(48 + 8, 40).ToArgb());
+			Assert.Equal(Color.White.ToArgb(), hard.GetPixel(48 + 12, 40).ToArgb());
+			Assert.Equal(Color.White.ToArgb(), hard.GetPixel(60, 60).ToArgb());
+			Assert.Equal(Color.Black.ToArgb(), hard.GetPixel(4, 4).ToArgb());
+
+			// Softer: the centre takes hardness^1.5/1000 of the effect (0.35 at 50), less toward the rim.
+			Bitmap soft = Brush(new Effectbrush(EffectType.EffectBrush) { Filter = new Blue(), Hardness = 50 }, 48, 40, 20);
+			Assert.InRange(soft.GetPixel(48, 40).R, 160, 170);
+			Assert.InRange(soft.GetPixel(48 + 7, 40).R, 171, 254);
+		}
+
+		[Fact]
+		public void PaintingBrushAndCloneStampPaintTheirImageAtTheTip()
+		{
+			var texture = Images.Filled(64, 64, Color.Lime);
+			Bitmap painted = Brush(new Effectbrush(EffectType.PaintingBrush) { Image = texture }, 48, 40, 20);
+			Assert.Equal(Color.Lime.ToArgb(), painted.GetPixel(48, 40).ToArgb());
+			Assert.Equal(Color.White.ToArgb(), painted.GetPixel(60, 60).ToArgb());
+
+			// The clone stamp paints what lies at the offset start1 - start2: here the red square.
+			var clone = new Effectbrush(EffectType.CloneStamp) { Image = Picture(), cloneStampStartpoint1 = new Point(50, 10), cloneStampStartpoint2 = new Point(48, 40) };
+			Bitmap cloned = Brush(clone, 48, 40, 8);
+			Assert.Equal(Color.Red.ToArgb(), cloned.GetPixel(48, 40).ToArgb());
+			Assert.Equal(Color.White.ToArgb(), cloned.GetPixel(48, 50).ToArgb());
+		}
+
+		// Vertical stripes 4 pixels wide, black and white.
+		static Bitmap Stripes()
+		{
+			var bm = Images.Filled(64, 64, Color.White);
+			using (var g = Graphics.FromImage(bm))
+				for (int x = 0; x < 64; x += 8) g.FillRectangle(Brushes.Black, x, 0, 4, 64);
+			return bm;
+		}
+
+		// The number of pixels that differ from the stripes inside the square of side d around
+		// x, y, and outside it.
+		static int[] Changed(Bitmap img, int x, int y, int d)
+		{
+			Bitmap org = Stripes();
+			var changed = new int[2];
+			for (int i = 0; i < 64; i++)
+				for (int j = 0; j < 64; j++)
+					if (img.GetPixel(i, j) != org.GetPixel(i, j))
+						changed[Math.Abs(i - x) <= d / 2 + 1 && Math.Abs(j - y) <= d / 2 + 1 ? 0 : 1]++;
+			return changed;
+		}
+
+		[Fact]
+		public void LiquifyBrushesMoveThePixelsAroundThePointOnly()
+		{
+			foreach (Filter liquify in new Filter[] { new LiquifyGrow(), new LiquifyRotate(), new LiquifyMove() })
+			{
+				var brush = new Effectbrush(EffectType.EffectBrush) { Hardness = 80, Filter = liquify };
+				bool move = liquify is LiquifyMove;
+				Bitmap img = Brush(brush, 30, 30, 20, move ? 8 : 0, Stripes());
+				int[] changed = Changed(img, move ? 34 : 30, 30, move ? 28 : 20);
+				Assert.True(changed[0] > 40, liquify.GetType().Name + " moved " + changed[0]);
+				Assert.Equal(0, changed[1]);
+			}
+		}
+
+		[Fact]
+		public void BulgeAndHealingBrushWorkInsideTheTip()
+		{
+			var bulge = new Effectbrush(EffectType.EffectBrush) { Filter = new Bulge() };
+			int[] changed = Changed(Brush(bulge, 30, 30, 20, 0, Stripes()), 30, 30, 20);
+			Assert.True(changed[0] > 40);
+			Assert.Equal(0, changed[1]);
+
+			Bitmap spot = Images.Filled(64, 64, Color.White);
+			using (var g = Graphics.FromImage(spot))
+			{
+				g.FillEllipse(Brushes.Black, 28, 28, 5, 5);
+				g.FillRectangle(Brushes.Black, 0, 0, 8, 64);
+			}
+			var heal = new Effectbrush(EffectType.EffectBrush) { Filter = new HealingBrush() };
+			Bitmap healed = Brush(heal, 30, 30, 20, 0, spot);
+			Assert.True(healed.GetPixel(30, 30).R > 40);	// the spot takes the colour around it
+			Assert.Equal(Color.Black.ToArgb(), healed.GetPixel(4, 30).ToArgb());
+		}
+
+		static T Find<T>(Control form, string name) where T : Control { return (T)form.Controls.Find(name, true)[0]; }
+
+		static Bitmap Snapshot(Control control)
+		{
+			var bm = new Bitmap(control.Width, control.Height);
+			control.DrawToBitmap(bm, new Rectangle(0, 0, bm.Width, bm.Height));
+			return bm;
+		}
+
+		[Fact]
+		public void MazeFromClipArtFormsControlsChangeTheFilterAndItsPreview()
+		{
+			var clipArt = new List<ClipArtItem>();
+			foreach (char c in "AB") clipArt.Add(new ClipArtItem(FontFamily.GenericSansSerif.Name, c, Color.Black));
+			using (var form = new MazeFromClipArtForm(new StaticVariables(default(ProgramType), ""), null, clipArt))
+			{
+				var maze = new MazeFromClipArt();
+				form.Image = Picture();
+				form.Filter = maze;
+				form.Show();
+				var slider = Find<MyTrackbar>(form, "trackBar1");
+				var preview = Find<Preview>(form, "preview");
+				Assert.Equal(maze.info.Int1, slider.Value);
+				Assert.Equal(Color.FromArgb(144, 53, 114).ToArgb(), Find<Button>(form, "button2").BackColor.ToArgb());
+				Bitmap before = Snapshot(preview);
+
+				slider.Value = 6;
+				Find<ComboBox>(form, "listClipArt").SelectedIndex = 1;
+				Find<CheckBox>(form, "checkBox2").Checked = false;
+				Find<Button>(form, "button1").BackColor = Color.Yellow;
+				Assert.Equal(6, maze.info.Int1);
+				Assert.Equal(1, maze.info.Int3);
+				Assert.False(maze.info.Bool2);
+				Assert.Equal(Color.Yellow.ToArgb(), maze.info.Color1.ToArgb());
+				Bitmap after = Snapshot(preview);
+				int differ = 0;
+				for (int x = 0; x < after.Width; x += 2)
+					for (int y = 0; y < after.Height; y += 2)
+						if (after.GetPixel(x, y) != before.GetPixel(x, y)) differ++;
+				Assert.True(differ > 100);
+				Assert.Same(maze, form.Filter);
+			}
+		}
+
+		[Fact]
 		public void RetroPenStampsItsShapesAlongTheStroke()
 		{
 			Bitmap org = Picture(), img = Picture();
