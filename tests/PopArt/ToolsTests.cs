@@ -299,28 +299,30 @@ namespace Tests.PopArt
 		[Fact]
 		public void TessellationControlPencilAndBucketPaintTilesThatReachTheFilter()
 		{
-			var tiles = new Tiles { Size = new Size(124, 124), effectType = EffectType.Squares, LeftColor = Color.Red, RightColor = Color.Blue };
-			int changes = 0;
-			tiles.ValuesChanged += (s, e) => changes++;
-			tiles.Click(20, 20, MouseButtons.Left);	// pencil: the cell under the mouse
-			tiles.Click(25, 25, MouseButtons.Left);	// same cell, same colour: no change
-			Assert.Equal(Color.Red.ToArgb(), tiles.colors[0, 0].ToArgb());
-			Assert.Equal(Color.White.ToArgb(), tiles.colors[1, 0].ToArgb());
-			tiles.tool = 1;
-			tiles.Click(80, 80, MouseButtons.Right);	// bucket: every white cell
-			Assert.Equal(Color.Blue.ToArgb(), tiles.colors[3, 0].ToArgb());
-			Assert.Equal(Color.Red.ToArgb(), tiles.colors[0, 0].ToArgb());
-			Assert.Equal(2, changes);
+			using (var tiles = new Tiles { Size = new Size(124, 124), effectType = EffectType.Squares, LeftColor = Color.Red, RightColor = Color.Blue })
+			{
+				int changes = 0;
+				tiles.ValuesChanged += (s, e) => changes++;
+				tiles.Click(20, 20, MouseButtons.Left);	// pencil: the cell under the mouse
+				tiles.Click(25, 25, MouseButtons.Left);	// same cell, same colour: no change
+				Assert.Equal(Color.Red.ToArgb(), tiles.colors[0, 0].ToArgb());
+				Assert.Equal(Color.White.ToArgb(), tiles.colors[1, 0].ToArgb());
+				tiles.tool = 1;
+				tiles.Click(80, 80, MouseButtons.Right);	// bucket: every white cell
+				Assert.Equal(Color.Blue.ToArgb(), tiles.colors[3, 0].ToArgb());
+				Assert.Equal(Color.Red.ToArgb(), tiles.colors[0, 0].ToArgb());
+				Assert.Equal(2, changes);
 
-			var tessellation = new Tessellation(EffectType.Tessellation_Squares);
-			tessellation.info.Int1 = 1;
-			tessellation.info.List1 = tiles.TileSize;
-			for (int x = 0; x < TessellationControl.MAX_SIZE; x++)
-				for (int y = 0; y < TessellationControl.MAX_SIZE; y++)
-					tessellation.info.SetColor1(tiles.colors[x, y], x, y);
-			Bitmap result = tessellation.Apply(Picture());
-			Assert.Equal(Color.Red.ToArgb(), result.GetPixel(4, 4).ToArgb());
-			Assert.Equal(Color.Blue.ToArgb(), result.GetPixel(60, 4).ToArgb());
+				var tessellation = new Tessellation(EffectType.Tessellation_Squares);
+				tessellation.info.Int1 = 1;
+				tessellation.info.List1 = tiles.TileSize;
+				for (int x = 0; x < TessellationControl.MAX_SIZE; x++)
+					for (int y = 0; y < TessellationControl.MAX_SIZE; y++)
+						tessellation.info.SetColor1(tiles.colors[x, y], x, y);
+				Bitmap result = tessellation.Apply(Picture());
+				Assert.Equal(Color.Red.ToArgb(), result.GetPixel(4, 4).ToArgb());
+				Assert.Equal(Color.Blue.ToArgb(), result.GetPixel(60, 4).ToArgb());
+			}
 		}
 	}
 }
