@@ -21,6 +21,38 @@ namespace Tests.PopArt
 		static int Argb(Bitmap bm, int x, int y) { return bm.GetPixel(x, y).ToArgb(); }
 
 		[Fact]
+		public void FilterCollectionKeepsOneFilterPerCode()
+		{
+			var filters = new FilterCollection();
+			int count = 0;
+			for (int code = 0; code < 1000; code++)
+			{
+				IFilter filter = filters.GetFilter((EffectType)code);
+				if (filter == null) continue;
+				count++;
+				// Case 554 builds its Dithering with code 558, as the first commit has it.
+				Assert.Equal(code == 554 ? 558 : code, (int)filter.GetEffectType());
+				Assert.Same(filter, filters.GetFilter((EffectType)code));
+			}
+			Assert.Equal(327, count);
+			// An unknown code has no filter and stores none.
+			filters.SetFilter((EffectType)20, new Squares());
+			Assert.Null(filters.GetFilter((EffectType)20));
+			// Setting replaces the filter; null clears it, so the next get builds a new one.
+			var squares = new Squares();
+			filters.SetFilter(EffectType.Squares, squares);
+			Assert.Same(squares, filters.GetFilter(EffectType.Squares));
+			filters.SetFilter(EffectType.Squares, null);
+			IFilter fresh = filters.GetFilter(EffectType.Squares);
+			Assert.IsType<Squares>(fresh);
+			Assert.NotSame(squares, fresh);
+			// A filter of another class is refused and the code's slot is emptied.
+			filters.SetFilter(EffectType.Squares, new Tessellation(EffectType.Tessellation_Squares));
+			Assert.IsType<Squares>(filters.GetFilter(EffectType.Squares));
+			Assert.NotSame(fresh, filters.GetFilter(EffectType.Squares));
+		}
+
+		[Fact]
 		public void TessellationVariantsFollowTheirCodes()
 		{
 			var squares = new Tessellation(EffectType.Tessellation_Squares);
