@@ -10,18 +10,20 @@ namespace PopArtLibrary
 {
 	//===========================================================================================
 	/// <summary>
-	/// Base of the stand-ins: the code given is the filter's effectType, Apply (Filter's)
-	/// returns a copy of the source.
+	/// Base of the stand-ins: Init makes the code given the filter's effectType; Apply
+	/// (Filter's) returns a copy of the source.
 	/// </summary>
 	internal abstract class RegistryFilter : Filter
 	{
-		protected RegistryFilter(EffectType effectType)
+		private readonly EffectType code;
+		protected RegistryFilter(EffectType code)
 		{
-			this.effectType = effectType;
+			this.code = code;
 			Init();
 		}
 		public override void Init()
 		{
+			effectType = code;
 			info.Initialize(effectType, false, false, false);
 		}
 		public override IFilter Clone()
