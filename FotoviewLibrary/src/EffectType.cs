@@ -2,11 +2,8 @@
 // Identity of every effect, command and caption the programs name. FilterCollection switches on
 // the number, so a member set by a filter's Init takes the number of the case that builds it.
 //===========================================================================================
-using System;
-
 namespace FotoviewLibrary
 {
-	[Flags]
 	public enum EffectType
 	{
 		UNSHARP_MASK = 18,
