@@ -22,8 +22,8 @@ namespace FotoviewLibrary
 		protected int[,] brushFactors;
 		protected bool start;
 		/// <summary>
-		/// The weight of each tip pixel, worked out by the first dab and kept until the tip,
-		/// the hardness or the size changes.
+		/// The weight of each tip pixel, worked out by the first dab and kept until the
+		/// hardness or the size changes.
 		/// </summary>
 		protected double[,] factors;
 		/// <summary>
@@ -63,11 +63,6 @@ namespace FotoviewLibrary
 		public BrushTipType BrushTip
 		{
 			get { return brushTip; }
-			set
-			{
-				factors = null;
-				brushTip = value;
-			}
 		}
 		//===========================================================================================
 		/// <summary>
@@ -89,13 +84,11 @@ namespace FotoviewLibrary
 		public int Tolerance
 		{
 			get { return tolerance; }
-			set { tolerance = value; }
 		}
 		//===========================================================================================
 		public Color StartColor
 		{
 			get { return color; }
-			set { color = value; }
 		}
 		//===========================================================================================
 		public Rectangle FillSize
