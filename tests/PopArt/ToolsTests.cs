@@ -12,8 +12,8 @@ namespace Tests.PopArt
 {
 	public class ToolsTests
 	{
-		// A 64 x 64 picture: the left half black, the right half white, a red square at the top
-		// right and a dark spot in the middle of the right half.
+		// A 64 x 64 picture: the left half black, the right half white with a red square at the
+		// top right.
 		static Bitmap Picture()
 		{
 			var bm = new Bitmap(64, 64, PixelFormat.Format32bppArgb);
