@@ -18,6 +18,7 @@ namespace PopArtHost
 	static partial class Program
 	{
 		//===========================================================================================
+		[STAThread]
 		static int Main(string[] args)
 		{
 			int result = -1;
