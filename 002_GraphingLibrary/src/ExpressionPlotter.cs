@@ -100,6 +100,8 @@ namespace GraphingLibrary
 		/// </summary>
 		public void Zoom(int newValue, int prevValue)
 		{
+			if (newValue == prevValue)
+				return;
 			double f = Math.Pow(ZOOM, prevValue - newValue);
 			ScaleRange(f, f);
 		}

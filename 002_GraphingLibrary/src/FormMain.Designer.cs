@@ -490,6 +490,7 @@ namespace GraphingLibrary
 
             panel1 = new Panel();
             panel1.Bounds = new Rectangle(4, 32, 260, 130);
+            panel1.Font = new Font("Arial", 8);
             btnDec7 = Btn(panel1, "7", 0, 0, 31, btnDec7_Click);
             btnDec8 = Btn(panel1, "8", 32, 0, 31, btnDec8_Click);
             btnDec9 = Btn(panel1, "9", 64, 0, 31, btnDec9_Click);
@@ -593,8 +594,8 @@ namespace GraphingLibrary
             btnDownRight = Btn(panel3, "↘", 56, 56, 26, btnDownRight_Click);
             trackZoom = new FotoviewLibrary.MyTrackbar();
             trackZoom.Bounds = new Rectangle(90, 0, 166, 40);
-            trackZoom.Minimum = 1;
-            trackZoom.Maximum = 200;
+            trackZoom.Minimum = 70;
+            trackZoom.Maximum = 130;
             trackZoom.Value = 100;
             trackZoom.ValueChanged += trackZoom_ValueChanged;
             panel3.Controls.Add(trackZoom);

@@ -258,7 +258,7 @@ namespace GraphingLibrary
 		private void btnReset_Click(object sender, EventArgs e)
 		{
 			expPlotter.Reset();
-			prevZoom = trackZoom.Value = 100;
+			trackZoom.Value = prevZoom = 100;
 		}
 
 		private void menuViewGrid_Click(object sender, EventArgs e)
