@@ -786,10 +786,11 @@ namespace GraphingLibrary
 			if (writingText) return;
 			writingText = true;
 			// The caret position is saved because WriteText may rewrite the text, which would move
-			// the caret to the start.
+			// the caret to the start. WriteText leaves one character selected, so the caret is put
+			// back with no selection (typing would replace that character).
 			int i = txtExpression.SelectionStart;
 			WriteText(txtExpression.Text);
-			txtExpression.SelectionStart = i;
+			txtExpression.Select(i, 0);
 			writingText = false;
 		}
 

@@ -134,6 +134,8 @@ namespace Tests.Graphing
 			box.SelectionStart = 1;
 			Call("txtExpression_KeyPress", box, new KeyPressEventArgs('x'));
 			Assert.Equal("2*x", Box);
+			// Rewriting the box for its colours leaves the caret with no selection to type over.
+			Assert.Equal(0, box.SelectionLength);
 			Call("txtExpression_KeyPress", box, new KeyPressEventArgs('\r'));
 			Assert.Equal("2*x", List.Items[List.Items.Count - 1]);
 		}
