@@ -11,6 +11,10 @@ using FotoviewLibrary;
 using GraphingLibrary;
 using Xunit;
 
+// Windows Forms and libgdiplus under Mono are not safe to use from two threads at once, and the
+// test classes of the parts open forms: the classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests.Graphing
 {
 	// The jobs of the function plotter, through FormMain as the program joins it. One class, so the
