@@ -142,6 +142,7 @@ namespace Tests.PopArt
 				for (int x = 0; x < 40; x++) for (int y = 0; y < 40; y++) Assert.Equal(r.GetPixel(0, y), r.GetPixel(x, y));
 			}
 			clouds.info.Int2 = 50;
+			clouds.rand = new Random(1);
 			using (var src = Filled(40, 40, Color.Black))
 			using (var r = clouds.Apply(src))
 			{
