@@ -17,19 +17,11 @@ namespace FotoviewLibrary
 	{
 		//===========================================================================================
 		/// <summary>
-		/// A 32-bit copy of the image with its resolution.
+		/// A transparent 32-bit image of srcImg's size and resolution (a copy is MyImage.Clone).
 		/// </summary>
 		public static Bitmap NewImage(Bitmap srcImg)
 		{
-			Bitmap dstImg = NewImage(srcImg, srcImg.Width, srcImg.Height);
-			using (Graphics g = Graphics.FromImage(dstImg))
-			{
-				g.CompositingMode = CompositingMode.SourceCopy;
-				g.InterpolationMode = InterpolationMode.NearestNeighbor;
-				g.PixelOffsetMode = PixelOffsetMode.Half;
-				g.DrawImage(srcImg, new Rectangle(0, 0, srcImg.Width, srcImg.Height), 0, 0, srcImg.Width, srcImg.Height, GraphicsUnit.Pixel);
-			}
-			return dstImg;
+			return NewImage(srcImg, srcImg.Width, srcImg.Height);
 		}
 		//===========================================================================================
 		/// <summary>

@@ -17,7 +17,7 @@ namespace FotoviewLibrary
 		/// </summary>
 		internal static unsafe Bitmap MapChannels(Bitmap srcImg, byte[] red, byte[] green, byte[] blue)
 		{
-			Bitmap dstImg = MyImage.NewImage(srcImg);
+			Bitmap dstImg = MyImage.Clone(srcImg);
 			int width = dstImg.Width, height = dstImg.Height;
 			BitmapData dstData = LockBits(dstImg, width, height);
 			for (int y = 0; y < height; y++)

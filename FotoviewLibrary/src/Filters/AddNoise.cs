@@ -41,7 +41,7 @@ namespace FotoviewLibrary
 		{
 			int amount = info.Int1;
 			bool monochrome = info.Bool1;
-			Bitmap dstImg = MyImage.NewImage(srcImg);
+			Bitmap dstImg = MyImage.Clone(srcImg);
 			int width = dstImg.Width, height = dstImg.Height;
 			BitmapData dstData = Utility.LockBits(dstImg, width, height);
 			for (int y = 0; y < height; y++)

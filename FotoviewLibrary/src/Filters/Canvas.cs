@@ -39,7 +39,7 @@ namespace FotoviewLibrary
 			int size = Math.Max(2, info.Int1);
 			Color shade = info.Color1, light = info.Color2;
 			int dr = light.R - shade.R, dg = light.G - shade.G, db = light.B - shade.B;
-			Bitmap dstImg = MyImage.NewImage(srcImg);
+			Bitmap dstImg = MyImage.Clone(srcImg);
 			int width = dstImg.Width, height = dstImg.Height;
 			// Fibre noise: each row of a horizontal thread and each column of a vertical one is a
 			// little darker or lighter.

@@ -43,7 +43,7 @@ namespace FotoviewLibrary
 		public override unsafe Bitmap Apply(Bitmap srcImg)
 		{
 			int w = srcImg.Width, h = srcImg.Height;
-			Bitmap dstImg = MyImage.NewImage(srcImg);
+			Bitmap dstImg = MyImage.Clone(srcImg);
 			BitmapData data = Utility.LockBits(dstImg, w, h);
 			byte* p0 = (byte*)data.Scan0;
 			int radius = info.Int1, threshold = info.Int2, step = Math.Max(1, radius / 8);

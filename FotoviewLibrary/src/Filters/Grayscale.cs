@@ -36,7 +36,7 @@ namespace FotoviewLibrary
 		//===========================================================================================
 		public override unsafe Bitmap Apply(Bitmap srcImg)
 		{
-			Bitmap dstImg = MyImage.NewImage(srcImg);
+			Bitmap dstImg = MyImage.Clone(srcImg);
 			int width = dstImg.Width, height = dstImg.Height;
 			BitmapData dstData = Utility.LockBits(dstImg, width, height);
 			for (int y = 0; y < height; y++)

@@ -41,7 +41,7 @@ namespace FotoviewLibrary
 		{
 			int w = srcImg.Width, h = srcImg.Height, space = info.Int1, period = space + 1;
 			uint color = (uint)info.Color1.ToArgb();
-			Bitmap dstImg = MyImage.NewImage(srcImg);
+			Bitmap dstImg = MyImage.Clone(srcImg);
 			BitmapData dstData = Utility.LockBits(dstImg, w, h);
 			for (int y = 0; y < h; y++)
 			{

@@ -37,7 +37,7 @@ namespace FotoviewLibrary
 		{
 			int hue = info.Int1;
 			double saturation = 1 + info.Int2 / 100.0, light = info.Int3 / 100.0;
-			Bitmap dstImg = MyImage.NewImage(srcImg);
+			Bitmap dstImg = MyImage.Clone(srcImg);
 			int width = dstImg.Width, height = dstImg.Height;
 			BitmapData dstData = Utility.LockBits(dstImg, width, height);
 			RGB rgb = new RGB(0, 0, 0);

@@ -33,7 +33,7 @@ namespace FotoviewLibrary
 		public override unsafe Bitmap Apply(Bitmap srcImg)
 		{
 			int hue = info.Int1;
-			Bitmap dstImg = MyImage.NewImage(srcImg);
+			Bitmap dstImg = MyImage.Clone(srcImg);
 			int width = dstImg.Width, height = dstImg.Height;
 			BitmapData dstData = Utility.LockBits(dstImg, width, height);
 			RGB rgb = new RGB(0, 0, 0);

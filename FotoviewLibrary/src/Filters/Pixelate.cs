@@ -36,7 +36,7 @@ namespace FotoviewLibrary
 		{
 			int size = Math.Max(1, info.Int1);
 			bool mean = info.Bool1;
-			Bitmap dstImg = MyImage.NewImage(srcImg);
+			Bitmap dstImg = MyImage.Clone(srcImg);
 			int width = dstImg.Width, height = dstImg.Height;
 			BitmapData dstData = Utility.LockBits(dstImg, width, height);
 			byte* scan0 = (byte*)dstData.Scan0;

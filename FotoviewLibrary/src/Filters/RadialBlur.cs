@@ -41,7 +41,7 @@ namespace FotoviewLibrary
 		{
 			int w = srcImg.Width, h = srcImg.Height;
 			double spread = info.Int1 / 400.0;
-			Bitmap dstImg = MyImage.NewImage(srcImg);
+			Bitmap dstImg = MyImage.Clone(srcImg);
 			// Each pass averages every pixel with the points half the remaining spread in and out
 			// along its ray, so p passes give the mean of 2^p points spread evenly; there are as many
 			// as the longest smear has pixels.

@@ -70,7 +70,7 @@ namespace FotoviewLibrary
 				double[] mean = MyGraphics.Mean(srcImg);
 				level = (int)(level * GrayscaleBT709.GetGrayscaleBT709((byte)mean[0], (byte)mean[1], (byte)mean[2]) / 128.0 + 0.5);
 			}
-			Bitmap dstImg = MyImage.NewImage(srcImg);
+			Bitmap dstImg = MyImage.Clone(srcImg);
 			int width = dstImg.Width, height = dstImg.Height;
 			BitmapData dstData = Utility.LockBits(dstImg, width, height);
 			bool transparent = info.Bool1, keepAlpha = info.Bool2, reverse = info.Bool3;

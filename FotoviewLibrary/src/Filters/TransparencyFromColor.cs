@@ -47,7 +47,7 @@ namespace FotoviewLibrary
 			}
 			int tolerance = info.Int1;
 			bool smooth = info.Bool1;
-			Bitmap dstImg = MyImage.NewImage(srcImg);
+			Bitmap dstImg = MyImage.Clone(srcImg);
 			int width = dstImg.Width, height = dstImg.Height;
 			BitmapData dstData = Utility.LockBits(dstImg, width, height);
 			for (int y = 0; y < height; y++)
