@@ -178,8 +178,9 @@ namespace Tests.PopArt
 		{
 			using (var src = Ramp(120, 90))
 			{
+				// At half size, a hexagon of mirrored wedges on the back colour.
 				using (var r = new KaleidoscopeDouble().Apply(src))
-					Assert.Equal(new Size(60, 45), r.Size);
+					Assert.True(r.Size == new Size(60, 45) && Same(Color.White, r.GetPixel(0, 0)) && r.GetPixel(30, 22).R < 200);
 				// Two cells across: copies every 1.5 cells across and every cell down.
 				using (var r = new KaleidoscopePattern().Apply(src))
 				{
