@@ -109,7 +109,7 @@ namespace PopArtLibrary
 
 			// With Bool1 set, or with no filter, the background is a plain copy of the source
 			// instead of the filtered image.
-			Bitmap img = info.Bool1 || filter == null ? MyImage.NewImage(srcImg) : filter.Apply(srcImg);
+			Bitmap img = info.Bool1 || filter == null ? MyImage.Clone(srcImg) : filter.Apply(srcImg);
 
 			// The filter may change the size, so it is resized back because fill, the mask and the
 			// shadow are all drawn at the source size.
