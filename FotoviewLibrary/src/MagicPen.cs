@@ -65,7 +65,7 @@ namespace FotoviewLibrary
 		//===========================================================================================
 		public override Bitmap Apply(Bitmap srcImg)
 		{
-			Bitmap dstImg = MyImage.NewImage(srcImg);
+			Bitmap dstImg = MyImage.Clone(srcImg);
 			if (!preview) return dstImg;
 
 			// A wave from the left to the right edge through the middle.
