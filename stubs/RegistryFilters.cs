@@ -46,13 +46,10 @@ namespace PopArtLibrary
 	internal class Crop : RegistryFilter { public Crop() : base((EffectType)166) { } }
 	internal class Cube : RegistryFilter { public Cube() : base((EffectType)338) { } }
 	internal class CurledPage : RegistryFilter { public CurledPage() : base((EffectType)405) { } }
-	internal class Despeckle : RegistryFilter { public Despeckle() : base((EffectType)318) { } }
 	internal class DistortFlag : RegistryFilter { public DistortFlag() : base((EffectType)407) { } }
-	internal class Dithering : RegistryFilter { public Dithering(EffectType effectType) : base(effectType) { } }
 	internal class DollarBillsInACircle : RegistryFilter { public DollarBillsInACircle() : base((EffectType)518) { } }
 	internal class Dots : RegistryFilter { public Dots() : base((EffectType)221) { } }
 	internal class Elvis : RegistryFilter { public Elvis(EffectType effectType) : base(effectType) { } }
-	internal class Emboss : RegistryFilter { public Emboss() : base((EffectType)543) { } }
 	internal class Extrude : RegistryFilter { public Extrude() : base((EffectType)531) { } }
 	internal class Fifties : RegistryFilter { public Fifties() : base((EffectType)388) { } }
 	internal class Flags : RegistryFilter { public Flags(EffectType effectType) : base(effectType) { } }
@@ -61,14 +58,12 @@ namespace PopArtLibrary
 	internal class GIFQuality : RegistryFilter { public GIFQuality() : base((EffectType)104) { } }
 	internal class Galatea : RegistryFilter { public Galatea() : base((EffectType)477) { } }
 	internal class Glass : RegistryFilter { public Glass() : base((EffectType)409) { } }
-	internal class GlowingEdges : RegistryFilter { public GlowingEdges() : base((EffectType)423) { } }
 	internal class GrammyArt : RegistryFilter { public GrammyArt() : base((EffectType)563) { } }
 	internal class HSLFiltering : RegistryFilter { public HSLFiltering() : base((EffectType)10) { } }
 	internal class HSLLinear : RegistryFilter { public HSLLinear() : base((EffectType)11) { } }
 	internal class HexagonMaze : RegistryFilter { public HexagonMaze() : base((EffectType)461) { } }
 	internal class Honeycomb : RegistryFilter { public Honeycomb() : base((EffectType)389) { } }
 	internal class ImageFill : RegistryFilter { public ImageFill() : base((EffectType)169) { } }
-	internal class InvertLuminance : RegistryFilter { public InvertLuminance() : base((EffectType)378) { } }
 	internal class JPGQuality : RegistryFilter { public JPGQuality() : base((EffectType)105) { } }
 	internal class Kaleidoscope45 : RegistryFilter { public Kaleidoscope45() : base((EffectType)454) { } }
 	internal class Levels : RegistryFilter { public Levels() : base((EffectType)13) { } }
@@ -77,9 +72,7 @@ namespace PopArtLibrary
 	internal class MCShape : RegistryFilter { public MCShape() : base((EffectType)719) { } }
 	internal class Maze : RegistryFilter { public Maze() : base((EffectType)391) { } }
 	internal class MazeFromShape : RegistryFilter { public MazeFromShape() : base((EffectType)463) { } }
-	internal class Mean : RegistryFilter { public Mean() : base((EffectType)14) { } }
 	internal class Meander : RegistryFilter { public Meander(EffectType effectType) : base(effectType) { } }
-	internal class Median : RegistryFilter { public Median() : base((EffectType)320) { } }
 	internal class MeshWarp : RegistryFilter { public MeshWarp() : base((EffectType)675) { } }
 	internal class Mondriaan : RegistryFilter { public Mondriaan() : base((EffectType)473) { } }
 	internal class Movie : RegistryFilter { public Movie() : base((EffectType)522) { } }

@@ -347,5 +347,12 @@ namespace FotoviewLibrary
 		MazeGenerator = 464,
 		PhotosInTheSky = 526,
 		CornerPin = 673,
+		Mean = 14,
+		Despeckle = 318,
+		Median = 320,
+		InvertLuminance = 378,
+		GlowingEdges = 423,
+		Emboss = 543,
+		Dithering = 556,
 	}
 }

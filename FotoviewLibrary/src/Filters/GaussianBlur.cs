@@ -85,7 +85,7 @@ namespace FotoviewLibrary
 		}
 		//===========================================================================================
 		// One box blur of radius k along the rows of src into dst; the ends repeat outward.
-		static unsafe void BoxRows(byte* src, byte* dst, int w, int h, int k)
+		internal static unsafe void BoxRows(byte* src, byte* dst, int w, int h, int k)
 		{
 			int size = 2 * k + 1, last = (w - 1) * 4;
 			for (int y = 0; y < h; y++)
@@ -105,7 +105,7 @@ namespace FotoviewLibrary
 		}
 		//===========================================================================================
 		// The same along the columns, a whole row of column sums at a time.
-		static unsafe void BoxColumns(byte* src, byte* dst, int w, int h, int k)
+		internal static unsafe void BoxColumns(byte* src, byte* dst, int w, int h, int k)
 		{
 			int size = 2 * k + 1, n = w * 4;
 			int[] sums = new int[n];

@@ -10,8 +10,8 @@ namespace FotoviewLibrary
 	/// </summary>
 	public class Sobel : Filter
 	{
-		static readonly float[] kernelX = { -0.25f, 0, 0.25f, -0.5f, 0, 0.5f, -0.25f, 0, 0.25f };
-		static readonly float[] kernelY = { -0.25f, -0.5f, -0.25f, 0, 0, 0, 0.25f, 0.5f, 0.25f };
+		internal static readonly float[] kernelX = { -0.25f, 0, 0.25f, -0.5f, 0, 0.5f, -0.25f, 0, 0.25f };
+		internal static readonly float[] kernelY = { -0.25f, -0.5f, -0.25f, 0, 0, 0, 0.25f, 0.5f, 0.25f };
 
 		//===========================================================================================
 		public Sobel()
