@@ -41,7 +41,6 @@ namespace PopArtLibrary
 	internal class Checkerboard : RegistryFilter { public Checkerboard() : base((EffectType)385) { } }
 	internal class ClearImage : RegistryFilter { public ClearImage(EffectType effectType) : base(effectType) { } }
 	internal class CocaCola2 : RegistryFilter { public CocaCola2() : base((EffectType)220) { } }
-	internal class ConicalGradient : RegistryFilter { public ConicalGradient() : base((EffectType)680) { } }
 	internal class Correlation : RegistryFilter { public Correlation(EffectType effectType) : base(effectType) { } }
 	internal class Crop : RegistryFilter { public Crop() : base((EffectType)166) { } }
 	internal class Cube : RegistryFilter { public Cube() : base((EffectType)338) { } }
@@ -58,7 +57,6 @@ namespace PopArtLibrary
 	internal class Flags : RegistryFilter { public Flags(EffectType effectType) : base(effectType) { } }
 	internal class FrameBrush : RegistryFilter { public FrameBrush(EffectType effectType) : base(effectType) { } }
 	internal class FrostedGlass : RegistryFilter { public FrostedGlass() : base((EffectType)532) { } }
-	internal class GIFQuality : RegistryFilter { public GIFQuality() : base((EffectType)104) { } }
 	internal class Galatea : RegistryFilter { public Galatea() : base((EffectType)477) { } }
 	internal class Glass : RegistryFilter { public Glass() : base((EffectType)409) { } }
 	internal class GlowingEdges : RegistryFilter { public GlowingEdges() : base((EffectType)423) { } }
@@ -69,8 +67,6 @@ namespace PopArtLibrary
 	internal class Honeycomb : RegistryFilter { public Honeycomb() : base((EffectType)389) { } }
 	internal class ImageFill : RegistryFilter { public ImageFill() : base((EffectType)169) { } }
 	internal class InvertLuminance : RegistryFilter { public InvertLuminance() : base((EffectType)378) { } }
-	internal class JPGQuality : RegistryFilter { public JPGQuality() : base((EffectType)105) { } }
-	internal class Kaleidoscope45 : RegistryFilter { public Kaleidoscope45() : base((EffectType)454) { } }
 	internal class Levels : RegistryFilter { public Levels() : base((EffectType)13) { } }
 	internal class Lichtenstein : RegistryFilter { public Lichtenstein() : base((EffectType)232) { } }
 	internal class MCEscher : RegistryFilter { public MCEscher() : base((EffectType)539) { } }
@@ -87,7 +83,6 @@ namespace PopArtLibrary
 	internal class NeonGlow2 : RegistryFilter { public NeonGlow2() : base((EffectType)228) { } }
 	internal class Outline : RegistryFilter { public Outline() : base((EffectType)425) { } }
 	internal class PictureFrame : RegistryFilter { public PictureFrame() : base((EffectType)442) { } }
-	internal class PolarInversion : RegistryFilter { public PolarInversion() : base((EffectType)413) { } }
 	internal class Puzzle : RegistryFilter { public Puzzle() : base((EffectType)450) { } }
 	internal class RandomImage : RegistryFilter { public RandomImage(EffectType effectType) : base(effectType) { } }
 	internal class RandomKaleidoscope : RegistryFilter { public RandomKaleidoscope() : base((EffectType)458) { } }
@@ -101,7 +96,6 @@ namespace PopArtLibrary
 	internal class Shatter : RegistryFilter { public Shatter() : base((EffectType)534) { } }
 	internal class SkyWriting : RegistryFilter { public SkyWriting() : base((EffectType)564) { } }
 	internal class SlidingPuzzle : RegistryFilter { public SlidingPuzzle() : base((EffectType)451) { } }
-	internal class SpinBlur : RegistryFilter { public SpinBlur() : base((EffectType)363) { } }
 	internal class StarLens : RegistryFilter { public StarLens() : base((EffectType)536) { } }
 	internal class TankBattalion : RegistryFilter { public TankBattalion() : base((EffectType)466) { } }
 	internal class TechnoSquares : RegistryFilter { public TechnoSquares(EffectType effectType) : base(effectType) { } }
@@ -120,5 +114,4 @@ namespace PopArtLibrary
 	internal class Whisky5 : RegistryFilter { public Whisky5() : base((EffectType)765) { } }
 	internal class Whisky6 : RegistryFilter { public Whisky6() : base((EffectType)763) { } }
 	internal class WovenPhoto : RegistryFilter { public WovenPhoto() : base((EffectType)552) { } }
-	internal class ZoomBlur : RegistryFilter { public ZoomBlur() : base((EffectType)364) { } }
 }

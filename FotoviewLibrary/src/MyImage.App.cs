@@ -135,7 +135,7 @@ namespace FotoviewLibrary
 		/// no transparency, so a graphic control extension naming that entry is put in front of
 		/// the image.
 		/// </summary>
-		static void SaveGIF(Bitmap image, Stream stream, int threshold, int dithering)
+		internal static void SaveGIF(Bitmap image, Stream stream, int threshold, int dithering)
 		{
 			byte[] gif;
 			using (MemoryStream memory = new MemoryStream())
