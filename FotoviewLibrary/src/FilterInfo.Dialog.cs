@@ -37,6 +37,7 @@ namespace FotoviewLibrary
 			IntParameter p = intPar[index - 1];
 			trackBar.Visible = p != null;
 			if (p == null) return;
+			trackBar.Text = p.Name(language);
 			trackBar.Minimum = p.Minimum;
 			trackBar.Maximum = p.Maximum;
 			trackBar.Value = p.Value;

@@ -61,7 +61,9 @@ namespace FotoviewLibrary
 				for (int y = 0; y < rows; y++)
 					level[x, y] = Math.Min(levels - 1, (int)(sum[x, y] / (3 * cw * ch)) * levels / 256);
 
-			// The maze: a random depth-first walk from every cell not yet reached.
+			// The maze: a random depth-first walk from every cell not yet reached, drawn from the
+			// seed in Int6 (an undeclared slot, so Clone copies it): preview and OK give one maze.
+			Random rand = new Random(info.Int6);
 			bool[,] openRight = new bool[cols, rows], openDown = new bool[cols, rows], seen = new bool[cols, rows];
 			int[] dx = { 1, -1, 0, 0 }, dy = { 0, 0, 1, -1 };
 			Stack<Point> stack = new Stack<Point>();
@@ -158,6 +160,15 @@ namespace FotoviewLibrary
 				layerInfo.Add(new LayerInfo(wallImg, LP.Name((int)language, effectType), 0, 0, 0));
 			else Utility.DisposeImage(ref wallImg);
 			return ApplyBrush(srcImg, dstImg);
+		}
+		//===========================================================================================
+		/// <summary>
+		/// A random choice also draws a new maze.
+		/// </summary>
+		public override void RandomValues()
+		{
+			base.RandomValues();
+			info.Int6 = rand.Next();
 		}
 		//===========================================================================================
 		// The chosen wall tile, cut from the strip once.

@@ -10,6 +10,7 @@ namespace FotoviewLibrary
 	//===========================================================================================
 	/// <summary>
 	/// A slider over a gradient bar. ValueChanged is raised for every change, by mouse or code; SliderMouseUp when the mouse lets go of the slider.
+	/// A Text (the parameter's name) is shown with the value left of the bar.
 	/// </summary>
 	public class MyTrackbar : Control
 	{
@@ -63,7 +64,7 @@ namespace FotoviewLibrary
 		//===========================================================================================
 		Rectangle Track
 		{
-			get { return new Rectangle(THUMB / 2, Height / 2 - 4, Math.Max(1, Width - THUMB), 8); }
+			get { int label = Text.Length == 0 ? 0 : Width / 4; return new Rectangle(label + THUMB / 2, Height / 2 - 4, Math.Max(1, Width - label - THUMB), 8); }
 		}
 		//===========================================================================================
 		int ThumbX
@@ -76,6 +77,7 @@ namespace FotoviewLibrary
 			Graphics g = e.Graphics;
 			g.Clear(BackColor);
 			Rectangle track = Track;
+			if (Text.Length > 0) TextRenderer.DrawText(g, Text + ": " + value, Font, new Rectangle(0, 0, track.X - THUMB / 2, Height), ForeColor, TextFormatFlags.VerticalCenter);
 			using (LinearGradientBrush brush = new LinearGradientBrush(new Rectangle(track.X - 1, track.Y, track.Width + 2, track.Height), GradientColor1, GradientColor2, LinearGradientMode.Horizontal))
 				g.FillRectangle(brush, track);
 			g.DrawRectangle(SystemPens.ControlDark, track);
