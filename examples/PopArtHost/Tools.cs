@@ -70,8 +70,11 @@ namespace PopArtHost
 		{
 			if (tool == "PaintBucket")
 			{
-				FloodModeType mode = option == null ? FloodModeType.CONTINUOUS : (FloodModeType)Enum.Parse(typeof(FloodModeType), option);
-				return new PaintBucket(new Point(x, y), Color.Red, mode, TOLERANCE, 100, false).Apply(org);
+				FloodModeType mode = FloodModeType.CONTINUOUS;
+				if (option == null || Enum.TryParse(option, out mode))
+					return new PaintBucket(new Point(x, y), Color.Red, mode, TOLERANCE, 100, false).Apply(org);
+				Console.Error.WriteLine("No tool: " + tool + "=" + option);
+				return null;
 			}
 			if (tool == "SpotHealingBrush")
 			{
@@ -100,7 +103,7 @@ namespace PopArtHost
 				BasicBrush basic = Brush(tool, option, org, x, y, size);
 				if (basic == null)
 				{
-					Console.Error.WriteLine("No tool: " + tool);
+					Console.Error.WriteLine("No tool: " + tool + (option == null ? "" : "=" + option));
 					return null;
 				}
 				basic.Start = true;
@@ -124,17 +127,20 @@ namespace PopArtHost
 				case "Eraser":
 					return new Eraser(EffectType.Original, BrushTipType.ROUND, HARDNESS, 0, Color.White, Rectangle.Empty, null);
 				case "EraserEx":
-					return new Eraser(EffectType.ERASER_EX, BrushTipType.ROUND, HARDNESS, TOLERANCE, org.GetPixel(x, y), Rectangle.Empty, null);
+					return new Eraser(EffectType.ERASER_EX, BrushTipType.ROUND, HARDNESS, TOLERANCE, Utility.GetPixel(org, x, y), Rectangle.Empty, null);
 				case "PaintingBrush":
 					Bitmap texture = option == null ? null : MyImage.FromFile(option);
 					return texture == null ? null : new Effectbrush(EffectType.PaintingBrush) { Hardness = HARDNESS, Image = texture };
 				case "CloneStamp":
+					if (option != null && texture == null) Console.Error.WriteLine("Cannot read: " + option);
 					string[] p = (option ?? (x - size) + "," + y).Split(',');
 					return new Effectbrush(EffectType.CloneStamp)
 					{
+					int px, py;
+					if (p.Length != 2 || !int.TryParse(p[0], out px) || !int.TryParse(p[1], out py)) return null;
 						Hardness = HARDNESS,
 						Image = MyImage.Clone(org),
-						cloneStampStartpoint1 = new Point(int.Parse(p[0]), int.Parse(p[1])),
+						cloneStampStartpoint1 = new Point(px, py),
 						cloneStampStartpoint2 = new Point(x, y),
 					};
 			}
