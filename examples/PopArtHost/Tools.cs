@@ -11,7 +11,9 @@
 //       LiquifyGrow, LiquifyMove, LiquifyRotate, ...).
 //   PopArtHost MazeFromClipArtForm <input image> <output png>
 //   PopArtHost TessellationControl[=Squares|Honeycombs] <input image> <output png>
-//     opens the dialog, or a form holding the control, and applies the filter it hands back.
+//   PopArtHost Fractals|Graphing <input image> <output png>
+//     opens the dialog, a form holding the control, or the tool's window, and applies the
+//     filter it hands back.
 //===========================================================================================
 using System;
 using System.Collections.Generic;
@@ -41,14 +43,14 @@ namespace PopArtHost
 				tool = tool.Substring(0, eq);
 			}
 			int x = 0, y = 0, size = 60;
-			bool dialog = args.Length == 3 && (tool == "MazeFromClipArtForm" || tool == "TessellationControl");
+			bool dialog = args.Length == 3 && (tool == "MazeFromClipArtForm" || tool == "TessellationControl" || tool == "Fractals" || tool == "Graphing");
 			if (!dialog && (args.Length < 5 || args.Length > 6 || !int.TryParse(args[3], out x) || !int.TryParse(args[4], out y) || (args.Length == 6 && !int.TryParse(args[5], out size))))
 			{
 				// Not a tool's arguments: the usage of the effects follows these lines.
 				if (args.Length != 3)
 				{
 					Console.Error.WriteLine("PopArtHost <tool> <input image> <output png> <x> <y> [<size>]");
-					Console.Error.WriteLine("PopArtHost MazeFromClipArtForm|TessellationControl[=Squares|Honeycombs] <input image> <output png>");
+					Console.Error.WriteLine("PopArtHost MazeFromClipArtForm|TessellationControl[=Squares|Honeycombs]|Fractals|Graphing <input image> <output png>");
 				}
 				return;
 			}
@@ -130,14 +132,14 @@ namespace PopArtHost
 					return new Eraser(EffectType.ERASER_EX, BrushTipType.ROUND, HARDNESS, TOLERANCE, Utility.GetPixel(org, x, y), Rectangle.Empty, null);
 				case "PaintingBrush":
 					Bitmap texture = option == null ? null : MyImage.FromFile(option);
+					if (option != null && texture == null) Console.Error.WriteLine("Cannot read: " + option);
 					return texture == null ? null : new Effectbrush(EffectType.PaintingBrush) { Hardness = HARDNESS, Image = texture };
 				case "CloneStamp":
-					if (option != null && texture == null) Console.Error.WriteLine("Cannot read: " + option);
 					string[] p = (option ?? (x - size) + "," + y).Split(',');
-					return new Effectbrush(EffectType.CloneStamp)
-					{
 					int px, py;
 					if (p.Length != 2 || !int.TryParse(p[0], out px) || !int.TryParse(p[1], out py)) return null;
+					return new Effectbrush(EffectType.CloneStamp)
+					{
 						Hardness = HARDNESS,
 						Image = MyImage.Clone(org),
 						cloneStampStartpoint1 = new Point(px, py),
@@ -149,8 +151,8 @@ namespace PopArtHost
 		}
 			//===========================================================================================
 		/// <summary>
-		/// Opens the dialog, or the form holding the tile editor, and applies the filter it hands
-		/// back; null when it is cancelled.
+		/// Opens the dialog, the form holding the tile editor or the tool's window, and applies the
+		/// filter it hands back; null when it is cancelled.
 		/// </summary>
 		static Bitmap Dialog(string tool, string option, Bitmap org, string output)
 		{
@@ -167,6 +169,22 @@ namespace PopArtHost
 				form.Filter = new MazeFromClipArt();
 				answer = form.ShowDialog();
 				filter = (Filter)form.Filter;
+			}
+			else if (tool == "Fractals")
+			{
+				// The fractal explorer (unregistered, so it asks to sign up) and the plotter, as the
+				// host opens them: its variables, the language, then OK hands back the Filter.
+				FractalLibrary.FormMain form = new FractalLibrary.FormMain(sv);
+				form.Init(LanguageType.English, FractalLibrary.FractalType.None);
+				answer = form.ShowDialog();
+				filter = form.Filter;
+			}
+			else if (tool == "Graphing")
+			{
+				GraphingLibrary.FormMain form = new GraphingLibrary.FormMain(sv);
+				form.Init(LanguageType.English);
+				answer = form.ShowDialog();
+				filter = form.Filter;
 			}
 			else
 			{
