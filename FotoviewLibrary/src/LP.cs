@@ -1,5 +1,7 @@
 //===========================================================================================
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
 
@@ -7,8 +9,11 @@ namespace FotoviewLibrary
 {
 	//===========================================================================================
 	/// <summary>
-	/// Captions and labels. No translations exist: every language gets English text made from
-	/// the member's own name ("ZOOM_IN_XY" gives "Zoom In XY", "LBL_AMOUNT" gives "Amount").
+	/// Captions and labels. The caption table Captions.txt (embedded, UTF-8, tab-separated) holds a
+	/// row per member the two programs put on screen: the member's name, then its text in each
+	/// LanguageType from English to Polish. A name shared by EffectType and LanguageItem shares its
+	/// row. Any other member gets English text made from its own name ("ZOOM_IN_XY" gives
+	/// "Zoom In XY", "LBL_AMOUNT" gives "Amount"). The first row, named "#", heads the columns.
 	/// </summary>
 	public partial class LP
 	{
@@ -16,6 +21,7 @@ namespace FotoviewLibrary
 
 		static readonly Regex prefix = new Regex("^(LBL|IDS_EFFECT|IDE_HELP|IDS|IDE|PARAM|UTILS|AS|L|EP|EF|E|PN|KC|CO|COL|PEF|GLOBAL|GLOBA|Filter)_(?=.)");
 		static readonly Regex words = new Regex("[A-Z]+(?![a-z])|[A-Z]?[a-z]+|[0-9]+(?:D(?![a-z]))?");
+		static readonly Dictionary<string, string[]> table = ReadTable();
 
 		//===========================================================================================
 		public LP(int language)
@@ -40,17 +46,38 @@ namespace FotoviewLibrary
 		//===========================================================================================
 		public static string Text(int language, LanguageItem item)
 		{
-			return FromName(item.ToString());
+			return Lookup(language, item.ToString());
 		}
 		//===========================================================================================
 		public static string Name(int language, EffectType effectType)
 		{
-			return FromName(effectType.ToString());
+			return Lookup(language, effectType.ToString());
 		}
 		//===========================================================================================
 		public static LanguageType GetLanguageType(int language)
 		{
 			return Enum.IsDefined(typeof(LanguageType), language) && language >= 0 ? (LanguageType)language : LanguageType.English;
+		}
+		//===========================================================================================
+		static string Lookup(int language, string name)
+		{
+			string[] row;
+			return table.TryGetValue(name, out row) ? row[1 + (int)GetLanguageType(language)] : FromName(name);
+		}
+		//===========================================================================================
+		static Dictionary<string, string[]> ReadTable()
+		{
+			Dictionary<string, string[]> rows = new Dictionary<string, string[]>();
+			using (StreamReader reader = new StreamReader(typeof(LP).Assembly.GetManifestResourceStream("FotoviewLibrary.Captions.txt"), Encoding.UTF8))
+			{
+				string line;
+				while ((line = reader.ReadLine()) != null)
+				{
+					string[] row = line.Split('\t');
+					rows[row[0]] = row;
+				}
+			}
+			return rows;
 		}
 		//===========================================================================================
 		/// <summary>

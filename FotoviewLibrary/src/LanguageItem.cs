@@ -1,5 +1,6 @@
 //===========================================================================================
-// Every caption and parameter label the programs name. LP.Text makes the text from the name.
+// Every caption and parameter label the programs name. LP.Text gives a member's text from the caption
+// table (Captions.txt), or English made from its name.
 //===========================================================================================
 namespace FotoviewLibrary
 {

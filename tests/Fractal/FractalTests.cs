@@ -531,6 +531,7 @@ namespace Tests.Fractal
 				Assert.Equal(LanguageType.German, FormMain.staticVariables.languageType);
 				Assert.True(Get<ToolStripMenuItem>(form, "menuGerman").Checked);
 				Assert.False(Get<ToolStripMenuItem>(form, "menuEnglish").Checked);
+				Assert.Equal("Datei", Get<ToolStripMenuItem>(form, "menuFile").Text);
 				Assert.Equal((int)LanguageType.German, FormMain.settings.GetInt32("Language", 0));
 			}
 			finally { Click(form, "menuEnglish"); }

@@ -302,6 +302,8 @@ namespace Tests.Graphing
 			Click("menuGerman2");
 			Assert.Equal(LanguageType.German, FormMain.staticVariables.languageType);
 			Assert.True(Get<ToolStripMenuItem>("menuGerman").Checked);
+			Assert.Equal("Datei", Get<ToolStripMenuItem>("menuFile").Text);
+			Assert.Equal((int)LanguageType.German, FormMain.settings.GetInt32("Language", 0));
 			Click("menuDockRight");
 			Assert.Equal(DockStyle.Right, Get<Panel>("panelLeft").Dock);
 			Box = "tan(x)";
