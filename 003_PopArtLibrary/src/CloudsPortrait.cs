@@ -148,7 +148,7 @@ namespace PopArtLibrary
             MyImage.MakeTransparent(clouds2, tmp);                    
             
             Graphics g = Graphics.FromImage(dstImg);
-            g.DrawImage(clouds2, 0, 0);            
+            g.DrawImage(tmp, 0, 0);            
             g.Dispose();
             g = null;
 

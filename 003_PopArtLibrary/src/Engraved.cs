@@ -306,8 +306,8 @@ namespace PopArtLibrary
         /// </summary>
         private Bitmap GetLineImage(Bitmap grayImg, Bitmap maskImg, int min)
         {
-            // This alters grayImg itself, which is reused for the second line image and the
-            // dark-area pass.
+            // maskImg takes grayImg's picture, transparent along its dark lines; grayImg stays as
+            // it is for the second line image and the dark-area pass.
             MyImage.MakeTransparent(grayImg, maskImg);
             Bitmap baseImg = (Bitmap)grayImg.Clone();
 

@@ -219,7 +219,7 @@ namespace PopArtLibrary
 							// The seed sits 5 pixels off the centre, across from the line just
 							// drawn, so the flood fills only one side of it.
 							var point = new Point((int)(p1.X + 5 * Math.Sin(alpha)), (int)(p1.Y - 5 * Math.Cos(alpha)));
-							var bucket = new PaintBucket(point, Color.Black, FloodModeType.COLORDIST, 254, 100, false);
+							var bucket = new PaintBucket(point, Color.Black, FloodModeType.CONTINUOUS, 254, 100, false);
 							bucket.Apply(ref fill);
 						}
 					}

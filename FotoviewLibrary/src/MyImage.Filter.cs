@@ -78,20 +78,25 @@ namespace FotoviewLibrary
 		}
 		//===========================================================================================
 		/// <summary>
-		/// The brightness of mask drives the transparency of image (in place): white keeps a
-		/// pixel, black clears it.
+		/// Mask takes the picture of image (in place), with its own brightness as the
+		/// transparency: white keeps a pixel, black clears it. Image stays as it is.
 		/// </summary>
 		public static unsafe void MakeTransparent(Bitmap image, Bitmap mask)
 		{
 			int w = Math.Min(image.Width, mask.Width), h = Math.Min(image.Height, mask.Height);
-			BitmapData imgData = Utility.LockBits(image, w, h, ImageLockMode.ReadWrite);
-			BitmapData maskData = Utility.LockBits(mask, w, h, ImageLockMode.ReadOnly);
+			BitmapData imgData = Utility.LockBits(image, w, h, ImageLockMode.ReadOnly);
+			BitmapData maskData = Utility.LockBits(mask, w, h, ImageLockMode.ReadWrite);
 			for (int y = 0; y < h; y++)
 			{
 				byte* p = (byte*)imgData.Scan0 + y * imgData.Stride;
 				byte* m = (byte*)maskData.Scan0 + y * maskData.Stride;
 				for (int x = 0; x < w; x++, p += 4, m += 4)
-					p[3] = (byte)(p[3] * ((m[0] + m[1] + m[2]) / 3) / 255);
+				{
+					m[3] = (byte)(p[3] * ((m[0] + m[1] + m[2]) / 3) / 255);
+					m[0] = p[0];
+					m[1] = p[1];
+					m[2] = p[2];
+				}
 			}
 			Utility.UnlockBits(mask, maskData);
 			Utility.UnlockBits(image, imgData);

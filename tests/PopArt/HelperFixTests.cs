@@ -1,0 +1,37 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using FotoviewLibrary;
+using PopArtLibrary;
+using Xunit;
+using static Tests.PopArt.Images;
+
+namespace Tests.PopArt
+{
+	/// The library helpers behind the 003 filters, each through a filter as the registry builds it.
+	public class HelperFixTests
+	{
+		static int Count(Bitmap bm, Func<Color, bool> match)
+		{
+			int n = 0;
+			for (int x = 0; x < bm.Width; x++) for (int y = 0; y < bm.Height; y++) n += match(bm.GetPixel(x, y)) ? 1 : 0;
+			return n;
+		}
+
+		[Fact]
+		public void FadeToEffectFadesThePictureIntoItsGreyBackground()
+		{
+			IFilter f = new FilterCollection().GetFilter(EffectType.FADETO_ONLINE_1);
+			using (var src = Filled(200, 150, Color.Red))
+			using (var r = f.Apply(src))
+			{
+				// MakeTransparent gives the mask the picture: part stays red, part is the grey
+				// background, and the caller's picture is left as it was.
+				Assert.True(Count(r, c => Same(c, Color.Red, 8)) > 3000);
+				Assert.True(Count(r, c => c.R == c.G && c.G == c.B) > 3000);
+				Assert.Equal(0, Count(src, c => c.ToArgb() != Color.Red.ToArgb()));
+			}
+		}
+	}
+}
