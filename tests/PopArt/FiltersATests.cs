@@ -70,8 +70,8 @@ namespace Tests.PopArt
 			using (var src = Row(Gray(0), Gray(64), Gray(100), Gray(128), Gray(200), Gray(255)))
 			{
 				Func<Filter, int[]> reds = f => Run(f, src).Select(c => (int)c.R).ToArray();
-				// Posterize drops each channel to the multiple of the level below it; 0 or 1 keeps it.
-				Assert.Equal(new[] { 0, 64, 64, 128, 192, 192 }, reds(new Posterize(64)));
+				// Posterize keeps level tones per channel, spread from 0 to 255; 0 or 1 keeps it.
+				Assert.Equal(new[] { 0, 85, 85, 170, 255, 255 }, reds(new Posterize(4)));
 				Assert.Equal(new[] { 0, 64, 100, 128, 200, 255 }, reds(new Posterize(0)));
 				// Contrast in percent round mid grey, brightness in percent of full scale.
 				Assert.Equal(new[] { 0, 64, 100, 128, 200, 255 }, reds(new BrightnessContrast(0, 100)));

@@ -33,5 +33,20 @@ namespace Tests.PopArt
 				Assert.Equal(0, Count(src, c => c.ToArgb() != Color.Red.ToArgb()));
 			}
 		}
+
+		[Fact]
+		public void PosterizeKeepsAsManyTonesAsItsValue()
+		{
+			var filters = new FilterCollection();
+			Color blue = Color.FromArgb(120, 160, 200);
+			// Stained glass posterizes to 220 tones, so the (sharpened) glass keeps the picture's
+			// colour; the registry's Posterize keeps 4, from black to white.
+			using (var src = Filled(100, 100, blue))
+			using (var r = filters.GetFilter(EffectType.STAINED_GLASS).Apply(src))
+				Assert.True(Same(r.GetPixel(10, 10), blue, 15));
+			using (var src = Ramp(256, 2))
+			using (var r = filters.GetFilter(EffectType.Posterize).Apply(src))
+				Assert.True(Colors(r) == 4 && r.GetPixel(255, 0).R == 255);
+		}
 	}
 }

@@ -282,11 +282,11 @@ namespace Tests.PopArt
 			using (var src = Halves(40, 20))
 			using (var r = f.Apply(src))
 			{
-				// Black is water and white (posterized to 180) mountain; the slope between is shaded.
+				// Black is water and white (180 tones keep it) snow; the slope between is shaded.
 				Assert.True(Same(f.info.Color1, r.GetPixel(3, 10), 2));
-				Color mountain = r.GetPixel(36, 10), slope = r.GetPixel(21, 10);
-				Assert.True(mountain.R > mountain.G + 30 && mountain.G > mountain.B + 30);
-				Assert.True(slope.GetBrightness() < mountain.GetBrightness() - 0.2);
+				Color snow = r.GetPixel(36, 10), slope = r.GetPixel(21, 10);
+				Assert.True(snow.R == snow.G && snow.G == snow.B && snow.R > 150);
+				Assert.True(slope.GetBrightness() < snow.GetBrightness() - 0.2);
 			}
 		}
 

@@ -5,8 +5,8 @@ namespace FotoviewLibrary
 {
 	//===========================================================================================
 	/// <summary>
-	/// Fewer tones: each colour channel falls to the multiple of the level (Int1) below it, so
-	/// level 64 leaves 0, 64, 128 and 192. Levels 0 and 1 leave the image as it is.
+	/// Fewer tones: each colour channel keeps only level (Int1) tones spread from 0 to 255, so
+	/// level 4 leaves 0, 85, 170 and 255. Levels 0 and 1 leave the image as it is.
 	/// </summary>
 	public class Posterize : Filter
 	{
@@ -26,7 +26,7 @@ namespace FotoviewLibrary
 		{
 			effectType = EffectType.Posterize;
 			info.Initialize(effectType, false, false, true,
-				new IntParameter(LanguageItem.POSTERIZE, 64, 0, 255, LanguageItem.Level, ""));
+				new IntParameter(LanguageItem.POSTERIZE, 4, 0, 255, LanguageItem.Level, ""));
 		}
 		//===========================================================================================
 		public override IFilter Clone()
@@ -37,7 +37,7 @@ namespace FotoviewLibrary
 		public override Bitmap Apply(Bitmap srcImg)
 		{
 			int level = info.Int1;
-			byte[] table = Utility.Table(v => level <= 1 ? v : v / level * level);
+			byte[] table = Utility.Table(v => level <= 1 ? v : v * level / 256 * 255 / (level - 1));
 			return ApplyBrush(srcImg, Utility.MapChannels(srcImg, table, table, table));
 		}
 	}
