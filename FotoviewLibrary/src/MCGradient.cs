@@ -130,8 +130,8 @@ namespace FotoviewLibrary
 		//===========================================================================================
 		/// <summary>
 		/// Paints the gradient into rect. Its axis runs through the centre of rect at Angle, from
-		/// one edge of rect to the other; a Two gradient starts at the point (X %, Y %) and runs
-		/// out to both ends of the axis.
+		/// one edge of rect to the other; a Two gradient paints rings around the point (X %, Y %),
+		/// from the ellipse inside rect (start) in to that point (end).
 		/// </summary>
 		public void Draw(Graphics g, RectangleF rect)
 		{
@@ -144,18 +144,26 @@ namespace FotoviewLibrary
 
 			float cx = rect.X + rect.Width / 2;
 			float cy = rect.Y + rect.Height / 2;
-			// Where the centre point falls on the axis, from 0 to 1.
-			float tc = 0.5f + ((rect.X + rect.Width * X / 100f - cx) * dx + (rect.Y + rect.Height * Y / 100f - cy) * dy) / (2 * e);
-			tc = Math.Max(0.001f, Math.Min(0.999f, tc));
 
 			ColorBlend blend = new ColorBlend(256);
 			for (int i = 0; i < 256; i++)
 			{
-				float t = i / 255f;
-				if (GradientType == GradientType.Two) t = (t < tc) ? (tc - t) / tc : (t - tc) / (1 - tc);
-
-				blend.Colors[i] = GetColor(t);
+				blend.Colors[i] = GetColor(i / 255f);
 				blend.Positions[i] = i / 255f;
+			}
+
+			if (GradientType == GradientType.Two)
+			{
+				// A path gradient runs from its edge (0) to its centre point (1).
+				GraphicsPath path = new GraphicsPath();
+				path.AddEllipse(rect);
+				PathGradientBrush rings = new PathGradientBrush(path);
+				rings.CenterPoint = new PointF(rect.X + rect.Width * X / 100f, rect.Y + rect.Height * Y / 100f);
+				rings.InterpolationColors = blend;
+				g.FillRectangle(rings, rect);
+				rings.Dispose();
+				path.Dispose();
+				return;
 			}
 
 			// The ends lie a pixel beyond the edges, so the brush does not wrap round at them.

@@ -48,5 +48,22 @@ namespace Tests.PopArt
 			using (var r = filters.GetFilter(EffectType.Posterize).Apply(src))
 				Assert.True(Colors(r) == 4 && r.GetPixel(255, 0).R == 255);
 		}
+
+		[Fact]
+		public void RainbowDrawsAnArcAroundItsCentre()
+		{
+			var f = (Filter)new FilterCollection().GetFilter(EffectType.Rainbow);
+			// Rings in an 800 px square around (400, 440): the arc's red outer edge crosses the
+			// middle column near y 130, above the horizon (y 360); inside the arc the sky stays.
+			f.info.Int1 = 0;
+			f.info.Int3 = 100;
+			f.info.Int4 = 100;
+			using (var src = Filled(800, 600, Color.Gray))
+			using (var r = f.Apply(src))
+			{
+				Color arc = r.GetPixel(400, 130);
+				Assert.True(arc.R > arc.B + 20 && Same(r.GetPixel(400, 300), Color.Gray, 2));
+			}
+		}
 	}
 }
