@@ -132,15 +132,20 @@ namespace FotoviewLibrary
 		}
 		//===========================================================================================
 		/// <summary>
-		/// A 32 bpp copy of the image file (the file is not kept open), or null when it cannot
-		/// be read.
+		/// A 32 bpp copy of the image file (the file is not kept open; 96 dpi when the file
+		/// holds no resolution), or null when it cannot be read.
 		/// </summary>
 		public static Bitmap FromFile(string path)
 		{
 			try
 			{
 				using (Bitmap bm = new Bitmap(new MemoryStream(File.ReadAllBytes(path))))
-					return Clone(bm);
+				{
+					Bitmap dstImg = Clone(bm);
+					// A file with no resolution gets 96 dpi, as Windows gives it.
+					if (bm.HorizontalResolution <= 0 || bm.VerticalResolution <= 0) dstImg.SetResolution(96, 96);
+					return dstImg;
+				}
 			}
 			catch
 			{

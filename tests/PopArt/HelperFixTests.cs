@@ -65,5 +65,25 @@ namespace Tests.PopArt
 				Assert.True(arc.R > arc.B + 20 && Same(r.GetPixel(400, 300), Color.Gray, 2));
 			}
 		}
+
+		[Fact]
+		public void SlideshowAlbumTakesAJpegWithoutResolution()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "HelperFixTests-" + Guid.NewGuid());
+			Directory.CreateDirectory(dir);
+			string file = Path.Combine(dir, "photo.jpg");
+			// A new bitmap under libgdiplus has no resolution, so its JPEG carries none.
+			using (var bm = new Bitmap(120, 80))
+			{
+				using (var g = Graphics.FromImage(bm)) g.Clear(Color.Red);
+				bm.Save(file, ImageFormat.Jpeg);
+			}
+			var f = (Polaroid)new FilterCollection().GetFilter(EffectType.SlideshowAlbum);
+			f.Path = dir;
+			using (var src = MyImage.FromFile(file))
+			using (var r = f.Apply(src))
+				Assert.True(src.HorizontalResolution == 96 && Count(r, c => c.R > c.G + 100) > r.Width * r.Height / 50);
+			Directory.Delete(dir, true);
+		}
 	}
 }
