@@ -78,20 +78,25 @@ namespace FotoviewLibrary
 		}
 		//===========================================================================================
 		/// <summary>
-		/// The brightness of mask drives the transparency of image (in place): white keeps a
-		/// pixel, black clears it.
+		/// Mask takes the picture of image (in place), with its own brightness as the
+		/// transparency: white keeps a pixel, black clears it. Image stays as it is.
 		/// </summary>
 		public static unsafe void MakeTransparent(Bitmap image, Bitmap mask)
 		{
 			int w = Math.Min(image.Width, mask.Width), h = Math.Min(image.Height, mask.Height);
-			BitmapData imgData = Utility.LockBits(image, w, h, ImageLockMode.ReadWrite);
-			BitmapData maskData = Utility.LockBits(mask, w, h, ImageLockMode.ReadOnly);
+			BitmapData imgData = Utility.LockBits(image, w, h, ImageLockMode.ReadOnly);
+			BitmapData maskData = Utility.LockBits(mask, w, h, ImageLockMode.ReadWrite);
 			for (int y = 0; y < h; y++)
 			{
 				byte* p = (byte*)imgData.Scan0 + y * imgData.Stride;
 				byte* m = (byte*)maskData.Scan0 + y * maskData.Stride;
 				for (int x = 0; x < w; x++, p += 4, m += 4)
-					p[3] = (byte)(p[3] * ((m[0] + m[1] + m[2]) / 3) / 255);
+				{
+					m[3] = (byte)(p[3] * ((m[0] + m[1] + m[2]) / 3) / 255);
+					m[0] = p[0];
+					m[1] = p[1];
+					m[2] = p[2];
+				}
 			}
 			Utility.UnlockBits(mask, maskData);
 			Utility.UnlockBits(image, imgData);
@@ -127,15 +132,20 @@ namespace FotoviewLibrary
 		}
 		//===========================================================================================
 		/// <summary>
-		/// A 32 bpp copy of the image file (the file is not kept open), or null when it cannot
-		/// be read.
+		/// A 32 bpp copy of the image file (the file is not kept open; 96 dpi when the file
+		/// holds no resolution), or null when it cannot be read.
 		/// </summary>
 		public static Bitmap FromFile(string path)
 		{
 			try
 			{
 				using (Bitmap bm = new Bitmap(new MemoryStream(File.ReadAllBytes(path))))
-					return Clone(bm);
+				{
+					Bitmap dstImg = Clone(bm);
+					// A file with no resolution gets 96 dpi, as Windows gives it.
+					if (bm.HorizontalResolution <= 0 || bm.VerticalResolution <= 0) dstImg.SetResolution(96, 96);
+					return dstImg;
+				}
 			}
 			catch
 			{
