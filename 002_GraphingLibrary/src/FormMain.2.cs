@@ -793,6 +793,7 @@ namespace GraphingLibrary
 				printPreviewDialog.Icon = Settings.ICON_PRINT_PREVIEW;
 				printPreviewDialog.Document = printDocument;
 				printPreviewDialog.SetBounds(0, 0, 800, 600);
+				printDocument.PrintController = new PreviewPrintController();
 				printPreviewDialog.ShowDialog();
 			}
 			catch( Exception exc )
@@ -820,6 +821,7 @@ namespace GraphingLibrary
 				DialogResult result = printDialog.ShowDialog();
 				if(result == DialogResult.OK)
 				{
+					printDocument.PrintController = new StandardPrintController();
 					printDocument.Print();
 				}
 			}
