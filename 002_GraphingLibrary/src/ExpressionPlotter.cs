@@ -255,9 +255,9 @@ namespace GraphingLibrary
 
 		/// <summary>
 		/// Draws the graph into r. When printing, nothing is painted beneath it (paper, or the
-		/// image given to Apply, shows).
+		/// image given to Apply, shows). paper: g is a printer's page (or its preview).
 		/// </summary>
-		public void Draw(Graphics g, Rectangle r, bool printing)
+		public void Draw(Graphics g, Rectangle r, bool printing, bool paper = false)
 		{
 			if (r.Width < 2 || r.Height < 2)
 				return;
@@ -265,6 +265,26 @@ namespace GraphingLibrary
 			FitAspect(r.Size, ref sy, ref ey);
 			Func<double, float> X = v => (float)(r.Left + (v - sx) * r.Width / (ex - sx));
 			Func<double, float> Y = v => (float)Math.Max(r.Top - 4 * r.Height, Math.Min(r.Bottom + 4 * r.Height, r.Bottom - (v - sy) * r.Height / (ey - sy)));
+
+			// On a printer's page (in 1/100 inch) libgdiplus places DrawString in the wrong unit,
+			// about 1.4 times too far out; a string drawn as a GraphicsPath lands where asked.
+			Action<string, Brush, float, float> Text = (text, fill, left, top) =>
+			{
+				if (!paper)
+				{
+					g.DrawString(text, FontStyle, fill, left, top);
+					return;
+				}
+				// libgdiplus also outlines a filled path one unit wide, so the path is made ten
+				// times larger and filled at a tenth.
+				using (GraphicsPath path = new GraphicsPath())
+				{
+					path.AddString(text, FontStyle.FontFamily, (int)FontStyle.Style, FontStyle.SizeInPoints * 1000 / 72, new PointF(left * 10, top * 10), StringFormat.GenericDefault);
+					g.ScaleTransform(0.1f, 0.1f);
+					g.FillPath(fill, path);
+					g.ScaleTransform(10, 10);
+				}
+			};
 
 			GraphicsState state = g.Save();
 			g.SetClip(r);
@@ -312,14 +332,14 @@ namespace GraphingLibrary
 						string s = Label(k * stepX / unitX) + (MultiplesOfPi && k != 0 ? "π" : "");
 						if (MultiplesOfPi && (s == "1π" || s == "-1π"))
 							s = s.Replace("1", "");
-						g.DrawString(s, FontStyle, brush, X(k * stepX) + 2, y0 + h + 4 > r.Bottom ? y0 - h - 2 : y0 + 2);
+						Text(s, brush, X(k * stepX) + 2, y0 + h + 4 > r.Bottom ? y0 - h - 2 : y0 + 2);
 					}
 					for (long k = ky0; k <= ky1; k++)
 						if (k != 0)
 						{
 							string s = Label(k * stepY);
 							float w = g.MeasureString(s, FontStyle).Width, y = Y(k * stepY);
-							g.DrawString(s, FontStyle, brush, x0 + w + 6 > r.Right ? x0 - w - 2 : x0 + 2, y - h - 1 < r.Top ? y + 1 : y - h - 1);
+							Text(s, brush, x0 + w + 6 > r.Right ? x0 - w - 2 : x0 + 2, y - h - 1 < r.Top ? y + 1 : y - h - 1);
 						}
 				}
 
@@ -352,7 +372,7 @@ namespace GraphingLibrary
 									if (i == 1)
 										pen.DashStyle = DashStyle.Dash;
 									g.DrawLine(pen, r.Left + 6, y + h / 2, r.Left + 26, y + h / 2);
-									g.DrawString(i == 0 ? exp.Expression.ToString() : "(" + exp.Expression + ")'", FontStyle, brush, r.Left + 30, y);
+									Text(i == 0 ? exp.Expression.ToString() : "(" + exp.Expression + ")'", brush, r.Left + 30, y);
 								}
 				}
 			g.Restore(state);

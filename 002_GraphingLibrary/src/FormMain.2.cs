@@ -841,7 +841,7 @@ namespace GraphingLibrary
 				Graphics graphics = e.Graphics;
 				Rectangle rect = e.MarginBounds;
 
-				expPlotter.Draw(graphics, rect, true);
+				expPlotter.Draw(graphics, rect, true, true);
 			}
 			catch(Exception exc)
 			{
