@@ -531,7 +531,6 @@ namespace GraphingLibrary
 
             listFunctions = new CheckedListBox();
             listFunctions.Bounds = new Rectangle(4, 166, 256, 136);
-            listFunctions.CheckOnClick = true;
             listFunctions.IntegralHeight = false;
             listFunctions.ItemCheck += listFunctions_ItemCheck;
             listFunctions.SelectedIndexChanged += listFunctions_SelectedIndexChanged;

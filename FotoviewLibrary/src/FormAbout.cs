@@ -60,7 +60,7 @@ namespace FotoviewLibrary
 				+ "\n64-bit process: " + Environment.Is64BitProcess
 				+ "\nProcessors: " + Environment.ProcessorCount
 				+ "\nScreen: " + screen.Width + " x " + screen.Height
-				+ "\nMemory in use: " + Environment.WorkingSet / (1024 * 1024) + " MB";
+				+ "\nMemory in use: " + System.Diagnostics.Process.GetCurrentProcess().WorkingSet64 / (1024 * 1024) + " MB";
 			MessageBox.Show(this, text, name, MessageBoxButtons.OK, MessageBoxIcon.Information);
 		}
 	}
