@@ -102,12 +102,20 @@ namespace FractalLibrary
 		}
 
 		/// <summary>
-		/// The fractal in the size of srcImg.
+		/// The fractal in the size of srcImg, with the watermark while unregistered.
 		/// </summary>
 		public override Bitmap Apply(Bitmap srcImg)
 		{
 			Bitmap dstImg = new Bitmap(srcImg.Width, srcImg.Height, PixelFormat.Format32bppArgb);
 			Apply(dstImg, 0, dstImg.Width, false, false);
+
+			// The host's picture carries the watermark as every export does.
+			if (FormMain.staticVariables.regType == 0)
+			{
+				Graphics g = Graphics.FromImage(dstImg);
+				Watermarker.Draw(g, dstImg.Width, dstImg.Height);
+				g.Dispose();
+			}
 			return dstImg;
 		}
 

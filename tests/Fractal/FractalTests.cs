@@ -485,6 +485,23 @@ namespace Tests.Fractal
 		}
 
 		[Fact]
+		public void HostedPictureCarriesTheWatermark()
+		{
+			FormMain form = new FormMain(new StaticVariables((ProgramType)2, ""));
+			forms.Add(form);
+			FormMain.staticPasVariables = null;
+			using (Bitmap src = new Bitmap(300, 200))
+			using (Bitmap picture = form.Filter.Apply(src))
+			using (Bitmap plain = new Bitmap(300, 200, PixelFormat.Format32bppArgb))
+			{
+				form.Filter.Apply(plain, 0, plain.Width, false, false);
+				int marked = 0;
+				for (int x = 0; x < plain.Width; x += 2) if (plain.GetPixel(x, 100).ToArgb() != picture.GetPixel(x, 100).ToArgb()) marked++;
+				Assert.True(marked > 10, "watermark " + marked);
+			}
+		}
+
+		[Fact]
 		public void FavoritesAddPickAndOrganize()
 		{
 			FormMain form = Start();
