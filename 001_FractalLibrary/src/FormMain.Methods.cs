@@ -1480,6 +1480,7 @@ namespace FractalLibrary
 				printPreviewDialog.Icon = FotoviewLibrary.Settings.ICON_PRINT_PREVIEW;
 				printPreviewDialog.Document = printDocument;
 				printPreviewDialog.SetBounds(0, 0, 800, 600);
+				printDocument.PrintController = new PreviewPrintController();
 				printPreviewDialog.ShowDialog();
 			}
 			catch (Exception ex)
@@ -1509,6 +1510,7 @@ namespace FractalLibrary
 				printDialog.UseEXDialog = true;
 
 				DialogResult result = printDialog.ShowDialog();
+				printDocument.PrintController = new StandardPrintController();
 				// Print raises PrintPage, which draws saveImg.
 				if (result == DialogResult.OK) printDocument.Print();
 			}
