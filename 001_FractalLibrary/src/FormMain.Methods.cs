@@ -424,8 +424,9 @@ namespace FractalLibrary
 					if (args0.Length > 0)
 					{
 						this.Refresh();
-						OpenParameters(args0, false);
+						string path = args0;
 						args0 = "";
+						OpenParameters(path, false);
 					}
 					else Draw();
 
