@@ -424,8 +424,9 @@ namespace FractalLibrary
 					if (args0.Length > 0)
 					{
 						this.Refresh();
-						OpenParameters(args0, false);
+						string path = args0;
 						args0 = "";
+						OpenParameters(path, false);
 					}
 					else Draw();
 
@@ -1480,6 +1481,7 @@ namespace FractalLibrary
 				printPreviewDialog.Icon = FotoviewLibrary.Settings.ICON_PRINT_PREVIEW;
 				printPreviewDialog.Document = printDocument;
 				printPreviewDialog.SetBounds(0, 0, 800, 600);
+				printDocument.PrintController = new PreviewPrintController();
 				printPreviewDialog.ShowDialog();
 			}
 			catch (Exception ex)
@@ -1509,6 +1511,7 @@ namespace FractalLibrary
 				printDialog.UseEXDialog = true;
 
 				DialogResult result = printDialog.ShowDialog();
+				printDocument.PrintController = new StandardPrintController();
 				// Print raises PrintPage, which draws saveImg.
 				if (result == DialogResult.OK) printDocument.Print();
 			}

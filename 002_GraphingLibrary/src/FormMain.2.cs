@@ -793,6 +793,7 @@ namespace GraphingLibrary
 				printPreviewDialog.Icon = Settings.ICON_PRINT_PREVIEW;
 				printPreviewDialog.Document = printDocument;
 				printPreviewDialog.SetBounds(0, 0, 800, 600);
+				printDocument.PrintController = new PreviewPrintController();
 				printPreviewDialog.ShowDialog();
 			}
 			catch( Exception exc )
@@ -820,6 +821,7 @@ namespace GraphingLibrary
 				DialogResult result = printDialog.ShowDialog();
 				if(result == DialogResult.OK)
 				{
+					printDocument.PrintController = new StandardPrintController();
 					printDocument.Print();
 				}
 			}
@@ -839,7 +841,7 @@ namespace GraphingLibrary
 				Graphics graphics = e.Graphics;
 				Rectangle rect = e.MarginBounds;
 
-				expPlotter.Draw(graphics, rect, true);
+				expPlotter.Draw(graphics, rect, true, true);
 			}
 			catch(Exception exc)
 			{
