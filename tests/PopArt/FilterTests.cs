@@ -467,11 +467,16 @@ namespace Tests.PopArt
 		}
 
 		[Fact]
-		public void GraffitiPosterizes()
+		public void GraffitiSetsOffEdgesWithinItsBlur()
 		{
-			using (var src = Ramp(120, 40))
-			using (var r = new Graffiti().Apply(src))
-				Assert.True(Colors(r) < Colors(src) / 2);
+			// Poster plus six times its difference to its blur (140 tenths, 14 px): the dark side
+			// darkens next to the edge and keeps its grey 35 px away.
+			using (var src = Filled(120, 40, Color.FromArgb(80, 80, 80)))
+			{
+				using (var g = Graphics.FromImage(src)) g.FillRectangle(Brushes.Silver, 60, 0, 60, 40);
+				using (var r = new Graffiti().Apply(src))
+					Assert.True(r.GetPixel(57, 20).R < 40 && System.Math.Abs(r.GetPixel(25, 20).R - 80) < 5);
+			}
 		}
 
 		[Fact]

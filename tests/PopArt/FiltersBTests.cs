@@ -21,11 +21,11 @@ namespace Tests.PopArt
 		[Fact]
 		public void BlursReachTheirRadiusAndFollowTheirDirection()
 		{
-			// Gaussian: a red line on transparent reaches exactly radius pixels and lends no black.
+			// Gaussian: a red line on transparent reaches exactly radius / 10 pixels and lends no black.
 			using (var line = new Bitmap(41, 5, PixelFormat.Format32bppArgb))
 			{
 				for (int y = 0; y < 5; y++) line.SetPixel(20, y, Color.Red);
-				using (var r = new GaussianBlur(9).Apply(line))
+				using (var r = new GaussianBlur(90).Apply(line))
 				{
 					Assert.True(r.GetPixel(29, 2).A > 0);
 					Assert.Equal(0, r.GetPixel(30, 2).A);

@@ -54,14 +54,14 @@ namespace Tests.PopArt
 		{
 			var f = (Filter)new FilterCollection().GetFilter(EffectType.Rainbow);
 			// Rings in an 800 px square around (400, 440): the arc's red outer edge crosses the
-			// middle column near y 130, above the horizon (y 360); inside the arc the sky stays.
+			// middle column near y 137, above the horizon (y 360); inside the arc the sky stays.
 			f.info.Int1 = 0;
 			f.info.Int3 = 100;
 			f.info.Int4 = 100;
 			using (var src = Filled(800, 600, Color.Gray))
 			using (var r = f.Apply(src))
 			{
-				Color arc = r.GetPixel(400, 130);
+				Color arc = r.GetPixel(400, 137);
 				Assert.True(arc.R > arc.B + 20 && Same(r.GetPixel(400, 300), Color.Gray, 2));
 			}
 		}
@@ -84,6 +84,21 @@ namespace Tests.PopArt
 			using (var r = f.Apply(src))
 				Assert.True(src.HorizontalResolution == 96 && Count(r, c => c.R > c.G + 100) > r.Width * r.Height / 50);
 			Directory.Delete(dir, true);
+		}
+
+		[Fact]
+		public void EngravedDrawsThinLines()
+		{
+			// Engraved's blurs are in tenths of a pixel: a grey ramp comes out as many thin dark and
+			// light lines across a row, not as a few blobs.
+			IFilter f = new FilterCollection().GetFilter(EffectType.ILoveYou);
+			using (var src = Ramp(300, 100))
+			using (var r = f.Apply(src))
+			{
+				int runs = 0;
+				for (int x = 1; x < 300; x++) runs += (r.GetPixel(x, 50).R < 128) != (r.GetPixel(x - 1, 50).R < 128) ? 1 : 0;
+				Assert.True(runs > 20);
+			}
 		}
 	}
 }

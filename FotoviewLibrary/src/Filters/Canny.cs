@@ -36,7 +36,7 @@ namespace FotoviewLibrary
 		{
 			int w = srcImg.Width, h = srcImg.Height;
 			float[] lum = new float[w * h];
-			Bitmap blurImg = new GaussianBlur(4).Apply(srcImg);
+			Bitmap blurImg = new GaussianBlur(40).Apply(srcImg);
 			BitmapData blurData = Utility.LockBits(blurImg, w, h, ImageLockMode.ReadOnly);
 			for (int y = 0; y < h; y++)
 			{

@@ -62,7 +62,7 @@ namespace FotoviewLibrary
 			Utility.UnlockBits(dstImg, dstData);
 			Utility.UnlockBits(srcImg, srcData);
 
-			new GaussianBlur(blur).Apply(ref dstImg);
+			new GaussianBlur(10 * blur).Apply(ref dstImg);
 			using (Graphics g = Graphics.FromImage(dstImg))
 			{
 				g.CompositingMode = CompositingMode.SourceOver;

@@ -7,9 +7,11 @@ namespace FotoviewLibrary
 {
 	//===========================================================================================
 	/// <summary>
-	/// Blurs by info.Int1 pixels: the blur reaches that far (sigma about a third of it). Three box
-	/// blurs of a third of the radius each make the bell curve, so the time does not grow with the
-	/// radius. Colours are weighted by their alpha, so transparent pixels lend no colour.
+	/// Blurs by info.Int1 tenths of a pixel: the blur reaches that far (sigma about a third of it).
+	/// From 3 pixels on, three box blurs of a third of the reach each make the bell curve, so the
+	/// time does not grow with the reach; below that the bell curve itself is laid along the rows
+	/// and the columns, so a fraction of a pixel blurs a little too. Colours are weighted by
+	/// their alpha, so transparent pixels lend no colour.
 	/// </summary>
 	public class GaussianBlur : Filter
 	{
@@ -29,7 +31,7 @@ namespace FotoviewLibrary
 		{
 			effectType = EffectType.GaussianBlur;
 			info.Initialize(effectType, false, false, true,
-				new IntParameter(LanguageItem.Radius, 5, 0, 500, LanguageItem.IDE_HELP_radius, "px"));
+				new IntParameter(LanguageItem.Radius, 50, 0, 5000, LanguageItem.IDE_HELP_radius, "1/10 px"));
 		}
 		//===========================================================================================
 		public override IFilter Clone()
@@ -54,14 +56,17 @@ namespace FotoviewLibrary
 			}
 			Utility.UnlockBits(srcImg, srcData);
 
-			// Rows first, then columns, each three times; the three box radii add up to Int1.
+			// Rows first, then columns: below 3 pixels the bell curve once each, else three boxes
+			// each, whose radii add up to the reach in whole pixels.
+			int[] bell = info.Int1 > 0 && info.Int1 < 30 ? Bell(info.Int1) : null;
 			for (int pass = 0; pass < 6; pass++)
 			{
-				int k = (info.Int1 + pass % 3) / 3;
-				if (k == 0) continue;
+				int k = ((info.Int1 + 5) / 10 + pass % 3) / 3;
+				if (bell != null ? pass % 3 > 0 : k <= 0) continue;
 				fixed (byte* pa = a, pb = b)
 				{
-					if (pass < 3) BoxRows(pa, pb, w, h, k);
+					if (bell != null) Convolve(pa, pb, w, h, bell, pass < 3 ? 4 : 4 * w);
+					else if (pass < 3) BoxRows(pa, pb, w, h, k);
 					else BoxColumns(pa, pb, w, h, k);
 				}
 				byte[] t = a; a = b; b = t;
@@ -82,6 +87,35 @@ namespace FotoviewLibrary
 			Utility.UnlockBits(dstImg, dstData);
 
 			return ApplyBrush(srcImg, dstImg);
+		}
+		//===========================================================================================
+		// The weights of the bell curve for a reach in tenths of a pixel, from the centre out to
+		// the reach, adding up to 4096. Sigma is the one the three boxes give, so the two ways
+		// meet at 3 pixels: its square is r (r + 3) / 9 for a reach of r pixels.
+		static int[] Bell(int reach)
+		{
+			int n = (reach + 9) / 10, sum = 0;
+			int[] weight = new int[n + 1];
+			double s = Math.Sqrt(reach * (reach + 30)) / 30, total = 1;
+			for (int i = 1; i <= n; i++) total += 2 * Math.Exp(-i * i / (2 * s * s));
+			for (int i = 1; i <= n; i++) sum += 2 * (weight[i] = (int)Math.Round(4096 * Math.Exp(-i * i / (2 * s * s)) / total));
+			weight[0] = 4096 - sum;
+			return weight;
+		}
+		//===========================================================================================
+		// The bell curve along the rows (step 4) or the columns (step 4 * w) of src into dst; the
+		// ends repeat outward.
+		static unsafe void Convolve(byte* src, byte* dst, int w, int h, int[] weight, int step)
+		{
+			int n = w * h * 4;
+			for (int i = 0; i < n; i++)
+			{
+				// The first and the last byte of this pixel's row or column.
+				int first = step == 4 ? i - i % (w * 4) + i % 4 : i % (w * 4), last = first + (step == 4 ? w - 1 : h - 1) * step;
+				int sum = weight[0] * src[i];
+				for (int j = 1; j < weight.Length; j++) sum += weight[j] * (src[Math.Max(i - j * step, first)] + src[Math.Min(i + j * step, last)]);
+				dst[i] = (byte)((sum + 2048) >> 12);
+			}
 		}
 		//===========================================================================================
 		// One box blur of radius k along the rows of src into dst; the ends repeat outward.

@@ -68,7 +68,7 @@ namespace FotoviewLibrary
 			bool nearest = interpolationMode == InterpolationMode.NearestNeighbor;
 			bool bicubic = interpolationMode == InterpolationMode.Bicubic || interpolationMode == InterpolationMode.HighQualityBicubic || interpolationMode == InterpolationMode.High;
 
-			Bitmap smpImg = Math.Max(fx, fy) >= 2 && !nearest ? new GaussianBlur((int)Math.Max(fx, fy)).Apply(srcImg) : srcImg;
+			Bitmap smpImg = Math.Max(fx, fy) >= 2 && !nearest ? new GaussianBlur(10 * (int)Math.Max(fx, fy)).Apply(srcImg) : srcImg;
 			Bitmap dstImg = MyImage.NewImage(srcImg, dw, dh);
 			BitmapData srcData = Utility.LockBits(smpImg, w, h, ImageLockMode.ReadOnly);
 			BitmapData dstData = Utility.LockBits(dstImg, dw, dh, ImageLockMode.WriteOnly);

@@ -35,7 +35,7 @@ namespace FotoviewLibrary
 		public override unsafe Bitmap Apply(Bitmap srcImg)
 		{
 			int w = srcImg.Width, h = srcImg.Height;
-			Bitmap blurImg = new GaussianBlur(info.Int1).Apply(srcImg);
+			Bitmap blurImg = new GaussianBlur(10 * info.Int1).Apply(srcImg);
 			Bitmap dstImg = MyImage.NewImage(srcImg, w, h);
 			BitmapData srcData = Utility.LockBits(srcImg, w, h, ImageLockMode.ReadOnly);
 			BitmapData blurData = Utility.LockBits(blurImg, w, h, ImageLockMode.ReadOnly);
