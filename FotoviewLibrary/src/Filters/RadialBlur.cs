@@ -37,23 +37,27 @@ namespace FotoviewLibrary
 			return base.Clone(new RadialBlur());
 		}
 		//===========================================================================================
-		public override unsafe Bitmap Apply(Bitmap srcImg)
+		public override Bitmap Apply(Bitmap srcImg)
+		{
+			return ApplyBrush(srcImg, Passes(srcImg, info.Int1 / 400.0, Pass));
+		}
+		//===========================================================================================
+		// Each pass averages every pixel with the points half the remaining spread before and
+		// after it on its path (its ray here, its circle in SpinBlur), so p passes give the mean of
+		// 2^p points spread evenly; there are as many as the longest smear has pixels.
+		internal static Bitmap Passes(Bitmap srcImg, double spread, Func<Bitmap, double, Bitmap> pass)
 		{
 			int w = srcImg.Width, h = srcImg.Height;
-			double spread = info.Int1 / 400.0;
 			Bitmap dstImg = MyImage.Clone(srcImg);
-			// Each pass averages every pixel with the points half the remaining spread in and out
-			// along its ray, so p passes give the mean of 2^p points spread evenly; there are as many
-			// as the longest smear has pixels.
 			int passes = 0;
 			while (passes < 10 && (1 << passes) < spread * Math.Sqrt(w * w + h * h)) passes++;
-			for (int pass = 0; pass < passes; pass++)
+			for (int i = 0; i < passes; i++)
 			{
-				Bitmap tmpImg = Pass(dstImg, spread / (2 << pass));
+				Bitmap tmpImg = pass(dstImg, spread / (2 << i));
 				Utility.DisposeImage(ref dstImg);
 				dstImg = tmpImg;
 			}
-			return ApplyBrush(srcImg, dstImg);
+			return dstImg;
 		}
 		//===========================================================================================
 		// The mean of the points at (1 - d) and (1 + d) times each pixel's offset from the centre.

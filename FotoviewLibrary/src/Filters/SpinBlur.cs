@@ -33,21 +33,8 @@ namespace FotoviewLibrary
 		//===========================================================================================
 		public override Bitmap Apply(Bitmap srcImg)
 		{
-			int w = srcImg.Width, h = srcImg.Height;
-			double spread = info.Int1 * Math.PI / 360;
-			Bitmap dstImg = MyImage.Clone(srcImg);
-			// As in RadialBlur: each pass averages every pixel with the points half the remaining
-			// turn before and after it on its circle, so p passes give the mean of 2^p points
-			// spread evenly; there are as many as the longest arc has pixels.
-			int passes = 0;
-			while (passes < 10 && (1 << passes) < spread * Math.Sqrt(w * w + h * h)) passes++;
-			for (int pass = 0; pass < passes; pass++)
-			{
-				Bitmap tmpImg = Pass(dstImg, spread / (2 << pass));
-				Utility.DisposeImage(ref dstImg);
-				dstImg = tmpImg;
-			}
-			return ApplyBrush(srcImg, dstImg);
+			// RadialBlur's passes, each along the circles: Int1 / 2 degrees either way.
+			return ApplyBrush(srcImg, RadialBlur.Passes(srcImg, info.Int1 * Math.PI / 360, Pass));
 		}
 		//===========================================================================================
 		// The mean of the points turned by -d and +d radians round the centre from each pixel.
