@@ -199,7 +199,9 @@ namespace PopArtLibrary
                         // most width - 1 for GetPixel.
                         if (x < width - 1)
                         {
-                            x += rand.Next(2);
+                            var skip = rand.Next(2);
+                            x += skip;
+                            src += skip * 4;
                         }
 
                         var colorGraph = bmpDot.GetPixel(x, y);
