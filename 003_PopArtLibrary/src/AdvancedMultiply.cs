@@ -82,9 +82,17 @@ namespace PopArtLibrary
         /// <returns>Cloned filter</returns>
         public override IFilter Clone()
         {
-            // Only a fresh filter with default settings is returned; W, H, the flip and rotate
-            // arrays and MaxImageSize are not copied to it.
-            return new AdvancedMultiply();
+            // A new filter is returned with W, H, the flip and rotate arrays and MaxImageSize
+            // copied to it.
+            AdvancedMultiply copy = new AdvancedMultiply();
+            copy.w = w;
+            copy.h = h;
+            copy.maxImageSize = maxImageSize;
+            copy.fliph = (bool[,])fliph.Clone();
+            copy.flipv = (bool[,])flipv.Clone();
+            copy.rotate = (bool[,])rotate.Clone();
+            copy.rotateFlipType = (RotateFlipType[,])rotateFlipType.Clone();
+            return copy;
         }
 
         /// <summary>
@@ -146,12 +154,12 @@ namespace PopArtLibrary
             Bitmap img;
             // Shrinks the source only when a size cap is set and the full grid's pixel count would
             // go over it.
-            if (maxImageSize != 0 && w * srcImg.Width * h * srcImg.Height > maxImageSize)
+            if (maxImageSize != 0 && (long)w * srcImg.Width * h * srcImg.Height > maxImageSize)
             {
                 // Both sides scale by the square root so the area scales by the ratio. Example:
                 // 2x2 tiles of 1000x1000 with a cap of 1,000,000 gives sqrt(0.25) = 0.5, so each
                 // tile becomes 500x500.
-                double ratio = (float)Math.Sqrt(((double)maxImageSize) / (w * srcImg.Width * h * srcImg.Height));
+                double ratio = (float)Math.Sqrt(((double)maxImageSize) / ((double)w * srcImg.Width * h * srcImg.Height));
 
                 Resize filter2 = new Resize((int)(ratio * srcImg.Width), (int)(ratio * srcImg.Height), System.Drawing.Drawing2D.InterpolationMode.Bilinear);
 
