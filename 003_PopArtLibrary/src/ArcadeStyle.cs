@@ -111,6 +111,7 @@ namespace PopArtLibrary
 
 		public override string GetParamName(int language, int index)
 		{
+			SetParam(index);
 			return info.TextList12(language);
 		}
 
