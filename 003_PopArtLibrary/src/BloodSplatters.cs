@@ -91,7 +91,7 @@ namespace PopArtLibrary
             }
             // The number of random blobs scales with weight and area; weight 25 with 1500x1000 and
             // density 150 gives 25*1500000/22500/5 = 333.
-            for (int i = weight * (width * height) / (density * density) / 5, j = 0; j < i; j++)
+            for (int i = (int)(weight * ((long)width * height) / (density * density) / 5), j = 0; j < i; j++)
             {
                 if (info.Bool1)
                 {
