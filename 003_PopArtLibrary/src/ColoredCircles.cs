@@ -255,7 +255,7 @@ namespace PopArtLibrary
                                 max--;
                             }
                         }
-                        if (skipped)
+                        if (skipped && max > 1)
                         {
                             continue;
                         }
