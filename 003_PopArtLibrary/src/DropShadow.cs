@@ -363,7 +363,7 @@ namespace PopArtLibrary
         {
             // The bill and its mask are loaded once and cached. The mask alpha is copied into the
             // bill only on that first load, so a later Apply reuses the already-masked bill.
-            if (db == null)
+            if (db == null || dbmask == null)
             {
                 db = MyImage.FromFile(this.FullPath(@"\Resources\Images\100-Dollar-Bill.jpg"));
 
@@ -390,7 +390,7 @@ namespace PopArtLibrary
                     System.Drawing.Imaging.PixelFormat.Format32bppArgb); // read only to lock bits
 
                 System.Drawing.Imaging.BitmapData alphaData = Utility.LockBits(db,
-                    System.Drawing.Imaging.ImageLockMode.WriteOnly,
+                    System.Drawing.Imaging.ImageLockMode.ReadWrite,
                     System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 
                 unsafe
