@@ -97,7 +97,7 @@ namespace PopArtLibrary
 
             Bitmap resized = null;
             // Each level is Int3 percent of the previous, stopping once either side is under 32
-            // pixels; Int3 of 100 or more would loop forever. Example: 1000 wide, Int3 60 gives
+            // pixels; Int3 of 100 or more draws a single level. Example: 1000 wide, Int3 60 gives
             // 600, 360, 216, 129, 77, 46.
             while (z >= 32 && y >= 32)
             {
@@ -154,6 +154,9 @@ namespace PopArtLibrary
 
                 //dispose
                 Utility.DisposeImage(ref resized);
+
+                if (info.Int3 >= 100)
+                    break;
             }
 
             g.Dispose(); g = null;
