@@ -294,14 +294,13 @@ namespace PopArtLibrary
                     }
                 else
                     {
-                    // The falloff weights are computed once, on the first dab, and cached in
-                    // factors; isFactor marks that dab as the one that fills the cache. Later dabs
-                    // reuse the cached weights.
+                    // The falloff weights are computed on every dab and stored in factors, which
+                    // is made anew whenever the brush size or hardness changes.
                     if (factors == null)
                         {
                         factors = new Double[rect.Width, rect.Height];
-                        isFactor = true;
                         }
+                    isFactor = true;
                     }
 
                 Rectangle clip = rect;
