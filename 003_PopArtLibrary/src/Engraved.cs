@@ -205,9 +205,9 @@ namespace PopArtLibrary
                     wavesReneder.info.Int3 = info.Int4; // angle
                     wavesReneder.Apply(ref maskImg);
 
-                    // Straight form draws a second pattern at a right angle, which is merged onto
+                    // CrossLine form draws a second pattern at a right angle, which is merged onto
                     // the first after thresholding.
-                    if (info.List1 == 0)
+                    if (info.List1 == 1)
                     {
                         maskImg2 = MyImage.NewImage(srcImg, Color.White);
                         wavesReneder.info.Int3 = info.Int4 + 90; // angle + 90
