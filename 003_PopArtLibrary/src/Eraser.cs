@@ -49,7 +49,7 @@ namespace PopArtLibrary
 			{
 				Color orgColor=Utility.GetPixel(srcImg, x0, y0);
 				Utility.SetPixel(srcImg, x0, y0, 
-					Color.FromArgb(Math.Min(orgColor.A, hardness*255/100), 
+					Color.FromArgb(Math.Min(orgColor.A, 255-hardness*255/100), 
 					orgColor.R, orgColor.G, orgColor.B));
 				return;
 			}
