@@ -28,9 +28,14 @@ namespace PopArtLibrary
         /// <returns>The cloned object</returns>
         public override IFilter Clone()
         {
-            // The new instance starts from Init defaults; the current Red properties are not
+            // The new instance starts from Init defaults, then the current Red properties are
             // copied.
-            return new Lichtenstein2();
+            Lichtenstein2 clone = new Lichtenstein2();
+            clone.RedStyle = RedStyle;
+            clone.RedSize = RedSize;
+            clone.RedColor = RedColor;
+            clone.Red = Red;
+            return clone;
         }
 
 
