@@ -352,7 +352,7 @@ namespace PopArtLibrary
 						double x2 = c+theta*Math.Cos(rad)-ox;
 						double y2 = c+theta*Math.Sin(rad)-oy;
 
-						Filter.ClampBilinear(width,height,x2,y2,pPixel,pOrg,bmData2.Stride);
+						Filter.ClampBilinear(len,len,x2,y2,pPixel,pOrg,bmData2.Stride);
 
 						// Only the outermost one-pixel ring, with squared distance between (r-1)^2
 						// and r^2, gets its alpha scaled by the fractional part of the distance.
