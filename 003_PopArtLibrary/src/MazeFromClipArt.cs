@@ -95,7 +95,7 @@ namespace PopArtLibrary
 			// looks one-colored.
 			if (rand.Next(100) < 33)
 			{
-				info.Color2 = info.Color1;
+				info.Color3 = info.Color2;
 			}
 		}
 
@@ -160,7 +160,7 @@ namespace PopArtLibrary
 		public override Bitmap Apply(Bitmap srcImg, LanguageType language)
 		{	
 			Bitmap tmp = srcImg;
-			if (clipArtItems != null)
+			if (clipArtItems != null && clipArtItems.Count > 0)
 			{
 				ClampClipArtIndex();
 				
@@ -183,7 +183,7 @@ namespace PopArtLibrary
 			
 			// The temporary bitmap is released only when one was made; otherwise it is the
 			// caller's source image.
-			if (clipArtItems != null)
+			if (clipArtItems != null && clipArtItems.Count > 0)
 			{
 				Utility.DisposeImage(ref tmp);
 			}
