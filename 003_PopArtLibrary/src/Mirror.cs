@@ -133,7 +133,7 @@ namespace PopArtLibrary
 
 			// Trimming applies only below 50%, keeping twice the mirror position so the wrapped
 			// part is cut away, e.g. 30% of 400 keeps 240.
-			if (!info.Bool2 && info.Int1 < 50)
+			if (info.Bool2 && info.Int1 < 50)
 			{
 				Bitmap trimmedImg;
 				if (!info.Bool1)
