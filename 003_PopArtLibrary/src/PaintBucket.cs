@@ -29,7 +29,11 @@ namespace PopArtLibrary
 
 		public override IFilter Clone()
 		{
-			return new PaintBucket(StartPoint, PaintColor, floodMode, tolerance[0], Opacity, transparent);
+			PaintBucket clone=effectType==EffectType.REMOVE_BACKGROUND
+				? new PaintBucket(StartPoint, floodMode, tolerance[0])
+				: new PaintBucket(StartPoint, PaintColor, floodMode, tolerance[0], Opacity, transparent);
+			clone.aBrush=brush;
+			return clone;
 		}
 		
 		public PaintBucket(Point pt, Color color, FloodModeType floodMode, int toleranceARGB, int opacity, bool makeTransparent)
@@ -119,7 +123,7 @@ namespace PopArtLibrary
 				Utility.UnlockBits(output, srcData);
 				// This pass only reads pixels through CheckPixel and writes nothing to the bitmap,
 				// while the marks go to pixelsChecked.
-				srcData=Utility.LockBits(output, width, height, ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
+				srcData=Utility.LockBits(output, width, height, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
 				int space=srcData.Stride-width*4;
 				byte* p=(byte*)srcData.Scan0.ToPointer();
 				for(int y=0; y<height; y++)
@@ -139,7 +143,7 @@ namespace PopArtLibrary
 			if(effectType==EffectType.REMOVE_BACKGROUND) Utility.DisposeImage(ref output);
 			else if(brush==null || transparent) //cannot paint transparent color in brush
 			{
-				srcData=Utility.LockBits(output, width, height, ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
+				srcData=Utility.LockBits(output, width, height, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
 				int space=srcData.Stride-width*4;
 				byte* dst=(byte*)srcData.Scan0.ToPointer();
 				for(int y=0; y<height; y++)
@@ -184,7 +188,7 @@ namespace PopArtLibrary
 				Graphics g=Graphics.FromImage(brushImg);
 				g.FillRectangle(brush, 0, 0, width, height);
 				g.Dispose(); g=null;
-				srcData=Utility.LockBits(output, width, height, ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
+				srcData=Utility.LockBits(output, width, height, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
 				BitmapData srcData2=Utility.LockBits(brushImg, width, height, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
 				int space=srcData2.Stride-width*4;
 				byte* src2=(byte*)srcData2.Scan0.ToPointer();
