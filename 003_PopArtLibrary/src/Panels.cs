@@ -234,8 +234,8 @@ namespace PopArtLibrary
             {
                 //rozmer tohto konkretneho wedla 
                 //(posledne su iba take aby vypinali)
-                int wd = ((x == cols - 1) ? (srcImg.Width - (x * w)) : w);
-                int hd = ((y == rows - 1) ? (srcImg.Height - (y * h)) : h);
+                int wd = ((x == cols - 1) ? (srcImg.Width - (x * w)) : System.Math.Min(w, srcImg.Width - (x * w)));
+                int hd = ((y == rows - 1) ? (srcImg.Height - (y * h)) : System.Math.Min(h, srcImg.Height - (y * h)));
 
                 // With many tiles on a small image, the remainder for the last tile can be zero or
                 // negative. Example: width 10 with 20 columns gives w = 1 and last = -9. Such
