@@ -174,6 +174,7 @@ namespace PopArtLibrary
 			g.Dispose(); g = null;
 			brush.Dispose(); brush = null;
 			pen.Dispose(); pen = null;
+			srcImg3.Dispose(); srcImg3 = null;
 			var gblur = new GaussianBlur(5);
 			// The final blur melts the dots together, and the alpha is copied back from the source
 			// because drawing on the copy left it out.
