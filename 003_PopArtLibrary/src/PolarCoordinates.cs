@@ -131,6 +131,10 @@ namespace PopArtLibrary
 							{
 								num13 += 2.0 * PI;
 							}
+							else if (num13 > 2.0 * PI)
+							{
+								num13 -= 2.0 * PI;
+							}
 
 							num8 = num13 * (width - 1.0) / (2.0 * PI);
 							num9 = num12 * (height - 1.0) / num3;
