@@ -1208,7 +1208,7 @@ namespace PopArtLibrary
             if (info.Int1 > 1)
             {
                 int n = h0 % h2;
-                if (n > h2 / 2) w1 = Math.Max(1, w1 - (h2 - n) / (h0 / h2));
+                if (n > h2 / 2) w1 = Math.Max(1, w1 - (h2 - n) / Math.Max(1, h0 / h2));
             }
             // d and the print sizes are recomputed because w1 may have just been reduced.
             d = Math.Max(1, w1 / 20);
