@@ -441,6 +441,9 @@ namespace PopArtLibrary
 
             Utility.DisposeImage(ref srcBrick);
 
+            graphics.Dispose();
+            graphics = null;
+
             return base.ApplyBrush(srcImg, tmpImg);
         }
 
