@@ -59,7 +59,7 @@ namespace PopArtLibrary
 				int k = Utility.Rand(rand, 3);
 				// At index 4 the rotation is picked at random for each stamp, and the pen's
 				// checkbox is ignored.
-				bool automaticRotation = (info.List1 == 4) ? (Utility.Rand(rand, 100) > 50) : info.Bool1;
+				bool automaticRotation = (info.List1 == 4) ? (Utility.Rand(rand, 100) > 50) : info.Bool2;
 
 				if (info.List1 == 0 || ((info.List1 == 3 || info.List1 == 4) && k == 0))
 				{
