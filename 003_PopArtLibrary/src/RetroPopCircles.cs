@@ -214,7 +214,7 @@ public override Bitmap Apply(Bitmap srcImg)
      // See if the square is taken
      bool taken=true;
      // The block shrinks one cell at a time until it is free.
-     while (dims > 1 && taken != false) {
+     while (dims > 0 && taken != false) {
       taken=false;
       // Is there space?
       for (int xx=xs; xx<xs+dims; xx++) {
