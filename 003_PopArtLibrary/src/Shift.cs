@@ -108,11 +108,10 @@ namespace PopArtLibrary
                 // build points
                 for (int x = 0; x < Width; x++)
                 {
-                    tx = x + h;
+                    tx = (x + h) % Width;
                     
-                    // The shift wraps around the row. The single correction assumes the shift is
-                    // at most the image width, so a larger shift (up to 500) on a narrower image
-                    // leaves tx out of range.
+                    // The shift wraps around the row. The remainder above keeps tx within one
+                    // image width, so the corrections below bring it into range.
                     if (tx < 0)
                         tx = Width + tx;
                     if (tx > Width - 1)
