@@ -197,6 +197,13 @@ namespace PopArtLibrary
 					if (factors == null)
 					{
 						factors = new double[size.Width, size.Height];
+						for (int i = 0; i < size.Width; i++)
+						{
+							for (int j = 0; j < size.Height; j++)
+							{
+								factors[i, j] = double.NaN;
+							}
+						}
 						init = true;
 					}
 					int s = size.Width;
@@ -260,7 +267,7 @@ namespace PopArtLibrary
 										if (len <= s2)
 										{
 											double s1;
-											if (init)
+											if (init || double.IsNaN(factors[x, y]))
 											{
 												double s3 = f - f * t / s4;
 												s1 = Math.Min(1.0, s3);
@@ -286,7 +293,7 @@ namespace PopArtLibrary
 									else
 									{
 										double s1;
-										if (init)
+										if (init || double.IsNaN(factors[x, y]))
 										{
 											// The square tip falls off with Chebyshev distance, so
 											// weight is constant along each square ring.
