@@ -39,6 +39,7 @@ namespace PopArtLibrary
 				);
 
 			UseImage = false;
+			imageName = "";
 			opacity = 100;
 		}
 
