@@ -87,7 +87,7 @@ namespace PopArtLibrary
 			GaussianBlur gaussianBlur = new GaussianBlur(10);
 
 			// Density is per 100 000 pixels, e.g. 100 on a 1000×800 image gives 800 stars.
-			int count = info.Int2 * width * height / 100000;
+			int count = (int)((long)info.Int2 * width * height / 100000);
 			for (int n = 0; n < count; n++)
 			{
 				int x = Utility.Rand(this.rand, width);
