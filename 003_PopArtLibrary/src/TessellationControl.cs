@@ -308,7 +308,7 @@ namespace PopArtLibrary
                                                                new Point(e.X, e.Y),
                                                                (rect.Width - 4) / (4 * size + 1), size);
                     // Triangle and hexagon indices span 4*size columns by 2*size rows.
-                    UpdateColors(p, 4 * size, 2 * size, e);
+                    UpdateColors(p, Math.Min(4 * size, MAX_SIZE), Math.Min(2 * size, MAX_SIZE), e);
                 }
                 else if (effectType == EffectType.Squares)
                 {
@@ -324,7 +324,7 @@ namespace PopArtLibrary
                 {
                     var p = Tessellation.GetHexagonColorIndex(new PointF(rect.X + 2, rect.Top + rect.Height / 2),
                                                               new Point(e.X, e.Y), (rect.Width - 4) / (4 * size), size);
-                    UpdateColors(p, 4 * size, 2 * size, e);
+                    UpdateColors(p, Math.Min(4 * size, MAX_SIZE), Math.Min(2 * size, MAX_SIZE), e);
                 }
             }
             catch (Exception ex)
