@@ -53,6 +53,7 @@ namespace PopArtLibrary {
 		public override void RandomValues() {
 			info.RandomValues(rand);
 			info.Int1 = 1 + Utility.Rand(rand, 10);
+			DeleteCache();
 		}
 
 		public override IFilter Clone() {
@@ -69,6 +70,7 @@ namespace PopArtLibrary {
 					return;
 				}
 				string[] values = filterIO.Split(file);
+				DeleteCache();
 				int n = 0;
 				info.Int1 = int.Parse(values[n++]);
 				info.Int2 = int.Parse(values[n++]);
