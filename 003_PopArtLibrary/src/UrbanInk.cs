@@ -117,6 +117,7 @@ namespace PopArtLibrary
       img2.UnlockBits(bitmapData2);
       Utility.UnlockBits(img3, bitmapData3);
       Utility.DisposeImage(ref img3);
+      Utility.DisposeImage(ref img2);
       return ApplyBrush(srcImg, img);
     }
 
