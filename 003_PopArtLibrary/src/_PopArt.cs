@@ -79,18 +79,17 @@ namespace PopArtLibrary
                     // about 2 pixels of the centre is treated as distance 2.
                     if (newY < amplitude) newY = amplitude;
                     double ripple = newY + amplitude * Math.Sin(newY / amplitude);
-                    // Capped at 1, so the sample point is only ever pulled toward the origin and
+                    // Capped at 1, so the sample point is only ever pulled toward the centre and
                     // never pushed past the pixel itself. Example: newY = 10 and amplitude = 2
                     // give ripple = 10 + 2·sin 5 ≈ 8.08 and scale ≈ 0.81.
                     double scale = Math.Min(1, Math.Abs(ripple / newY));
-                    // The scale is applied to x and y from the top-left corner, not to w and h
-                    // from the centre, so the image is pulled toward (0, 0) even though the
-                    // distance is measured from the centre.
-                    rx = x * scale;
+                    // The scale is applied to w and h from the centre, so the ripple stays
+                    // concentric around the centre where the distance is measured.
+                    rx = xc + w * scale;
                     // A sample point outside the image falls back to the pixel itself rather than
                     // being read past the locked buffer.
                     if (rx < 0 || rx >= width) rx = x;
-                    ry = y * scale;
+                    ry = yc + h * scale;
                     if (ry < 0 || ry >= height) ry = y;
 
                     // Every call gets the same dst and src base pointers, so the written pixel
