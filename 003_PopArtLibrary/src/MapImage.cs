@@ -38,9 +38,16 @@ namespace PopArtLibrary
 		/// <returns>コピー</returns>
 		public override IFilter Clone()
 		{
-			// Only the shape type is copied. Offsets, max, shadow and water-drop settings return
-			// to their defaults.
-			return new MapImage(base.effectType);
+			// The shape type, offsets, max, colour, shadow and water-drop settings are copied.
+			MapImage clone = (MapImage)Clone(new MapImage());
+			clone.effectType = base.effectType;
+			clone.autoCylinderColor = autoCylinderColor;
+			clone.shadow = shadow;
+			clone.waterDrop = waterDrop;
+			clone.xOffset = xOffset;
+			clone.yOffset = yOffset;
+			clone.max = max;
+			return clone;
 		}
 
 		/// <summary>
