@@ -106,6 +106,7 @@ namespace PopArtLibrary
         #region GetParamName
         public override string GetParamName(int language, int index)
         {
+            SetParam(index);
             return info.TextInt1Bool2(language, 1, 2, 3);
         }
         #endregion

@@ -69,6 +69,7 @@ namespace PopArtLibrary
         #region GetParamName
         public override string GetParamName(int language, int index)
         {
+            SetParam(index);
             return info.TextInt12(language);
 
         }

@@ -125,6 +125,7 @@ namespace PopArtLibrary
 
 		public override string GetParamName(int language, int index)
 		{
+			SetParam(index);
 			return info.TextList1(language);
 		}
 

@@ -123,6 +123,7 @@ public override void Init() {
 
 
  public override string GetParamName(int language, int index) {
+  SetParam(index);
   return info.TextInt1Bool1(language, 1,2);
  }
 

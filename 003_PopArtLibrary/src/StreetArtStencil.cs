@@ -85,6 +85,7 @@ namespace PopArtLibrary
 
 		public override string GetParamName(int language, int index)
 		{
+			SetParam(index);
 			return info.TextInt2(language, 1, 3);
 		}
 
