@@ -30,6 +30,10 @@ namespace Tests.PopArt
 				Assert.True(Same(src.GetPixel(5, 5), r.GetPixel(5, 5), 1));
 				Assert.True(Same(r.GetPixel(5, 5), r.GetPixel(34, 5), 12));
 			}
+			// Below 50 % Trim, on by default, cuts the picture to twice the mirror line.
+			using (var src = Ramp(40, 10))
+			using (var r = new Mirror { info = { Int1 = 30 } }.Apply(src))
+				Assert.Equal(24, r.Width);
 		}
 
 		[Fact]
@@ -240,6 +244,11 @@ namespace Tests.PopArt
 				for (int y = 0; y < 40; y++) moved |= !Same(src.GetPixel(50, y), r.GetPixel(50, y), 2);
 				Assert.True(moved);
 			}
+			// A shift wider than the picture wraps round the row.
+			using (var src = Ramp(100, 40))
+			using (var far = new Shift { info = { Int1 = 150 } }.Apply(src))
+			using (var near = new Shift { info = { Int1 = 50 } }.Apply(src))
+				for (int x = 0; x < 100; x += 7) Assert.Equal(near.GetPixel(x, 2), far.GetPixel(x, 2));
 		}
 
 		[Fact]
@@ -371,6 +380,10 @@ namespace Tests.PopArt
 				using (var g = Graphics.FromImage(src)) g.FillRectangle(Brushes.Red, 0, 0, 20, 20);
 				// The first copy is 60 % in size, 18 % in from the corner: its red corner lies at 18..30.
 				using (var r = f.Apply(src)) Assert.True(Same(Color.Red, r.GetPixel(24, 24), 10));
+				// At its largest size, 100 %, one copy is drawn.
+				f.info.Int3 = 100;
+				var apply = System.Threading.Tasks.Task.Run(() => f.Apply(src).Dispose());
+				Assert.True(apply.Wait(10000));
 			}
 		}
 

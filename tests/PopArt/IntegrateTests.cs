@@ -247,6 +247,10 @@ namespace Tests.PopArt
 					Assert.True(Count(r, c => Same(c, Color.White, 6)) > n / 250, t.ToString());
 					Assert.True(Count(r, c => c.R > c.G + 40) > n / 20, t.ToString());
 				}
+			// Two prints across a wide photo are taller than the photo.
+			using (var src = Filled(200, 100, Color.Red))
+			using (var r = new Polaroid(EffectType.BigPicture) { Count = 2 }.Apply(src))
+				Assert.True(Count(r, c => c.R > c.G + 40) > 0);
 		}
 
 		[Fact]

@@ -37,6 +37,10 @@ namespace Tests.PopArt
 				now.List1 = was.List1;
 				Assert.False(SamePixels(shown, maze.Apply(src)));
 			}
+			// With an empty clip-art list the picture is the maze's source.
+			using (var src = Ramp(200, 150))
+			using (var r = new MazeFromClipArt(new System.Collections.Generic.List<ClipArtItem>()).Apply(src))
+				Assert.Equal(src.Size, r.Size);
 		}
 	}
 }
