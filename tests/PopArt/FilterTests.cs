@@ -382,8 +382,9 @@ namespace Tests.PopArt
 				using (var r = f.Apply(src)) Assert.True(Same(Color.Red, r.GetPixel(24, 24), 10));
 				// At its largest size, 100 %, one copy is drawn.
 				f.info.Int3 = 100;
-				var apply = System.Threading.Tasks.Task.Run(() => f.Apply(src).Dispose());
-				Assert.True(apply.Wait(10000));
+				var apply = new System.Threading.Thread(() => f.Apply(src).Dispose()) { IsBackground = true };
+				apply.Start();
+				Assert.True(apply.Join(10000));
 			}
 		}
 
