@@ -62,16 +62,16 @@ namespace PopArtLibrary
 		{
 			int width = srcImg.Width;
 			int height = srcImg.Height;
-			double num = width / 2.0;
-			double num2 = height / 2.0;
-			double num3 = Min(num, num2);
+			double centerX = width / 2.0;
+			double centerY = height / 2.0;
+			double radius = Min(centerX, centerY);
 			// Int1 is in degrees, so 90 becomes PI/2 radians before being added to each pixel's
 			// angle.
-			double num4 = (info.Int1 * PI) / 180.0;
+			double angleOffset = (info.Int1 * PI) / 180.0;
 			Bitmap dstImg = MyImage.NewImage(srcImg);
 			BitmapData dstData = Utility.LockBits(dstImg, width, height);
 			BitmapData srcData = Utility.LockBits(srcImg, width, height, ImageLockMode.ReadOnly);
-			int num5 = srcData.Stride - width * 4;
+			int rowPadding = srcData.Stride - width * 4;
 
 			var scan0 = srcData.Scan0;
 			byte* srcP = (byte*)scan0.ToPointer();
@@ -79,30 +79,30 @@ namespace PopArtLibrary
 			var scan02 = dstData.Scan0;
 			byte* dstP = (byte*)scan02.ToPointer();
 
-			double num8, num9;
+			double sampleX, sampleY;
 			if (info.Bool1)
 			{
-				double num6;
-				double num7;
+				double distance;
+				double angle;
 				for (int y = 0; y < height; y++)
 				{
 					for (int x = 0; x < width; x++)
 					{
 						// Row y maps to a radius from 0 up to just under the half of the smaller
-						// side, e.g. height 200 and num3 100 gives radius 50 at y = 100.
-						num6 = (y * num3) / height;
+						// side, e.g. height 200 and radius 100 gives distance 50 at y = 100.
+						distance = (y * radius) / height;
 						// Column x maps to a full turn across the width, so x = width/2 is angle
 						// PI.
-						num7 = x * 2.0 * PI / width;
-						num8 = num + num6 * Sin(num7);
-						num9 = num2 + num6 * Cos(num7);
+						angle = x * 2.0 * PI / width;
+						sampleX = centerX + distance * Sin(angle);
+						sampleY = centerY + distance * Cos(angle);
 
-						ClampBicubic(width, height, num8, num9, dstP, srcP, srcData.Stride);
+						ClampBicubic(width, height, sampleX, sampleY, dstP, srcP, srcData.Stride);
 
 						// The row padding is added on every pixel rather than once per row, so
 						// output lines up only when the stride equals width * 4.
-						ptr += num5;
-						dstP += num5;
+						ptr += rowPadding;
+						dstP += rowPadding;
 
 						ptr += 4;
 						dstP += 4;
@@ -112,45 +112,45 @@ namespace PopArtLibrary
 
 			else
 			{
-				double num10;
+				double dy;
 				for (int y = 0; y < height; y++)
 				{
-					num10 = y - num2;
+					dy = y - centerY;
 					for (int x = 0; x < width; x++)
 					{
-						double num11 = x - num;
-						double num12 = MyMath.Pythagoras(num11, num10);
+						double dx = x - centerX;
+						double distance = MyMath.Pythagoras(dx, dy);
 						// Pixels farther from the center than the inscribed circle are never
 						// written and keep whatever NewImage put there.
-						if (num12 <= num3)
+						if (distance <= radius)
 						{
-							double num13 = num4 + Atan2(num10, num11);
+							double angle = angleOffset + Atan2(dy, dx);
 							// Atan2 returns -PI..PI; adding a full turn keeps the angle
 							// non-negative so it maps onto columns 0..width-1.
-							if (num13 < 0.0)
+							if (angle < 0.0)
 							{
-								num13 += 2.0 * PI;
+								angle += 2.0 * PI;
 							}
-							else if (num13 > 2.0 * PI)
+							else if (angle > 2.0 * PI)
 							{
-								num13 -= 2.0 * PI;
+								angle -= 2.0 * PI;
 							}
 
-							num8 = num13 * (width - 1.0) / (2.0 * PI);
-							num9 = num12 * (height - 1.0) / num3;
-							ClampBicubic(width, height, num8, num9, dstP, srcP, srcData.Stride);
+							sampleX = angle * (width - 1.0) / (2.0 * PI);
+							sampleY = distance * (height - 1.0) / radius;
+							ClampBicubic(width, height, sampleX, sampleY, dstP, srcP, srcData.Stride);
 
 							// Pixels within one unit of the circle's edge get alpha scaled by the
 							// remaining distance, giving a one-pixel soft rim.
-							if (num12 >= num3-1)
+							if (distance >= radius-1)
 							{
-								var alpha = num3 - num12;
+								var alpha = radius - distance;
 								*(dstP + 3) = (byte)(alpha * *(dstP + 3));
 							}
 						}
 
-						ptr += num5;
-						dstP += num5;
+						ptr += rowPadding;
+						dstP += rowPadding;
 
 						ptr += 4;
 						dstP += 4;
