@@ -273,9 +273,9 @@ namespace PopArtLibrary
                     }
 
                 int startX = rect.X, startY = rect.Y;
-                // Despite its name, angle is the tip radius in pixels, and anglesq its square.
-                double angle = rect.Width / 2.0;
-                double anglesq = angle * angle;
+                // The tip radius in pixels, and its square.
+                double radius = rect.Width / 2.0;
+                double radiusSq = radius * radius;
                 // Hardness 0..100 is mapped non-linearly to the falloff peak. Example: hardness 64
                 // gives 64 * 8 / 1000 = 0.512, and hardness 100 gives 1.0.
                 double hardFactor = hardness * Math.Sqrt(hardness) / 1000.0;
@@ -533,7 +533,7 @@ namespace PopArtLibrary
                         continue;
                         }
 
-                    double vy2 = j - angle;
+                    double vy2 = j - radius;
                     vy2 *= vy2;
 
                     int i2 = -1;
@@ -600,12 +600,12 @@ namespace PopArtLibrary
                         #region Ellipse
                         else if (brushTip == BrushTipType.Sharp_circle || brushFactors == null)
                             {
-                            double dx = i - angle;
+                            double dx = i - radius;
 
                             double v = dx * dx + vy2;
                             double leng = Math.Sqrt(v);
 
-                            if (leng <= angle)
+                            if (leng <= radius)
                                 {
                                 double factor = 1;
 
@@ -616,15 +616,15 @@ namespace PopArtLibrary
                                         // The weight falls with the squared distance from the
                                         // centre, from hardFactor at the centre to 0 at the rim,
                                         // and is capped at 1.
-                                        double hf = hardFactor - hardFactor * v / anglesq;
+                                        double hf = hardFactor - hardFactor * v / radiusSq;
 
                                         factor = Math.Min(1, hf);
 
                                         // The last pixel inside the rim is weighted by how far it
                                         // lies inside, which softens the edge.
-                                        if (leng > angle - 1)
+                                        if (leng > radius - 1)
                                             {
-                                            factor = factor * (angle - leng);
+                                            factor = factor * (radius - leng);
                                             }
 
                                         factors[i, j] = factor;
@@ -664,8 +664,8 @@ namespace PopArtLibrary
                                     // Square falloff uses the larger of the two axis distances,
                                     // which gives square contour lines.
                                     double hf = hardFactor - hardFactor * Math.Max(
-                                        Math.Abs(i - angle),
-                                        Math.Abs(j - angle)) / angle;
+                                        Math.Abs(i - radius),
+                                        Math.Abs(j - radius)) / radius;
 
                                     factor = Math.Min(1, hf);
 
