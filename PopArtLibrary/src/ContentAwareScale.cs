@@ -102,26 +102,26 @@ namespace PopArtLibrary
 				info.points[3, 0].Y);
 			}
 			set {
-				RectangleF rectangleF = value;
-				float num = Math.Max(0f, X1);
-				float num2 = Math.Max(0f, Y1);
-				float num3 = Math.Min(100f, X2);
-				float num4 = Math.Min(100f, Y2);
+				RectangleF newRect = value;
+				float cropLeft = Math.Max(0f, X1);
+				float cropTop = Math.Max(0f, Y1);
+				float cropRight = Math.Min(100f, X2);
+				float cropBottom = Math.Min(100f, Y2);
 				// A rectangle lying wholly outside the crop bounds is ignored and the old one is
 				// kept.
-				if (rectangleF.X + rectangleF.Width <= num || rectangleF.X >= num3) {
+				if (newRect.X + newRect.Width <= cropLeft || newRect.X >= cropRight) {
 					return;
 				}
-				if (rectangleF.Y + rectangleF.Height <= num2 || rectangleF.Y >= num4) {
+				if (newRect.Y + newRect.Height <= cropTop || newRect.Y >= cropBottom) {
 					return;
 				}
 				// Clip to the crop bounds, which are themselves limited to the 0-100 percent
 				// image.
-				rectangleF.Intersect(new RectangleF(num, num2, num3 - num, num4 - num2));
-				info.points[2, 0].X = rectangleF.X;
-				info.points[2, 0].Y = rectangleF.Y;
-				info.points[3, 0].X = Math.Max(minSize, rectangleF.Width);
-				info.points[3, 0].Y = Math.Max(minSize, rectangleF.Height);
+				newRect.Intersect(new RectangleF(cropLeft, cropTop, cropRight - cropLeft, cropBottom - cropTop));
+				info.points[2, 0].X = newRect.X;
+				info.points[2, 0].Y = newRect.Y;
+				info.points[3, 0].X = Math.Max(minSize, newRect.Width);
+				info.points[3, 0].Y = Math.Max(minSize, newRect.Height);
 			}
 		}
 
@@ -190,130 +190,130 @@ namespace PopArtLibrary
 		public Size GetSize(Bitmap srcImg) {
             int width = srcImg.Width;
 			int height = srcImg.Height;
-			int num3 = (int)(this.X1 * width / 100f);
-			int num4 = (int)(this.X2 * width / 100f);
-			int num5 = (int)(this.Y1 * height / 100f);
-			int num6 = (int)(this.Y2 * height / 100f);
-			width = num4 - num3;
-			height = num6 - num5;
+			int cropLeft = (int)(this.X1 * width / 100f);
+			int cropRight = (int)(this.X2 * width / 100f);
+			int cropTop = (int)(this.Y1 * height / 100f);
+			int cropBottom = (int)(this.Y2 * height / 100f);
+			width = cropRight - cropLeft;
+			height = cropBottom - cropTop;
 			return new Size(width, height);
 		}
 
 		public unsafe override Bitmap Apply(Bitmap srcImg) {
             int width = srcImg.Width;
 			int height = srcImg.Height;
-			int num3 = (int)(this.X1 * width / 100f);
-			int num4 = (int)(this.X2 * width / 100f);
-			int num5 = (int)(this.Y1 * height / 100f);
-			int num6 = (int)(this.Y2 * height / 100f);
+			int cropLeft = (int)(this.X1 * width / 100f);
+			int cropRight = (int)(this.X2 * width / 100f);
+			int cropTop = (int)(this.Y1 * height / 100f);
+			int cropBottom = (int)(this.Y2 * height / 100f);
 			// Bounds that equal the image need no scaling.
-			if (num3 == 0 && num4 == width && num5 == 0 && num6 == height) {
+			if (cropLeft == 0 && cropRight == width && cropTop == 0 && cropBottom == height) {
 				return (Bitmap)srcImg.Clone();
 			}
 			RectangleF redRect = this.RedRect;
-			float num7 = redRect.Width * width / 100f;
-			float num8 = redRect.Height * height / 100f;
-			float num9 = redRect.X * width / 100f;
-			float num10 = num9 + num7;
-			float num11 = redRect.Y * height / 100f;
-			float num12 = num11 + num8;
-			int num13 = width;
-			int num14 = height;
-			int num15 = 0;
-			int num16 = 0;
+			float rectWidth = redRect.Width * width / 100f;
+			float rectHeight = redRect.Height * height / 100f;
+			float rectLeft = redRect.X * width / 100f;
+			float rectRight = rectLeft + rectWidth;
+			float rectTop = redRect.Y * height / 100f;
+			float rectBottom = rectTop + rectHeight;
+			int canvasWidth = width;
+			int canvasHeight = height;
+			int shiftX = 0;
+			int shiftY = 0;
 			// Bounds outside the image enlarge the canvas. A negative left or top bound shifts the
 			// source and the rectangle right or down by that many pixels, so every coordinate
 			// after this is on the enlarged canvas.
-			if (num3 < 0 || num4 > width || num5 < 0 || num6 > height) {
-				if (num3 < 0) {
-					num13 -= num3;
+			if (cropLeft < 0 || cropRight > width || cropTop < 0 || cropBottom > height) {
+				if (cropLeft < 0) {
+					canvasWidth -= cropLeft;
 				}
-				if (num5 < 0) {
-					num14 -= num5;
+				if (cropTop < 0) {
+					canvasHeight -= cropTop;
 				}
-				if (num4 > width) {
-					num13 += num4 - width;
+				if (cropRight > width) {
+					canvasWidth += cropRight - width;
 				}
-				if (num6 > height) {
-					num14 += num6 - height;
+				if (cropBottom > height) {
+					canvasHeight += cropBottom - height;
 				}
-				if (num3 < 0) {
-					num15 = -num3;
-					num9 -= num3;
-					num10 = num9 + num7;
-					num4 -= num3;
-					num3 = 0;
+				if (cropLeft < 0) {
+					shiftX = -cropLeft;
+					rectLeft -= cropLeft;
+					rectRight = rectLeft + rectWidth;
+					cropRight -= cropLeft;
+					cropLeft = 0;
 				}
-				if (num5 < 0) {
-					num16 = -num5;
-					num11 -= num5;
-					num12 = num11 + num8;
-					num6 -= num5;
-					num5 = 0;
+				if (cropTop < 0) {
+					shiftY = -cropTop;
+					rectTop -= cropTop;
+					rectBottom = rectTop + rectHeight;
+					cropBottom -= cropTop;
+					cropTop = 0;
 				}
-				if (num4 > num13) {
-					num4 = num13;
+				if (cropRight > canvasWidth) {
+					cropRight = canvasWidth;
 				}
-				if (num6 > num14) {
-					num6 = num14;
+				if (cropBottom > canvasHeight) {
+					cropBottom = canvasHeight;
 				}
 			}
 			// Scale factors that map output pixels left of, above, right of and below the
 			// rectangle onto the matching source strip, so only those strips are stretched.
-			float num17 = (num9 - num15) / (num9 - num3);
-			float num18 = (num11 - num16) / (num11 - num5);
-			float num19 = (width + num15 - num10) / (num4 - num10);
-			float num20 = (height + num16 - num12) / (num6 - num12);
-			Bitmap img = MyImage.NewImage(srcImg, num13, num14);
-			BitmapData bitmapData = Utility.LockBits(srcImg, width, height, ImageLockMode.ReadOnly);
-			BitmapData bitmapData2 = img.LockBits(new Rectangle(0, 0, num13, num14), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
-			int offset = bitmapData2.Stride - num13 * 4;
-			byte* ptr = (byte*)(void*)bitmapData.Scan0;
-			byte* ptr2 = (byte*)bitmapData2.Scan0.ToPointer();
-			for (int i = 0; i < num14; i++) {
-				for (int j = 0; j < num13; j++) {
-					if (j >= num3 && j <= num4 && i >= num5 && i <= num6) {
+			float scaleLeft = (rectLeft - shiftX) / (rectLeft - cropLeft);
+			float scaleTop = (rectTop - shiftY) / (rectTop - cropTop);
+			float scaleRight = (width + shiftX - rectRight) / (cropRight - rectRight);
+			float scaleBottom = (height + shiftY - rectBottom) / (cropBottom - rectBottom);
+			Bitmap img = MyImage.NewImage(srcImg, canvasWidth, canvasHeight);
+			BitmapData srcData = Utility.LockBits(srcImg, width, height, ImageLockMode.ReadOnly);
+			BitmapData dstData = img.LockBits(new Rectangle(0, 0, canvasWidth, canvasHeight), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
+			int offset = dstData.Stride - canvasWidth * 4;
+			byte* src = (byte*)(void*)srcData.Scan0;
+			byte* dst = (byte*)dstData.Scan0.ToPointer();
+			for (int i = 0; i < canvasHeight; i++) {
+				for (int j = 0; j < canvasWidth; j++) {
+					if (j >= cropLeft && j <= cropRight && i >= cropTop && i <= cropBottom) {
 						// Pixels outside the rectangle are resampled bicubically; pixels inside
 						// are copied 1:1 from the offset source.
-						if (j < num9 || j > num10 || i < num11 || i > num12) {
-							float num21 = j - num15;
-							float num22 = i - num16;
-							if (j < num9) {
-								num21 = (j - num3) * num17;
-							} else if (j > num10) {
-								num21 = num10 - num15 + (j - num10) * num19;
+						if (j < rectLeft || j > rectRight || i < rectTop || i > rectBottom) {
+							float srcX = j - shiftX;
+							float srcY = i - shiftY;
+							if (j < rectLeft) {
+								srcX = (j - cropLeft) * scaleLeft;
+							} else if (j > rectRight) {
+								srcX = rectRight - shiftX + (j - rectRight) * scaleRight;
 							}
-							if (i < num11) {
-								num22 = (i - num5) * num18;
-							} else if (i > num12) {
-								num22 = num12 - num16 + (i - num12) * num20;
+							if (i < rectTop) {
+								srcY = (i - cropTop) * scaleTop;
+							} else if (i > rectBottom) {
+								srcY = rectBottom - shiftY + (i - rectBottom) * scaleBottom;
 							}
-							ClampBicubic(width, height, num21, num22, ptr2, ptr, bitmapData.Stride);
-						} else if (j >= num15 && i >= num16 && j - num15 < width && i - num16 < height) {
-							byte* ptr3 = ptr + (i - num16) * bitmapData.Stride + (j - num15) * 4;
-							ptr2[3] = ptr3[3];
-							ptr2[2] = ptr3[2];
-							ptr2[1] = ptr3[1];
-							*ptr2 = ptr3[0];
+							ClampBicubic(width, height, srcX, srcY, dst, src, srcData.Stride);
+						} else if (j >= shiftX && i >= shiftY && j - shiftX < width && i - shiftY < height) {
+							byte* srcPixel = src + (i - shiftY) * srcData.Stride + (j - shiftX) * 4;
+							dst[3] = srcPixel[3];
+							dst[2] = srcPixel[2];
+							dst[1] = srcPixel[1];
+							*dst = srcPixel[0];
 						}
 					}
-					ptr2 += 4;
+					dst += 4;
 				}
-				ptr2 += offset;
+				dst += offset;
 			}
-			Utility.UnlockBits(srcImg, bitmapData);
-			Utility.UnlockBits(img, bitmapData2);
+			Utility.UnlockBits(srcImg, srcData);
+			Utility.UnlockBits(img, dstData);
 			// A preview returns the full canvas; the final result is cropped to the bounds.
 			if (!isPreview) {
-				width = num4 - num3;
-				height = num6 - num5;
-				Bitmap bitmap = MyImage.NewImage(srcImg, width, height);
-				Graphics graphics = Graphics.FromImage(bitmap);
-				graphics.DrawImage(img, -num3, -num5);
+				width = cropRight - cropLeft;
+				height = cropBottom - cropTop;
+				Bitmap cropped = MyImage.NewImage(srcImg, width, height);
+				Graphics graphics = Graphics.FromImage(cropped);
+				graphics.DrawImage(img, -cropLeft, -cropTop);
 				graphics.Dispose();
 				graphics = null;
 				Utility.DisposeImage(ref img);
-				img = bitmap;
+				img = cropped;
 			}
 			return img;
 		}
