@@ -34,12 +34,12 @@ namespace PopArtLibrary
 				if (!Utility.ValidString(fileName)) {
 					return;
 				}
-				string[] array = filterIO.Split(fileName);
+				string[] values = filterIO.Split(fileName);
 				var i = 0;
-				HorizontalPixels = int.Parse(array[i++]);
-				VerticalPixels = int.Parse(array[i++]);
-				GalleryWrapType = (GalleryWrapType)int.Parse(array[i++]);
-				FillColor = FilterIO.StringToColor(array[i++]);
+				HorizontalPixels = int.Parse(values[i++]);
+				VerticalPixels = int.Parse(values[i++]);
+				GalleryWrapType = (GalleryWrapType)int.Parse(values[i++]);
+				FillColor = FilterIO.StringToColor(values[i++]);
 			} catch (Exception e) {
 				MyMsgBox.ErrorBoxDev(e);
 			}
@@ -108,15 +108,15 @@ namespace PopArtLibrary
 			int height = srcImg.Height;
 			// Border is capped at the image size, because the mirrored strips are cut from the
 			// image.
-			int num = Math.Min(width, info.Int1);
-			int num2 = Math.Min(height, info.Int2);
+			int borderWidth = Math.Min(width, info.Int1);
+			int borderHeight = Math.Min(height, info.Int2);
 			Bitmap inImg = null;
 			Rectangle destRect;
 			if (GalleryWrapType == GalleryWrapType.Wrap || GalleryWrapType == GalleryWrapType.WrapSwap) {
 				// The canvas grows by the border on every side and is filled with the fill colour;
 				// WrapSwap keeps that plain border.
-				inImg = MyImage.NewImage(srcImg, width + 2 * num, height + 2 * num2, info.Color1);
-				destRect = new Rectangle(num, num2, width, height);
+				inImg = MyImage.NewImage(srcImg, width + 2 * borderWidth, height + 2 * borderHeight, info.Color1);
+				destRect = new Rectangle(borderWidth, borderHeight, width, height);
 				// The centre is cleared first so transparent source pixels are not mixed with the
 				// fill colour.
 				MyImage.Clear(inImg, destRect);
@@ -125,22 +125,22 @@ namespace PopArtLibrary
 				// Each edge strip is mirrored and drawn beside the edge it came from;
 				// Rotate180FlipX is a vertical flip for the top and bottom strips.
 				if (GalleryWrapType == GalleryWrapType.Wrap) {
-					Bitmap bitmap = MyImage.Clone(srcImg, new Rectangle(0, 0, num, height));
-					bitmap.RotateFlip(RotateFlipType.RotateNoneFlipX);
-					graphics.DrawImage(bitmap, 0, num2);
-					Utility.DisposeImage(ref bitmap);
-					bitmap = MyImage.Clone(srcImg, new Rectangle(width - num, 0, num, height));
-					bitmap.RotateFlip(RotateFlipType.RotateNoneFlipX);
-					graphics.DrawImage(bitmap, width + num, num2);
-					Utility.DisposeImage(ref bitmap);
-					bitmap = MyImage.Clone(srcImg, new Rectangle(0, 0, width, num2));
-					bitmap.RotateFlip(RotateFlipType.Rotate180FlipX);
-					graphics.DrawImage(bitmap, num, 0);
-					Utility.DisposeImage(ref bitmap);
-					bitmap = MyImage.Clone(srcImg, new Rectangle(0, height - num2, width, num2));
-					bitmap.RotateFlip(RotateFlipType.Rotate180FlipX);
-					graphics.DrawImage(bitmap, num, height + num2);
-					Utility.DisposeImage(ref bitmap);
+					Bitmap strip = MyImage.Clone(srcImg, new Rectangle(0, 0, borderWidth, height));
+					strip.RotateFlip(RotateFlipType.RotateNoneFlipX);
+					graphics.DrawImage(strip, 0, borderHeight);
+					Utility.DisposeImage(ref strip);
+					strip = MyImage.Clone(srcImg, new Rectangle(width - borderWidth, 0, borderWidth, height));
+					strip.RotateFlip(RotateFlipType.RotateNoneFlipX);
+					graphics.DrawImage(strip, width + borderWidth, borderHeight);
+					Utility.DisposeImage(ref strip);
+					strip = MyImage.Clone(srcImg, new Rectangle(0, 0, width, borderHeight));
+					strip.RotateFlip(RotateFlipType.Rotate180FlipX);
+					graphics.DrawImage(strip, borderWidth, 0);
+					Utility.DisposeImage(ref strip);
+					strip = MyImage.Clone(srcImg, new Rectangle(0, height - borderHeight, width, borderHeight));
+					strip.RotateFlip(RotateFlipType.Rotate180FlipX);
+					graphics.DrawImage(strip, borderWidth, height + borderHeight);
+					Utility.DisposeImage(ref strip);
 				}
 				graphics.Dispose();
 				graphics = null;
