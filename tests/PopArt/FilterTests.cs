@@ -7,7 +7,7 @@ using static Tests.PopArt.Images;
 
 namespace Tests.PopArt
 {
-	/// One test per 003 filter in the build, through its own Apply.
+	/// One test per pop-art filter, through its own Apply.
 	public class FilterTests
 	{
 		[Fact]

@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests.PopArt
 {
 	// The rules of the helper filters the pop-art filters build on.
-	public class FiltersBTests
+	public class BlurEdgeAndSizeFilterTests
 	{
 		// Black with a white right half (x >= w / 2).
 		static Bitmap Step(int w, int h)

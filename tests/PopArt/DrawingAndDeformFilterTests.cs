@@ -6,8 +6,8 @@ using static Tests.PopArt.Images;
 
 namespace Tests.PopArt
 {
-	/// The rules of the helper filters the 003 filters rest on (branch filtersC).
-	public class FiltersCTests
+	/// The rules of the drawing and deforming helper filters the pop-art filters rest on.
+	public class DrawingAndDeformFilterTests
 	{
 		static readonly Color Red = Color.FromArgb(255, 0, 0), Blue = Color.FromArgb(0, 0, 255);
 

@@ -8,8 +8,8 @@ using static Tests.PopArt.Images;
 
 namespace Tests.PopArt
 {
-	/// One test per filter class of the 003 files brought in last, through its own Apply.
-	public class IntegrateTests
+	/// One test per pop-art filter class that FilterTests leaves out, through its own Apply.
+	public class PopArtFilterTests
 	{
 		static int Count(Bitmap bm, Func<Color, bool> match, Rectangle? part = null)
 		{

@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.PopArt
 {
 	// The colour and tone helpers the pop-art filters are built from.
-	public class FiltersATests
+	public class ColourAndToneFilterTests
 	{
 		static Bitmap Row(params Color[] colors)
 		{

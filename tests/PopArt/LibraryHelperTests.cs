@@ -9,8 +9,8 @@ using static Tests.PopArt.Images;
 
 namespace Tests.PopArt
 {
-	/// The library helpers behind the 003 filters, each through a filter as the registry builds it.
-	public class HelperFixTests
+	/// The library helpers behind the pop-art filters, each through a filter as the registry builds it.
+	public class LibraryHelperTests
 	{
 		static int Count(Bitmap bm, Func<Color, bool> match)
 		{
@@ -69,7 +69,7 @@ namespace Tests.PopArt
 		[Fact]
 		public void SlideshowAlbumTakesAJpegWithoutResolution()
 		{
-			string dir = Path.Combine(Path.GetTempPath(), "HelperFixTests-" + Guid.NewGuid());
+			string dir = Path.Combine(Path.GetTempPath(), "LibraryHelperTests-" + Guid.NewGuid());
 			Directory.CreateDirectory(dir);
 			string file = Path.Combine(dir, "photo.jpg");
 			// A new bitmap under libgdiplus has no resolution, so its JPEG carries none.
