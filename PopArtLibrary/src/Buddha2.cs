@@ -54,70 +54,70 @@ namespace PopArtLibrary
 			// Gamma is applied before banding, so the threshold setting shifts which pixels fall
 			// into each band.
 			gammaCorrection.info.Int1 = info.Int1;
-			Bitmap bitmap = null;
+			Bitmap toned = null;
 			if (info.Bool1) {
-				bitmap = edgePreservingBlur.Apply(srcImg);
-				gammaCorrection.Apply(ref bitmap);
+				toned = edgePreservingBlur.Apply(srcImg);
+				gammaCorrection.Apply(ref toned);
 			} else {
-				bitmap = gammaCorrection.Apply(srcImg);
+				toned = gammaCorrection.Apply(srcImg);
 			}
-			Bitmap bitmap2 = (Bitmap)srcImg.Clone();
-			BitmapData bitmapData = Utility.LockBits(bitmap2, width, height);
-			BitmapData bitmapData2 = Utility.LockBits(bitmap, width, height, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
-			int num = bitmapData2.Stride - width * 4;
-            byte* intPtr = (byte*)bitmapData2.Scan0.ToPointer();
-            byte* intPtr2 = (byte*)bitmapData.Scan0.ToPointer();
+			Bitmap banded = (Bitmap)srcImg.Clone();
+			BitmapData bandedData = Utility.LockBits(banded, width, height);
+			BitmapData tonedData = Utility.LockBits(toned, width, height, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+			int rowPadding = tonedData.Stride - width * 4;
+            byte* src = (byte*)tonedData.Scan0.ToPointer();
+            byte* dst = (byte*)bandedData.Scan0.ToPointer();
 			for (int i = 0; i < height; i++) {
 				for (int j = 0; j < width; j++) {
 					// Bands are tested from darkest up, and a pixel counts as dark only when all
 					// three channels are under the limit, so the brightest channel decides its
 					// band.
-					if (intPtr[2] < 50 && intPtr[1] < 50 && intPtr[0] < 50) {
-						intPtr2[2] = info.Color1.R;
-						intPtr2[1] = info.Color1.G;
-						*intPtr2 = info.Color1.B;
-					} else if (intPtr[2] < 100 && intPtr[1] < 100 && intPtr[0] < 100) {
-						intPtr2[2] = info.Color2.R;
-						intPtr2[1] = info.Color2.G;
-						*intPtr2 = info.Color2.B;
-					} else if (intPtr[2] < 114 && intPtr[1] < 114 && intPtr[0] < 114) {
-						intPtr2[2] = info.Color3.R;
-						intPtr2[1] = info.Color3.G;
-						*intPtr2 = info.Color3.B;
-					} else if (intPtr[2] < 128 && intPtr[1] < 128 && intPtr[0] < 128) {
-						intPtr2[2] = info.Color4.R;
-						intPtr2[1] = info.Color4.G;
-						*intPtr2 = info.Color4.B;
-					} else if (intPtr[2] < 160 && intPtr[1] < 160 && intPtr[0] < 160) {
-						intPtr2[2] = info.Color5.R;
-						intPtr2[1] = info.Color5.G;
-						*intPtr2 = info.Color5.B;
+					if (src[2] < 50 && src[1] < 50 && src[0] < 50) {
+						dst[2] = info.Color1.R;
+						dst[1] = info.Color1.G;
+						*dst = info.Color1.B;
+					} else if (src[2] < 100 && src[1] < 100 && src[0] < 100) {
+						dst[2] = info.Color2.R;
+						dst[1] = info.Color2.G;
+						*dst = info.Color2.B;
+					} else if (src[2] < 114 && src[1] < 114 && src[0] < 114) {
+						dst[2] = info.Color3.R;
+						dst[1] = info.Color3.G;
+						*dst = info.Color3.B;
+					} else if (src[2] < 128 && src[1] < 128 && src[0] < 128) {
+						dst[2] = info.Color4.R;
+						dst[1] = info.Color4.G;
+						*dst = info.Color4.B;
+					} else if (src[2] < 160 && src[1] < 160 && src[0] < 160) {
+						dst[2] = info.Color5.R;
+						dst[1] = info.Color5.G;
+						*dst = info.Color5.B;
 					} else {
-						intPtr2[2] = color6.R;
-						intPtr2[1] = color6.G;
-						*intPtr2 = color6.B;
+						dst[2] = color6.R;
+						dst[1] = color6.G;
+						*dst = color6.B;
 					}
-					intPtr += 4;
-					intPtr2 += 4;
+					src += 4;
+					dst += 4;
 				}
-				intPtr += num;
+				src += rowPadding;
 				// The source stride is used to step both buffers, which assumes both are 32-bit
 				// with the same width.
-				intPtr2 += num;
+				dst += rowPadding;
 			}
-			Utility.UnlockBits(bitmap2, bitmapData);
-			Utility.UnlockBits(bitmap, bitmapData2);
-			Utility.DisposeImage(ref bitmap);
-			Bitmap bitmap3 = (Bitmap)bitmap2.Clone();
-			Graphics graphics = Graphics.FromImage(bitmap3);
+			Utility.UnlockBits(banded, bandedData);
+			Utility.UnlockBits(toned, tonedData);
+			Utility.DisposeImage(ref toned);
+			Bitmap stretched = (Bitmap)banded.Clone();
+			Graphics graphics = Graphics.FromImage(stretched);
 			// The bitmap is redrawn onto a copy of itself from a source one pixel narrower, which
 			// stretches it sideways by about one pixel.
-			graphics.DrawImage(bitmap2, new Rectangle(0, 0, bitmap2.Width, bitmap2.Height), 0, 0, bitmap2.Width - 1, bitmap2.Height, GraphicsUnit.Pixel);
+			graphics.DrawImage(banded, new Rectangle(0, 0, banded.Width, banded.Height), 0, 0, banded.Width - 1, banded.Height, GraphicsUnit.Pixel);
 			graphics.Dispose();
 			graphics = null;
-			Utility.DisposeImage(ref bitmap2);
+			Utility.DisposeImage(ref banded);
 			// The palette result is blended into the source through the brush.
-			return ApplyBrush(srcImg, bitmap3);
+			return ApplyBrush(srcImg, stretched);
 		}
 	}
 }
