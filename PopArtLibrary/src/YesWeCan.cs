@@ -109,29 +109,29 @@ namespace PopArtLibrary
             int width = srcImg.Width;
             int height = srcImg.Height;
 
-            Bitmap bSean = null;
+            Bitmap toned = null;
 
             if (info.Bool2)
-                bSean = edgePreservingBlur.Apply(srcImg);
+                toned = edgePreservingBlur.Apply(srcImg);
             else
-                bSean = (Bitmap)srcImg.Clone();
+                toned = (Bitmap)srcImg.Clone();
 
             // At 100 the contrast step is skipped entirely.
             if (info.Int1 != 100)
             {
                 gammaCorrection.info.Int1 = info.Int1;
-                gammaCorrection.Apply(ref bSean);
+                gammaCorrection.Apply(ref toned);
             }
 
-            Bitmap bSrc1 = (Bitmap)srcImg.Clone();
+            Bitmap poster = (Bitmap)srcImg.Clone();
 
-            BitmapData srcData = Utility.LockBits(bSrc1, width, height);
-            BitmapData seanData = Utility.LockBits(bSean, width,height, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+            BitmapData srcData = Utility.LockBits(poster, width, height);
+            BitmapData tonedData = Utility.LockBits(toned, width,height, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
             // Row padding taken from the blurred copy and reused for the destination, which holds
             // only if both lock with equal strides.
-            int offset = seanData.Stride - width * 4;
+            int offset = tonedData.Stride - width * 4;
 
-            byte* src = (byte*)seanData.Scan0.ToPointer();
+            byte* src = (byte*)tonedData.Scan0.ToPointer();
             byte* dst = (byte*)srcData.Scan0.ToPointer();
 
             // Stripe height for the mid-light tone grows by one row per 600 image rows, e.g. 1200
@@ -199,12 +199,12 @@ namespace PopArtLibrary
                 dst += offset;
             }
 
-            Utility.UnlockBits(bSrc1, srcData);
-            Utility.UnlockBits(bSean, seanData);
+            Utility.UnlockBits(poster, srcData);
+            Utility.UnlockBits(toned, tonedData);
 
             // The blurred copy is only needed for the threshold pass and is released before the
             // caption step.
-            Utility.DisposeImage(ref bSean);
+            Utility.DisposeImage(ref toned);
 
             Bitmap srcOut = null;
 
@@ -214,9 +214,9 @@ namespace PopArtLibrary
                 {
                     // Caption band height starts at 22.8% of image height, e.g. 1000 rows gives
                     // 228 pixels.
-                    float fizeSize = bSrc1.Height * 228f / 1000f;
+                    float bandHeight = poster.Height * 228f / 1000f;
 
-                    Font font = Fonts.GetFont(info.FamilyName, (FontStyle)info.fontStyle, bSrc1.Width, 0, fizeSize, info.String1);
+                    Font font = Fonts.GetFont(info.FamilyName, (FontStyle)info.fontStyle, poster.Width, 0, bandHeight, info.String1);
 
                     if (font != null)
                     {
@@ -228,19 +228,19 @@ namespace PopArtLibrary
                         // If the fitted text is at most half the band, a fixed font of one third
                         // of the band height is used instead; otherwise the band grows to the
                         // padded text height.
-                        if (ysize <= fizeSize / 2f)
-                            font = Fonts.GetFont(info.FamilyName, fizeSize / 3f, (FontStyle)info.fontStyle, GraphicsUnit.Pixel);
+                        if (ysize <= bandHeight / 2f)
+                            font = Fonts.GetFont(info.FamilyName, bandHeight / 3f, (FontStyle)info.fontStyle, GraphicsUnit.Pixel);
                         else
-                            fizeSize = ysize;
+                            bandHeight = ysize;
                     }
 
                     // The new image is taller by the band height so the caption sits below the
                     // poster, not over it.
-                    srcOut = MyImage.NewImage(srcImg, bSrc1.Width, bSrc1.Height + (int)fizeSize);
+                    srcOut = MyImage.NewImage(srcImg, poster.Width, poster.Height + (int)bandHeight);
 
                     Graphics g = Graphics.FromImage(srcOut);
 
-                    RectangleF rc = new RectangleF(0, bSrc1.Height, bSrc1.Width, fizeSize);
+                    RectangleF rc = new RectangleF(0, poster.Height, poster.Width, bandHeight);
                     SolidBrush brush = new SolidBrush(info.Color1);
                     g.SmoothingMode = SmoothingMode.None;
 
@@ -250,7 +250,7 @@ namespace PopArtLibrary
                     
                     // Source width is one pixel short and stretched to full width, so the last
                     // column is a widened copy of the one before.
-                    g.DrawImage(bSrc1, new Rectangle(0, 0, bSrc1.Width, bSrc1.Height), 0, 0, bSrc1.Width - 1, bSrc1.Height, GraphicsUnit.Pixel);
+                    g.DrawImage(poster, new Rectangle(0, 0, poster.Width, poster.Height), 0, 0, poster.Width - 1, poster.Height, GraphicsUnit.Pixel);
 
                     if (font != null)
                     {
@@ -275,14 +275,14 @@ namespace PopArtLibrary
             }
             else
             {
-                srcOut = (Bitmap)(bSrc1.Clone());
+                srcOut = (Bitmap)(poster.Clone());
                 Graphics g = Graphics.FromImage(srcOut);
-                g.DrawImage(bSrc1, new Rectangle(0, 0, bSrc1.Width, bSrc1.Height), 0, 0, bSrc1.Width - 1, bSrc1.Height, GraphicsUnit.Pixel);
+                g.DrawImage(poster, new Rectangle(0, 0, poster.Width, poster.Height), 0, 0, poster.Width - 1, poster.Height, GraphicsUnit.Pixel);
                 g.Dispose();
                 g = null;
             }
 
-            Utility.DisposeImage(ref bSrc1);
+            Utility.DisposeImage(ref poster);
 
             if (info.Bool1)
             {
@@ -291,12 +291,12 @@ namespace PopArtLibrary
                 int lineWidth = Math.Min(srcOut.Width, srcOut.Height) * 46 / 1348;
                 OutsideFrame outside = new OutsideFrame(lineWidth, lineWidth, info.Color4);
 
-                bSrc1 = outside.Apply(srcOut);
+                poster = outside.Apply(srcOut);
                 outside.Dispose();
                 outside = null;
                 Utility.DisposeImage(ref srcOut);
 
-                return ApplyBrush(srcImg, bSrc1);
+                return ApplyBrush(srcImg, poster);
             }
             else
             {
