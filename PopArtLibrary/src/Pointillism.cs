@@ -60,14 +60,14 @@ namespace PopArtLibrary
 			var radius = info.Int1;
 			var noise = info.Int2;
 
-			var srcImg2 = (Bitmap)srcImg.Clone();
+			var canvas = (Bitmap)srcImg.Clone();
 			var gray = new Grayscale();
-			var srcImg3 = gray.Apply(srcImg);
-			var width = info.Int1;
-			var height = width;
-			var wdth = srcImg2.Width / width;
-			var heght = srcImg2.Height / height;
-			var g = Graphics.FromImage(srcImg2);
+			var grayImg = gray.Apply(srcImg);
+			var cellWidth = info.Int1;
+			var cellHeight = cellWidth;
+			var columns = canvas.Width / cellWidth;
+			var rows = canvas.Height / cellHeight;
+			var g = Graphics.FromImage(canvas);
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			var brush = new SolidBrush(Color.White);
 			var pen = new Pen(Color.Black, 1);
@@ -78,79 +78,79 @@ namespace PopArtLibrary
 			{
 				// The grid runs one cell past width/radius so that the partial cell at the right
 				// and bottom edges is also covered.
-				for(var x = 0; x < wdth + 1; x++)
+				for(var x = 0; x < columns + 1; x++)
 				{
-					for(var y = 0; y < heght + 1; y++)
+					for(var y = 0; y < rows + 1; y++)
 					{
 						if(pass == 0 || (Utility.Rand(rand, 100) < 10))
 						{
-							var clr = Utility.GetPixel(srcImg, x * width, y * height);
+							var clr = Utility.GetPixel(srcImg, x * cellWidth, y * cellHeight);
 							brush.Color = Color.FromArgb(Math.Min(255, Math.Max(0, clr.R - noise + Utility.Rand(rand, 2 * noise + 1))),
 								Math.Min(255, Math.Max(0, clr.G - noise + Utility.Rand(rand, 2 * noise + 1))),
 								Math.Min(255, Math.Max(0, clr.B - noise + Utility.Rand(rand, 2 * noise + 1))));
 							var ss = pass == 0 ? Utility.Rand(rand, radius) : Utility.Rand(rand, radius / 2);
 							var diameterPixelStroke = radius + ss + Utility.Rand(rand, radius / 2);
 							var diameterStroke = 2 * radius + ss + Utility.Rand(rand, radius);
-							g.TranslateTransform(x * width, y * height);
-							// Neighbour lookups at x±width can still fall outside the image; only
+							g.TranslateTransform(x * cellWidth, y * cellHeight);
+							// Neighbour lookups at x±cellWidth can still fall outside the image; only
 							// the centre is clamped here.
-							var xx = Math.Min(srcImg2.Width - 1, x * width);
-							var yy = Math.Min(srcImg2.Height - 1, y * height);
-							var pen1 = Utility.GetPixel(srcImg3, xx - width, yy - height);
-							var pen2 = Utility.GetPixel(srcImg3, xx, yy - height);
-							var pen3 = Utility.GetPixel(srcImg3, xx + width, yy - height);
-							var pen4 = Utility.GetPixel(srcImg3, xx - width, yy);
-							var pen6 = Utility.GetPixel(srcImg3, xx + width, yy);
-							var pen7 = Utility.GetPixel(srcImg3, xx - width, yy + height);
-							var pen8 = Utility.GetPixel(srcImg3, xx, yy + height);
-							var pen9 = Utility.GetPixel(srcImg3, xx + width, yy + height);
+							var xx = Math.Min(canvas.Width - 1, x * cellWidth);
+							var yy = Math.Min(canvas.Height - 1, y * cellHeight);
+							var topLeft = Utility.GetPixel(grayImg, xx - cellWidth, yy - cellHeight);
+							var top = Utility.GetPixel(grayImg, xx, yy - cellHeight);
+							var topRight = Utility.GetPixel(grayImg, xx + cellWidth, yy - cellHeight);
+							var left = Utility.GetPixel(grayImg, xx - cellWidth, yy);
+							var right = Utility.GetPixel(grayImg, xx + cellWidth, yy);
+							var bottomLeft = Utility.GetPixel(grayImg, xx - cellWidth, yy + cellHeight);
+							var bottom = Utility.GetPixel(grayImg, xx, yy + cellHeight);
+							var bottomRight = Utility.GetPixel(grayImg, xx + cellWidth, yy + cellHeight);
 							// The luminance weights match the gray image, so the centre can be
 							// compared with its gray neighbours. Each stroke is then turned to the
 							// direction of the neighbour closest in tone, so strokes run along
 							// edges rather than across them.
-							var penx = 0.2125f * clr.R + 0.7154f * clr.G + 0.0721f * clr.B;
+							var centreLuminance = 0.2125f * clr.R + 0.7154f * clr.G + 0.0721f * clr.B;
 							var angle = 45f;
-							var delta = Math.Abs(pen1.R - penx);
+							var delta = Math.Abs(topLeft.R - centreLuminance);
 
-							if(Math.Abs(pen2.R - penx) < delta)
+							if(Math.Abs(top.R - centreLuminance) < delta)
 							{
-								delta = Math.Abs(pen2.R - penx);
+								delta = Math.Abs(top.R - centreLuminance);
 								angle = 90;
 							}
 
-							if(Math.Abs(pen3.R - penx) < delta)
+							if(Math.Abs(topRight.R - centreLuminance) < delta)
 							{
-								delta = Math.Abs(pen3.R - penx);
+								delta = Math.Abs(topRight.R - centreLuminance);
 								angle = 135;
 							}
 
-							if(Math.Abs(pen4.R - penx) < delta)
+							if(Math.Abs(left.R - centreLuminance) < delta)
 							{
-								delta = Math.Abs(pen4.R - penx);
+								delta = Math.Abs(left.R - centreLuminance);
 								angle = 0;
 							}
 
-							if(Math.Abs(pen6.R - penx) < delta)
+							if(Math.Abs(right.R - centreLuminance) < delta)
 							{
-								delta = Math.Abs(pen6.R - penx);
+								delta = Math.Abs(right.R - centreLuminance);
 								angle = 0;
 							}
 
-							if(Math.Abs(pen7.R - penx) < delta)
+							if(Math.Abs(bottomLeft.R - centreLuminance) < delta)
 							{
-								delta = Math.Abs(pen7.R - penx);
+								delta = Math.Abs(bottomLeft.R - centreLuminance);
 								angle = 135;
 							}
 
-							if(Math.Abs(pen8.R - penx) < delta)
+							if(Math.Abs(bottom.R - centreLuminance) < delta)
 							{
-								delta = Math.Abs(pen8.R - penx);
+								delta = Math.Abs(bottom.R - centreLuminance);
 								angle = 90;
 							}
 
-							if(Math.Abs(pen9.R - penx) < delta)
+							if(Math.Abs(bottomRight.R - centreLuminance) < delta)
 							{
-								delta = Math.Abs(pen9.R - penx);
+								delta = Math.Abs(bottomRight.R - centreLuminance);
 								angle = 45;
 							}
 							g.RotateTransform(angle + Utility.Rand(rand, 1));
@@ -174,12 +174,12 @@ namespace PopArtLibrary
 			g.Dispose(); g = null;
 			brush.Dispose(); brush = null;
 			pen.Dispose(); pen = null;
-			srcImg3.Dispose(); srcImg3 = null;
+			grayImg.Dispose(); grayImg = null;
 			var gblur = new GaussianBlur(5);
 			// The final blur melts the dots together, and the alpha is copied back from the source
 			// because drawing on the copy left it out.
-			var img = gblur.Apply(srcImg2);
-			Utility.DisposeImage(ref srcImg2);
+			var img = gblur.Apply(canvas);
+			Utility.DisposeImage(ref canvas);
 			MyImage.CopyAlpha(srcImg, img);
 			return ApplyBrush(srcImg, img);
 		}
