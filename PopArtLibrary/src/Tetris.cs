@@ -93,7 +93,7 @@ namespace PopArtLibrary
                 SolidBrush br = new SolidBrush(Color.Black);
 
                 //Tetris
-                bool rand33 = info.Bool1;
+                bool sparse = info.Bool1;
 
                 for (int j = 0; j < cy; j++)
                 {
@@ -104,7 +104,7 @@ namespace PopArtLibrary
                             done[i, j] = true;
                             Color color = colors[i, j];
 
-                            if (rand33)
+                            if (sparse)
                             {
 
                                 // In the sparse mode, black cells and the top five rows stay
@@ -207,7 +207,7 @@ namespace PopArtLibrary
                                     // In the sparse mode an unmatched run is dropped by setting
                                     // its height to 0; in the full mode it is drawn as a flat
                                     // piece.
-                                    countY = rand33 ? 0 : 1;
+                                    countY = sparse ? 0 : 1;
                                 }
                             }
                             else if (countX == 1)
@@ -272,19 +272,19 @@ namespace PopArtLibrary
                                 }
                                 else
                                 {
-                                    countY = rand33 ? 0 : 1;
+                                    countY = sparse ? 0 : 1;
                                 }
                             }
 
                             // Random dropping has a chance of 1 in 2*j, so lower rows are dropped
                             // less often; for example 1 in 10 at row 5.
-                            if (rand33 && countY != 0 && Utility.Rand(rand, 2 * j) == 0)
+                            if (sparse && countY != 0 && Utility.Rand(rand, 2 * j) == 0)
                             {
                                 countY = 0;
                             }
 
                             // The full mode always draws something.
-                            if (!rand33 && countY == 0)
+                            if (!sparse && countY == 0)
                             {
                                 countY = 1;
                             }
@@ -299,7 +299,7 @@ namespace PopArtLibrary
                 }
 
                 //Random tetris
-                if (rand33)
+                if (sparse)
                 {
                     // A single piece of a random palette colour is drawn near the top, where the
                     // sparse mode leaves space.
