@@ -162,13 +162,13 @@ namespace PopArtLibrary
 					// Highlight diameter is about a sixth of the width with random jitter, e.g.
 					// width 120 gives 20, so the diameter is 15 plus a random amount based on 10,
 					// never below 1. Three 1 px offset fills thicken its edge.
-					float rand3 = dropImg.Width / 6;
-					rand3 = Math.Max(1.0f, rand3 - rand3 / 4 + Utility.Rand(this.rand, (int)(rand3 / 2.0f)));
+					float highlightDiameter = dropImg.Width / 6;
+					highlightDiameter = Math.Max(1.0f, highlightDiameter - highlightDiameter / 4 + Utility.Rand(this.rand, (int)(highlightDiameter / 2.0f)));
 					this.solidBrush.Color = Color.FromArgb(160 + Utility.Rand(this.rand, 96), 224 + Utility.Rand(this.rand, 32), 224 + Utility.Rand(this.rand, 32), 255);
 					Graphics g = Graphics.FromImage(dropImg); g.SmoothingMode = SmoothingMode.AntiAlias;
-					g.FillEllipse(this.solidBrush, 7.0f * rand3 / 4.0f, 7.0f * rand3 / 4.0f, rand3, rand3);
-					g.FillEllipse(this.solidBrush, 7.0f * rand3 / 4.0f + 1, 7.0f * rand3 / 4.0f, rand3, rand3);
-					g.FillEllipse(this.solidBrush, 7.0f * rand3 / 4.0f, 7.0f * rand3 / 4.0f + 1, rand3, rand3);
+					g.FillEllipse(this.solidBrush, 7.0f * highlightDiameter / 4.0f, 7.0f * highlightDiameter / 4.0f, highlightDiameter, highlightDiameter);
+					g.FillEllipse(this.solidBrush, 7.0f * highlightDiameter / 4.0f + 1, 7.0f * highlightDiameter / 4.0f, highlightDiameter, highlightDiameter);
+					g.FillEllipse(this.solidBrush, 7.0f * highlightDiameter / 4.0f, 7.0f * highlightDiameter / 4.0f + 1, highlightDiameter, highlightDiameter);
 					g.Dispose(); g = null;
 				}
 
