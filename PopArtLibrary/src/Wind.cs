@@ -139,20 +139,20 @@ namespace PopArtLibrary
 						// Streak length grows as the edge value falls below 0xE0, scaled by the
 						// intensity percent; for example Int1 = 20 and red 0x60 give 20 * 128 /
 						// 100 = 25 px.
-						int num= info.Int1 * (0xE0 - *(edgePtr+2)) / 100;
+						int streakLength= info.Int1 * (0xE0 - *(edgePtr+2)) / 100;
 	                    // About nine times in ten the length gets up to a quarter more; otherwise
 	                    // it can nearly double, which gives the occasional long streak.
 	                    if (Utility.Rand(rand, 10) != 0)
 	                    { 
-	                    	num= num + Utility.Rand(rand, num / 4);
+	                    	streakLength= streakLength + Utility.Rand(rand, streakLength / 4);
 	                    }
 						else 
 						{ 
-							num= num + Utility.Rand(rand, num);
+							streakLength= streakLength + Utility.Rand(rand, streakLength);
 						}
 	                    // The loop starts at t = 1, so the origin pixel is never overwritten, and
 	                    // a length of 0 or 1 draws nothing.
-	                    for (int t= 1; t < num; ++t)
+	                    for (int t= 1; t < streakLength; ++t)
 	                    { 
 	                    	int u= x, v= y;
 	                        // Direction values 0..3 are up, down, left and right, in the order of
@@ -177,16 +177,16 @@ namespace PopArtLibrary
 	                        // borders; note that the check is v > 0, so row 0 is never written.
 	                        if (u >= 0 && u < w && v > 0 && v < h)
 	                        { 
-	                        	byte* ptr= (byte *)dstPtrRaw + dstData.Stride *v + 4 * u;
+	                        	byte* ptr= dstPtrRaw + dstData.Stride *v + 4 * u;
 	                        	// The blend weight of the source colour falls from nearly 1 next
-	                        	// to the origin to 1/num at the tail; for example num = 10 and t =
+	                        	// to the origin to 1/streakLength at the tail; for example streakLength = 10 and t =
 	                        	// 1 give 0.9 source and 0.1 existing.
-	                        	float tDivnum= (float)(num - t) / (float)num;
-	                        	float invt= (float)1.0f - tDivnum;   
-	                        	*(ptr+3)= (byte)(invt * *(ptr+3) + tDivnum * *(selPtr+3));	             
-	                        	*(ptr+2)= (byte)(invt * *(ptr+2) + tDivnum * *(selPtr+2));
-	                        	*(ptr+1)= (byte)(invt * *(ptr+1) + tDivnum * *(selPtr+1));	                        		
-	                        	*ptr= (byte)(invt * *ptr + tDivnum * *selPtr);
+	                        	float sourceWeight= (float)(streakLength - t) / (float)streakLength;
+	                        	float destWeight= 1f - sourceWeight;   
+	                        	*(ptr+3)= (byte)(destWeight * *(ptr+3) + sourceWeight * *(selPtr+3));	             
+	                        	*(ptr+2)= (byte)(destWeight * *(ptr+2) + sourceWeight * *(selPtr+2));
+	                        	*(ptr+1)= (byte)(destWeight * *(ptr+1) + sourceWeight * *(selPtr+1));	                        		
+	                        	*ptr= (byte)(destWeight * *ptr + sourceWeight * *selPtr);
 	                        }
 	                    }
 					}
