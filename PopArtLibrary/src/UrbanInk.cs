@@ -29,9 +29,9 @@ namespace PopArtLibrary
     public override void RandomValues()
     {
       // The threshold is kept through randomisation. Saturation is randomised to 20..39.
-      int tmp = info.Int1;
+      int threshold = info.Int1;
       info.RandomValues(rand);
-      info.Int1 = tmp;
+      info.Int1 = threshold;
       info.Int2 = Utility.Rand(rand, 20, 40);
     }
 
@@ -69,24 +69,24 @@ namespace PopArtLibrary
     public override unsafe Bitmap Apply(System.Drawing.Bitmap srcImg)
     {
       int width = srcImg.Width; int height = srcImg.Height;
-      Bitmap img3 = grayscale.Apply(srcImg);
-      Bitmap img = invert.Apply(img3);
+      Bitmap grayImg = grayscale.Apply(srcImg);
+      Bitmap inverted = invert.Apply(grayImg);
       // Saturation 40 gives a factor of 0.7. The range 0..100 maps to 0.5..1.0.
       brightnessCorrection.AdjustValue = (100.0 + info.Int2) / 200.0;
-      brightnessCorrection.Apply(ref img);
+      brightnessCorrection.Apply(ref inverted);
       fourColorGradient.info.Color1 = info.Color1;
       fourColorGradient.info.Color2 = info.Color2;
       fourColorGradient.info.Color3 = info.Color3;
       fourColorGradient.info.Color4 = info.Color4;
-      Bitmap img2 = fourColorGradient.Apply(srcImg);
-      BitmapData bitmapData = Utility.LockBits(img, width, height);
-      BitmapData bitmapData2 = img2.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
-      BitmapData bitmapData3 = img3.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+      Bitmap gradientImg = fourColorGradient.Apply(srcImg);
+      BitmapData invertedData = Utility.LockBits(inverted, width, height);
+      BitmapData gradientData = gradientImg.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+      BitmapData grayData = grayImg.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
       // One offset is used for all three buffers, which assumes all three have the same stride.
-      int offset = bitmapData2.Stride - width * 4;
-      byte* src = (byte*)bitmapData2.Scan0.ToPointer();
-      byte* dst = (byte*)bitmapData.Scan0.ToPointer();
-      byte* gray = (byte*)bitmapData3.Scan0.ToPointer();
+      int offset = gradientData.Stride - width * 4;
+      byte* src = (byte*)gradientData.Scan0.ToPointer();
+      byte* dst = (byte*)invertedData.Scan0.ToPointer();
+      byte* gray = (byte*)grayData.Scan0.ToPointer();
       for (int y = 0; y < height; ++y)
       {
         for (int x = 0; x < width; ++x)
@@ -113,12 +113,12 @@ namespace PopArtLibrary
         }
         dst += offset; src += offset; gray += offset;
       }
-      Utility.UnlockBits(img, bitmapData);
-      img2.UnlockBits(bitmapData2);
-      Utility.UnlockBits(img3, bitmapData3);
-      Utility.DisposeImage(ref img3);
-      Utility.DisposeImage(ref img2);
-      return ApplyBrush(srcImg, img);
+      Utility.UnlockBits(inverted, invertedData);
+      gradientImg.UnlockBits(gradientData);
+      Utility.UnlockBits(grayImg, grayData);
+      Utility.DisposeImage(ref grayImg);
+      Utility.DisposeImage(ref gradientImg);
+      return ApplyBrush(srcImg, inverted);
     }
 
   } // end of UrbanInk
