@@ -85,57 +85,57 @@ namespace PopArtLibrary
 		public override Bitmap Apply(Bitmap srcImg) {
             int width = srcImg.Width;
 			int height = srcImg.Height;
-			PointF[] array = new PointF[4];
+			PointF[] corners = new PointF[4];
 			for (int i = 0; i < 4; i++) {
-				array[i] = base.CalculatePoint(info.points, i, width, height);
+				corners[i] = base.CalculatePoint(info.points, i, width, height);
 			}
-			PointF pointF;
+			PointF swap;
 			// Points are stored as two top corners then two bottom corners; swapping the last two
 			// gives the polygon its outline order.
-			pointF = array[2];
-			array[2] = array[3];
-			array[3] = pointF;
-			// Line width and blur grow with image size; a 4000 by 3000 image gives num 35 and a
+			swap = corners[2];
+			corners[2] = corners[3];
+			corners[3] = swap;
+			// Line width and blur grow with image size; a 4000 by 3000 image gives sizeUnit 35 and a
 			// 105 pixel shadow line.
-			float num = (float)Math.Max(1, (width + height) / 200);
-			Pen pen = new Pen(Color.FromArgb(0, 0, 0), 3f * num);
+			float sizeUnit = (float)Math.Max(1, (width + height) / 200);
+			Pen pen = new Pen(Color.FromArgb(0, 0, 0), 3f * sizeUnit);
 			pen.LineJoin = LineJoin.Miter;
-			Bitmap bitmap = MyImage.NewImage(srcImg);
-			Graphics graphics = Graphics.FromImage(bitmap);
+			Bitmap shadow = MyImage.NewImage(srcImg);
+			Graphics graphics = Graphics.FromImage(shadow);
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			graphics.FillPolygon(shadowBrush, array);
-			graphics.DrawPolygon(pen, array);
+			graphics.FillPolygon(shadowBrush, corners);
+			graphics.DrawPolygon(pen, corners);
 			graphics.Dispose();
 			graphics = null;
 			// The blur radius is never below 50.
-			GaussianBlur gaussianBlur = new GaussianBlur(Math.Max((int)(2f * num), 50));
-			gaussianBlur.Apply(ref bitmap);
-			Bitmap bitmap2 = null;
+			GaussianBlur gaussianBlur = new GaussianBlur(Math.Max((int)(2f * sizeUnit), 50));
+			gaussianBlur.Apply(ref shadow);
+			Bitmap result = null;
 			if (info.Bool1) {
-				bitmap2 = bitmap;
-				graphics = Graphics.FromImage(bitmap2);
+				result = shadow;
+				graphics = Graphics.FromImage(result);
 				graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			} else {
-				bitmap2 = info.filter1.Apply(srcImg);
-				graphics = Graphics.FromImage(bitmap2);
+				result = info.filter1.Apply(srcImg);
+				graphics = Graphics.FromImage(result);
 				graphics.SmoothingMode = SmoothingMode.AntiAlias;
-				// The blurred shadow is offset down and to the left by a quarter of num.
-				graphics.DrawImage(bitmap, (0f - num) / 4f, num / 4f);
-				Utility.DisposeImage(ref bitmap);
+				// The blurred shadow is offset down and to the left by a quarter of sizeUnit.
+				graphics.DrawImage(shadow, (0f - sizeUnit) / 4f, sizeUnit / 4f);
+				Utility.DisposeImage(ref shadow);
 			}
 			// The texture brush paints the source pixels at their own positions, so the frame
 			// shows that part of the photo unmoved.
 			TextureBrush brush = new TextureBrush(srcImg);
 			pen.Color = info.Color1;
-			graphics.FillPolygon(brush, array);
-			graphics.DrawPolygon(pen, array);
+			graphics.FillPolygon(brush, corners);
+			graphics.DrawPolygon(pen, corners);
 			graphics.Dispose();
 			graphics = null;
 			brush.Dispose();
 			brush = null;
 			pen.Dispose();
 			pen = null;
-			return bitmap2;
+			return result;
 		}
 
 		private void Lijn(PointF p1, PointF p0, ref double rc, ref double c) {
