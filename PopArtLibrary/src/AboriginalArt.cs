@@ -136,7 +136,7 @@ namespace PopArtLibrary
                         // order) must be 255, which marks an edge pixel.
                         if (colorGraph.R == 255 && *(src + 2) == 255)
                         {
-                            var flag = false;
+                            var tooClose = false;
                             // This checks against every dot placed so far, because the mask only
                             // covers a dot's own area while the spacing rule reaches further. The
                             // cost grows with the number of dots.
@@ -145,12 +145,12 @@ namespace PopArtLibrary
                                 int dx = pt.X - x, dy = pt.Y - y;
                                 if (dx * dx + dy * dy < dist2)
                                 {
-                                    flag = true;
+                                    tooClose = true;
                                     break;
                                 }
                             }
 
-                            if (!flag)
+                            if (!tooClose)
                             {
                                 outRect.X = x - ball2;
                                 outRect.Y = y - ball2;
@@ -207,18 +207,18 @@ namespace PopArtLibrary
                         var colorGraph = bmpDot.GetPixel(x, y);
                         if (colorGraph.R == 255 && *(src + 2) != 255)
                         {
-                            var flag = false;
+                            var tooClose = false;
                             foreach (var pt in pts)
                             {
                                 int dx = pt.X - x, dy = pt.Y - y;
                                 if (dx * dx + dy * dy < dist2)
                                 {
-                                    flag = true;
+                                    tooClose = true;
                                     break;
                                 }
                             }
 
-                            if (!flag)
+                            if (!tooClose)
                             {
                                 // The highlight brush is reused; each dot takes its colour from
                                 // the reduced-colour image.
