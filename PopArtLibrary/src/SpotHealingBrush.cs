@@ -175,7 +175,7 @@ namespace PopArtLibrary
                         // Tracks the squared distance to the closest border point. It feeds the
                         // blend below, so pixels deep inside the spot lean more on the sampled
                         // colour.
-                        double nearet = 100000;
+                        double nearest = 100000;
 
                         // for each edge create distance's depended color
                         for (int k = 0; k < n; k++)
@@ -183,9 +183,9 @@ namespace PopArtLibrary
                             double distanceX = Math.Abs(A[k].X - i);
                             double distanceY = Math.Abs(A[k].Y - j);
                             double distance2 = distanceX * distanceX + distanceY * distanceY;
-                            if (distance2 < nearet)
+                            if (distance2 < nearest)
                             {
-                                nearet = distance2;
+                                nearest = distance2;
                             }
 
                             // Each weight falls with the sixth power of the distance, so near
@@ -228,9 +228,9 @@ namespace PopArtLibrary
                                 double b1 = dest[0];
 
                                 // calculate in distance
-                                r = (nearet * r + weightOfBaseColor * r1) / (nearet + weightOfBaseColor);
-                                g = (nearet * g + weightOfBaseColor * g1) / (nearet + weightOfBaseColor);
-                                b = (nearet * b + weightOfBaseColor * b1) / (nearet + weightOfBaseColor);
+                                r = (nearest * r + weightOfBaseColor * r1) / (nearest + weightOfBaseColor);
+                                g = (nearest * g + weightOfBaseColor * g1) / (nearest + weightOfBaseColor);
+                                b = (nearest * b + weightOfBaseColor * b1) / (nearest + weightOfBaseColor);
 
                                 double subR = Math.Abs(r1 - r);
                                 double subG = Math.Abs(g1 - g);
