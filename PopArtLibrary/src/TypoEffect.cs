@@ -169,7 +169,7 @@ namespace PopArtLibrary {
 			int width = srcImg.Width;
 			int height = srcImg.Height;
 
-			int num = info.Int1;
+			int rows = info.Int1;
 			String _text = info.String1;
 
 			Bitmap dstImg = new Grayscale(info.Int2).Apply(srcImg);
@@ -217,16 +217,16 @@ namespace PopArtLibrary {
 					total += GetUnits(s1) + (s1 != " " ? 1 : 0);
 				}
 
-				// Unit width chosen so the text spread over num rows fills the width. With 2 rows,
+				// Unit width chosen so the text spread over the rows fills the width. With 2 rows,
 				// 800px and 18 units, w is about 88.9.
-				w = (float)num * width / total;
+				w = (float)rows * width / total;
 
 				// Rows split the height evenly, with at least 4px per row.
-				float charHeight = (float)Math.Max(4, (float)height / num);
+				float charHeight = Math.Max(4, (float)height / rows);
 
 				// Calculate Scaling Factors
-				float[] rowScale = new float[num];
-				for (int i = 0; i < num; i++) rowScale[i] = w;
+				float[] rowScale = new float[rows];
+				for (int i = 0; i < rows; i++) rowScale[i] = w;
 
 				int charPos = 0;
 				int row = 0;
@@ -235,7 +235,7 @@ namespace PopArtLibrary {
 					int units = GetUnits(s1);
 					// A row breaks when the next glyph's half-width would pass the right edge. The
 					// last row never breaks, so overflow stays on it.
-					if ((charPos * w) + (units * w / 2) > width && row < num - 1) {
+					if ((charPos * w) + (units * w / 2) > width && row < rows - 1) {
 						// Stretches a finished row to fill the width, but by no more than 5/4 of
 						// the base unit.
 						rowScale[row] = Math.Min(w * 5.0f / 4.0f, (float)width / charPos);
@@ -266,7 +266,7 @@ namespace PopArtLibrary {
 					int units = GetUnits(s1);
 					// This must mirror the break test of the scaling pass, or rows would use the
 					// wrong rowScale entry.
-					if ((charPos * w) + (units * w / 2) > width && row < num - 1) {
+					if ((charPos * w) + (units * w / 2) > width && row < rows - 1) {
 						charPos = 0;
 						// Rows overlap by one pixel to avoid seams between them.
 						gy += charHeight - 1;
