@@ -296,14 +296,14 @@ namespace GraphingLibrary
 				expPlotter.RemoveAllExpressions();
 
 				int index = -1;
-				int num = 0;
+				int checkedCount = 0;
 				for( int i = 0; i < listFunctions.Items.Count; i++ )
 				{
 					if( listFunctions.CheckedIndices.Contains(i) )
 					{
 						// Colors cycle by position among checked items, not by list index, so the
 						// visible curves always take the first colors in order.
-						expPlotter.AddExpression( new Expression((string)listFunctions.Items[i]), colors[num % COLOR_LENGTH], true );
+						expPlotter.AddExpression( new Expression((string)listFunctions.Items[i]), colors[checkedCount % COLOR_LENGTH], true );
 
 						// The title shows the selected item when it is checked, otherwise the
 						// first checked one.
@@ -311,7 +311,7 @@ namespace GraphingLibrary
 						{
 							index = i;
 						}
-						num++;
+						checkedCount++;
 					}
 				}
 
