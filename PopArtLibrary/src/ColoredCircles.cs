@@ -329,13 +329,13 @@ namespace PopArtLibrary
                 float centerX = rect.X + newDia;
                 float centerY = rect.Y + newDia;
 
-                int num = 6;
+                int ringCount = 6;
                 Color color = colors[Utility.Rand(rand, colors.Length)];
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < ringCount; i++)
                 {
                     // Ring i has diameter dia*(6-i)/7, so the innermost of the six is one seventh
                     // of the outer one.
-                    float factor = (i + 1f) / (num + 1);
+                    float factor = (i + 1f) / (ringCount + 1);
                     rect = Utility.RectangleFromCenter(centerX, centerY, dia - dia * factor);
                     // About 19% of rings take Color1, the background color, which gives a gap
                     // effect.
