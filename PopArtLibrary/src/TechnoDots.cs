@@ -147,18 +147,18 @@ namespace PopArtLibrary
             if (effectType == EffectType.TechnoGradientDots)
             {
                 // A higher intensity gives a darker gray at the gradient's dark end.
-                int num = 255 - info.Int2;
+                int darkGray = 255 - info.Int2;
                 gradient.info.Int1 = info.Int3;
                 gradient.info.List1 = info.List1;
                 if (info.Bool2)
                 {
-                    gradient.info.Color1 = Color.FromArgb(num, num, num);
+                    gradient.info.Color1 = Color.FromArgb(darkGray, darkGray, darkGray);
                     gradient.info.Color2 = Color.White;
                 }
                 else
                 {
                     gradient.info.Color1 = Color.White;
-                    gradient.info.Color2 = Color.FromArgb(num, num, num);
+                    gradient.info.Color2 = Color.FromArgb(darkGray, darkGray, darkGray);
                 }
                 bitmapA = gradient.Apply(srcImg);
             }
