@@ -86,15 +86,15 @@ namespace PopArtLibrary
                 workingImg = (Bitmap)srcImg.Clone();
             }
 
-            int pwimg = workingImg.Width;
+            int partWidth = workingImg.Width;
             int phimg = workingImg.Height;
 
             // source parts
-            Bitmap partA = MyImage.NewImage(srcImg, pwimg, phimg);
-            Bitmap partB = MyImage.NewImage(srcImg, pwimg, phimg);
+            Bitmap partA = MyImage.NewImage(srcImg, partWidth, phimg);
+            Bitmap partB = MyImage.NewImage(srcImg, partWidth, phimg);
 
             // destination image
-            Bitmap dstImg2x1 = MyImage.NewImage(srcImg, pwimg, 2 * phimg); // result image, twice taller
+            Bitmap dstImg2x1 = MyImage.NewImage(srcImg, partWidth, 2 * phimg); // result image, twice taller
             // phimg now means full output height, so background fills below reach the bottom of
             // each half-height part; the extra is clipped.
             phimg *= 2; // because result image is double height
@@ -107,7 +107,7 @@ namespace PopArtLibrary
             g2.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
             // Top half: left half Color1, right half Color2. Bottom half: first sixth Color2, rest
             // Color3.
-            g2.FillRectangle(backBrush, 0, 0, pwimg / 2, phimg);
+            g2.FillRectangle(backBrush, 0, 0, partWidth / 2, phimg);
             g2.Dispose(); g2 = null;
 
             // partB
@@ -115,7 +115,7 @@ namespace PopArtLibrary
             g2.Clear(info.Color3);
             g2.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
             backBrush.Color = info.Color2;
-            g2.FillRectangle(backBrush, 0, 0, pwimg / 6, phimg);
+            g2.FillRectangle(backBrush, 0, 0, partWidth / 6, phimg);
             g2.Dispose(); g2 = null;
             backBrush.Dispose();
 
