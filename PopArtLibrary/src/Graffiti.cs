@@ -136,8 +136,8 @@ namespace PopArtLibrary
 
             unsafe
             {
-                byte* p1 = (byte*)src1ImgData.Scan0.ToPointer();
-                byte* p3 = (byte*)src2ImgData.Scan0.ToPointer();
+                byte* blurred = (byte*)src1ImgData.Scan0.ToPointer();
+                byte* posterized = (byte*)src2ImgData.Scan0.ToPointer();
                 byte* pDest = (byte*)destImgData.Scan0.ToPointer();
 
                 for (int y = 0; y < Height; y++)
@@ -147,14 +147,14 @@ namespace PopArtLibrary
                         // This is an unsharp-mask style step: value = poster + exposure/10 *
                         // (poster - blurred). Example: exposure 60, poster 100, blurred 80 gives
                         // (7000 - 4800) / 10 = 220. The result is clamped to 0 to 255.
-                        r = Utility.ClampToByte((((exposure + 10) * p3[R]) - (exposure * p1[R])) / 10);
-                        g = Utility.ClampToByte((((exposure + 10) * p3[G]) - (exposure * p1[G])) / 10);
-                        b = Utility.ClampToByte((((exposure + 10) * p3[B]) - (exposure * p1[B])) / 10);
+                        r = Utility.ClampToByte((((exposure + 10) * posterized[R]) - (exposure * blurred[R])) / 10);
+                        g = Utility.ClampToByte((((exposure + 10) * posterized[G]) - (exposure * blurred[G])) / 10);
+                        b = Utility.ClampToByte((((exposure + 10) * posterized[B]) - (exposure * blurred[B])) / 10);
                         if (info.Bool1)
                         {
                             // In colourful mode the posterized hue and saturation are kept and
                             // only the lightness comes from the sharpened value.
-                            ColorSpace.HSL hsl = ColorSpace.ColorSpaceConverter.RGB2HSL(p3[R], p3[G], p3[B]);
+                            ColorSpace.HSL hsl = ColorSpace.ColorSpaceConverter.RGB2HSL(posterized[R], posterized[G], posterized[B]);
                             hsl.L = ColorSpace.ColorSpaceConverter.RGB2HSL(r, g, b).L;
                             RGB rgb = ColorSpace.ColorSpaceConverter.HSL2RGB(hsl);
 
@@ -170,12 +170,12 @@ namespace PopArtLibrary
                         }
 
                         // increment pointers
-                        p3 += 4;
-                        p1 += 4;
+                        posterized += 4;
+                        blurred += 4;
                         pDest += 4;
                     }
-                    p3 += offset;
-                    p1 += offset;
+                    posterized += offset;
+                    blurred += offset;
                     pDest += offset;
                 }
             }
