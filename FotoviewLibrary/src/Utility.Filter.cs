@@ -14,7 +14,7 @@ namespace FotoviewLibrary
 		/// <summary>
 		/// Bytes per pixel of the 32 bpp images the filters work on.
 		/// </summary>
-		public const int QuadrupColor = 4;
+		public const int BytesPerPixel = 4;
 
 		/// <summary>
 		/// The largest side of an image a filter builds.

@@ -70,8 +70,8 @@ namespace PopArtLibrary
 					*(dst + RGB.R) = (byte)(((int)info.Int1)*lum/255);
 					*(dst + RGB.G) = (byte)(((int)info.Int2)*lum/255);
 					*(dst + RGB.B) = (byte)(((int)info.Int3)*lum/255);
-                    src += Utility.QuadrupColor;
-                    dst += Utility.QuadrupColor;
+                    src += Utility.BytesPerPixel;
+                    dst += Utility.BytesPerPixel;
                 }//x
                 dst += offset;
                 src += offset;

@@ -118,7 +118,7 @@ namespace PopArtLibrary
                     *(pixel + RGB.R) = (byte)(info.Color2.R * bGray / 255);
                     *(pixel + RGB.G) = (byte)(info.Color2.G * bGray / 255);
                     *(pixel + RGB.B) = (byte)(info.Color2.B * bGray / 255);
-					pixel+=Utility.QuadrupColor;
+					pixel+=Utility.BytesPerPixel;
 				}
 				pixel += offset;
 			}
