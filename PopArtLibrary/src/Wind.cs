@@ -178,9 +178,9 @@ namespace PopArtLibrary
 	                        if (u >= 0 && u < w && v > 0 && v < h)
 	                        { 
 	                        	byte* ptr= dstPtrRaw + dstData.Stride *v + 4 * u;
-	                        	// The blend weight of the source colour falls from nearly 1 next
-	                        	// to the origin to 1/streakLength at the tail; for example streakLength = 10 and t =
-	                        	// 1 give 0.9 source and 0.1 existing.
+	                        	// The blend weight of the source colour falls from nearly 1 next to the
+	                        	// origin to 1/streakLength at the tail; for example streakLength = 10 and
+	                        	// t = 1 give 0.9 source and 0.1 existing.
 	                        	float sourceWeight= (float)(streakLength - t) / (float)streakLength;
 	                        	float destWeight= 1f - sourceWeight;   
 	                        	*(ptr+3)= (byte)(destWeight * *(ptr+3) + sourceWeight * *(selPtr+3));	             
