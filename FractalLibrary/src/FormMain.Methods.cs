@@ -19,7 +19,7 @@ namespace FractalLibrary
 	/// </summary>
 	public class FormMain : System.Windows.Forms.Form
 	{
-		public static StaticVariables staticVariables = new StaticVariables((ProgramType)2, Application.StartupPath);
+		public static StaticVariables staticVariables = new StaticVariables(ProgramType.FRACTAL, Application.StartupPath);
 		public static FotoviewLibrary.StaticVariables staticPasVariables = null;
 
 		private MostRecentFiles mostRecentFiles;

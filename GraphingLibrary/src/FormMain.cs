@@ -211,7 +211,7 @@ namespace GraphingLibrary
 		private void ExpPlotter_OnMouseMove(object sender, MouseEventArgs e)
 		{
 			PointF p = expPlotter.CurrentPoint(e.X,e.Y);
-			cursorPanel.Text = LP.Text(staticVariables.language,(LanguageItem)1474) 
+			cursorPanel.Text = LP.Text(staticVariables.language,LanguageItem.CursorPosition) 
 				+ ": " + Math.Round(p.X,3) + ", " + Math.Round(p.Y,3);
 		}
 
@@ -703,7 +703,7 @@ namespace GraphingLibrary
 		{
 			if (mostRecentFiles == null)
 				return;
-			if (MyMsgBox.AskYesNo(this,LP.Text(staticVariables.language,(LanguageItem)17),staticVariables) == DialogResult.Yes) 
+			if (MyMsgBox.AskYesNo(this,LP.Text(staticVariables.language,LanguageItem.ClearListQuestion),staticVariables) == DialogResult.Yes) 
 			{	
 				mostRecentFiles.ClearMru(settings);
 				UpdateMRUMenu();

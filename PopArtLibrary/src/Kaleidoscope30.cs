@@ -32,16 +32,16 @@ namespace PopArtLibrary
 
             info.Initialize(effectType, 
                 false, false, true,
-                    new IntParameter((LanguageItem)1252, 50, 0, 100, 
+                    new IntParameter(LanguageItem.MinPercentHint, 50, 0, 100, 
                         LanguageItem.minPercent, "%"),
                 null, null, null, 
-                    new BoolParameter((LanguageItem)1253, false, 
+                    new BoolParameter(LanguageItem.RectSelectionHint, false, 
                         LanguageItem.RectSelection),
-                    new BoolParameter((LanguageItem)852, false, 
+                    new BoolParameter(LanguageItem.TileHint, false, 
                         LanguageItem.Tile),
-                    new BoolParameter((LanguageItem)1003, false, 
+                    new BoolParameter(LanguageItem.TransparencyHint, false, 
                         LanguageItem.Transparency),
-                    new ColorParameter((LanguageItem)710, Color.White, 
+                    new ColorParameter(LanguageItem.BackgroundHint, Color.White, 
                         LanguageItem.Background),
                 null, null, null, null);
         }

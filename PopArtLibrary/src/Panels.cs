@@ -33,14 +33,14 @@ namespace PopArtLibrary
             // The three ints are columns, rows and spacing in pixels. Columns and rows are capped
             // at MAX_SIZE, which is also the size of the per-tile tables.
             info.Initialize(effectType, false, false, true,
-                new IntParameter((LanguageItem)792, 4, 1, MAX_SIZE, 
+                new IntParameter(LanguageItem.Columns, 4, 1, MAX_SIZE, 
                     LanguageItem.Horizontal, ""),
-                new IntParameter((LanguageItem)889, 4, 1, MAX_SIZE, 
+                new IntParameter(LanguageItem.Rows, 4, 1, MAX_SIZE, 
                     LanguageItem.Vertical, ""),
-                new IntParameter((LanguageItem)787, 0, 0, 200, 
+                new IntParameter(LanguageItem.Spacing, 0, 0, 200, 
                     LanguageItem.Spacing, "px"),
                 null, null, null, null,
-                new ColorParameter(Color.White, (LanguageItem)205),
+                new ColorParameter(Color.White, LanguageItem.BackgroundColor),
                 null, null, null, null);
 
             // Only the tables the chosen variant reads are allocated. Each one is MAX_SIZE by

@@ -30,11 +30,11 @@ namespace PopArtLibrary
             effectType = EffectType.Misc_Photo;
 
             info.Initialize(effectType, false, false, true,
-                new IntParameter((LanguageItem)1186, 4, 0, 100, LanguageItem.Degrees, ""),
-                new IntParameter((LanguageItem)1187, 10, 0, 100, LanguageItem.Fold, "%"),
-                new BoolParameter((LanguageItem)1003, false, LanguageItem.Transparency),
+                new IntParameter(LanguageItem.FoldAngle, 4, 0, 100, LanguageItem.Degrees, ""),
+                new IntParameter(LanguageItem.FoldWidth, 10, 0, 100, LanguageItem.Fold, "%"),
+                new BoolParameter(LanguageItem.TransparencyHint, false, LanguageItem.Transparency),
                 new BoolParameter((LanguageItem)854, true, LanguageItem.Shadow),
-                new ColorParameter((LanguageItem)710, ColorSpace.PMS.RandomColor(rand, false), LanguageItem.Background),
+                new ColorParameter(LanguageItem.BackgroundHint, ColorSpace.PMS.RandomColor(rand, false), LanguageItem.Background),
                 null);
 		}
 

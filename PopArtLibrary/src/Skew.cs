@@ -42,14 +42,14 @@ namespace PopArtLibrary
             effectType = EffectType.Scew;
 
             info.Initialize(effectType, false, false, true,
-                new IntParameter((LanguageItem)796, 0, -100, 100,
+                new IntParameter(LanguageItem.HorizontalSkew, 0, -100, 100,
                     LanguageItem.Horizontal, "%"),
-                new IntParameter((LanguageItem)893, 0, -100, 100,
+                new IntParameter(LanguageItem.VerticalSkew, 0, -100, 100,
                     LanguageItem.Vertical, "%"),
-                new BoolParameter((LanguageItem)1003, false,
+                new BoolParameter(LanguageItem.TransparencyHint, false,
                     LanguageItem.Transparency),
                 null,
-                new ColorParameter((LanguageItem)710, Color.White,
+                new ColorParameter(LanguageItem.BackgroundHint, Color.White,
                     LanguageItem.Background),
                 null);
         }
