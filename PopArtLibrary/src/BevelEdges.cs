@@ -23,7 +23,7 @@ public override void Init() {
 }
 
 public override IFilter Clone() {
-  return Clone((IFilter)new BevelEdges());
+  return Clone(new BevelEdges());
 }
 
 

@@ -22,7 +22,7 @@ public override void Init() {
 
 public override IFilter Clone()
 {
- return Clone((IFilter) new Bulge());
+ return Clone(new Bulge());
 }
 
 public override EffectBrushType GetEffectBrushType() {

@@ -106,7 +106,7 @@ namespace PopArtLibrary
 				int x = edgePoints[i].X;
 				int y = edgePoints[i].Y;
 				// - Pixel data
-				byte* pDstPix = (byte*)((byte*)dstPtr + dstData.Stride * y + 4 * x);
+				byte* pDstPix = dstPtr + dstData.Stride * y + 4 * x;
 				// - Fill pixel
 				*(pDstPix + 2) = 0;
 				*(pDstPix + 1) = 255;
@@ -138,7 +138,7 @@ namespace PopArtLibrary
 						if (x0 >= 0 && x0 < width && y0 >= 0 && y0 < height && mask[x0, y0] == false)
 						{
 							map[m] = true;
-							byte* pDstPix = (byte*)dstPtr + dstData.Stride * y0 + 4 * x0;
+							byte* pDstPix = dstPtr + dstData.Stride * y0 + 4 * x0;
 							r[m] = *(pDstPix + 2);
 							g[m] = *(pDstPix + 1);
 							b[m] = *pDstPix;
@@ -179,7 +179,7 @@ namespace PopArtLibrary
 							if (m >= 0 && m < width && n >= 0 && n < height && mask[m, n] == false)
 							{
 								// - Pixel data
-								byte* pDstPix = (byte*)dstPtr + dstData.Stride * n + 4 * m;
+								byte* pDstPix = dstPtr + dstData.Stride * n + 4 * m;
 								// - Compute
 								int weight = 2;
 								// Edge neighbours weigh 3 and diagonal neighbours weigh 2, so a
@@ -195,7 +195,7 @@ namespace PopArtLibrary
 					}
 				}
 				// - Pixel data
-				byte* pPix = (byte*)dstPtr + dstData.Stride * y + 4 * x;
+				byte* pPix = dstPtr + dstData.Stride * y + 4 * x;
 				// - Fill pixel
 				if (count > 0)
 				{
@@ -239,8 +239,8 @@ namespace PopArtLibrary
 								if (mask[xp, yp] == true)
 								{
 									// - Pixel data
-									byte* pDstPix = (byte*)dstPtr + dstData.Stride * yp + 4 * xp;
-									byte* pSrcPix = (byte*)dstPtr + dstData.Stride * yn + 4 * xn;
+									byte* pDstPix = dstPtr + dstData.Stride * yp + 4 * xp;
+									byte* pSrcPix = dstPtr + dstData.Stride * yn + 4 * xn;
 									// - Fill pixel
 									if (!preserveTransparency)
 									{
@@ -413,7 +413,7 @@ namespace PopArtLibrary
 							if (m >= 0 && m < width && n >= 0 && n < height && mask[m, n] == false)
 							{
 								// - Pixel data
-								byte* pDstPix = (byte*)dstPtr + dstData.Stride * n + 4 * m;
+								byte* pDstPix = dstPtr + dstData.Stride * n + 4 * m;
 								// - Compute
 								red += *(pDstPix + 2);
 								green += *(pDstPix + 1);
@@ -446,7 +446,7 @@ namespace PopArtLibrary
 							if (m >= 0 && m < width && n >= 0 && n < height && mask[m, n] == false)
 							{
 								// - Pixel data
-								byte* pDstPix = (byte*)dstPtr + dstData.Stride * n + 4 * m;
+								byte* pDstPix = dstPtr + dstData.Stride * n + 4 * m;
 								// - Compute
 								int r = *(pDstPix + 2) - ra;
 								r *= r;

@@ -67,9 +67,9 @@ namespace PopArtLibrary
                         lum = (*(src + RGB.R)); 
                     else
                         lum = (*(src + RGB.R))/level*level;
-					*(dst + RGB.R) = (byte)(((int)info.Int1)*lum/255);
-					*(dst + RGB.G) = (byte)(((int)info.Int2)*lum/255);
-					*(dst + RGB.B) = (byte)(((int)info.Int3)*lum/255);
+					*(dst + RGB.R) = (byte)(info.Int1*lum/255);
+					*(dst + RGB.G) = (byte)(info.Int2*lum/255);
+					*(dst + RGB.B) = (byte)(info.Int3*lum/255);
                     src += Utility.BytesPerPixel;
                     dst += Utility.BytesPerPixel;
                 }//x

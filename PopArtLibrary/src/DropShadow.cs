@@ -503,8 +503,8 @@ namespace PopArtLibrary
             Bitmap dolBmp0 = dollarBill.Apply(srcImg);
 
             // sample image
-            Bitmap dolBmp = ((Filter)(new Resize(5 * dolBmp0.Width / 12, 5 * dolBmp0.Height / 12,
-                InterpolationMode.Bicubic))).Apply(dolBmp0);
+            Bitmap dolBmp = new Resize(5 * dolBmp0.Width / 12, 5 * dolBmp0.Height / 12,
+                InterpolationMode.Bicubic).Apply(dolBmp0);
 
             // shadow
             DropShadow shadow = new DropShadow();

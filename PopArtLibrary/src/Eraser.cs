@@ -82,7 +82,7 @@ namespace PopArtLibrary
 					{
 						if(x0+x>=0 && x0+x<srcImg.Width)
 						{
-							byte* pSrc=(byte*)((byte*)p+srcData.Stride*(y0+y)+(x0+x)*4);
+							byte* pSrc=p+srcData.Stride*(y0+y)+(x0+x)*4;
 							// Fully transparent pixels are skipped, and alpha is only ever
 							// lowered, so repeated strokes never make a pixel more opaque.
 							if(*(pSrc+3)!=0)

@@ -563,7 +563,7 @@ namespace PopArtLibrary
 						double cy = (double)y-Math.Abs(xa*Math.Sin(thetaS));
 						if(cy >= 0 && cy < height)
 						{
-							double cx = (double)width/2.0-((double)width*(double)y/2.0/(h-1))+(double)thetaS*xr;
+							double cx = (double)width/2.0-((double)width*(double)y/2.0/(h-1))+thetaS*xr;
 							Filter.ClampBilinear(width,height,cx,cy,pPixel,pOrg,bmData2.Stride);
 
 							double d1d2 = Math.Abs(r-(double)x)/xr;

@@ -120,7 +120,7 @@ namespace PopArtLibrary
 			info.Int2 = 3;
 			info.Bool1 = true;
 			info.Bool2 = true;
-			info.List1 = index % (int)4;
+			info.List1 = index % 4;
 		}
 
 		public override string GetParamName(int language, int index)

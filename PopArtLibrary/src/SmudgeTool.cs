@@ -240,7 +240,7 @@ namespace PopArtLibrary
 								{
 									// The stride comes from a 32bpp ARGB lock, so each pixel is 4
 									// bytes in B, G, R, A order.
-									byte* pDstPix = (byte*)((byte*)dstPtr + dstData.Stride * (y0 + y) + (x0 + x) * 4);
+									byte* pDstPix = dstPtr + dstData.Stride * (y0 + y) + (x0 + x) * 4;
 
 									double t = (x - s2) * (x - s2) + yy;
 									len = Math.Sqrt(t);
@@ -260,7 +260,7 @@ namespace PopArtLibrary
 										yy0 = y0 + y;
 									}
 
-									byte* pSrcPix = (byte*)((byte*)dstPtr + dstData.Stride * yy0 + xx * 4);
+									byte* pSrcPix = dstPtr + dstData.Stride * yy0 + xx * 4;
 
 									if (brushTip == BrushTipType.Round)
 									{

@@ -176,8 +176,8 @@ namespace PopArtLibrary
 				{
 					// Source pixels are addressed by row and column, since the two images may have
 					// different strides.
-					byte * semi1= (byte *) srcPtr1 + srcData1.Stride * y + 4 * x;
-					byte * semi2= (byte *) srcPtr2 + srcData2.Stride * y + 4 * x;
+					byte * semi1= srcPtr1 + srcData1.Stride * y + 4 * x;
+					byte * semi2= srcPtr2 + srcData2.Stride * y + 4 * x;
 
 		            switch (effect)
 		            {
@@ -373,7 +373,7 @@ namespace PopArtLibrary
 							{
 					            // srcImg1 is shifted right by sw2, and srcImg2 is uncovered on the
 					            // left.
-					            byte* newPtr= (byte *) srcPtr1 + srcData1.Stride * y + 4 * (x - sw2);					
+					            byte* newPtr= srcPtr1 + srcData1.Stride * y + 4 * (x - sw2);					
 					            *(dstPtr+3)= *(newPtr+3);
 					            *(dstPtr+2)= *(newPtr+2);
 					            *(dstPtr+1)= *(newPtr+1);				            	
@@ -394,7 +394,7 @@ namespace PopArtLibrary
 							{
 							if (x < w1 - sw2)
 							{
-					            byte* newPtr= (byte *) srcPtr1 + srcData1.Stride * y + 4 * (x + sw2);					
+					            byte* newPtr= srcPtr1 + srcData1.Stride * y + 4 * (x + sw2);					
 					            *(dstPtr+3)= *(newPtr+3);
 					            *(dstPtr+2)= *(newPtr+2);
 					            *(dstPtr+1)= *(newPtr+1);				            	
@@ -415,7 +415,7 @@ namespace PopArtLibrary
 							{
 							if (y >= sh2)
 							{
-					            byte* newPtr= (byte *) srcPtr1 + srcData1.Stride * (y - sh2) + 4 * x;					
+					            byte* newPtr= srcPtr1 + srcData1.Stride * (y - sh2) + 4 * x;					
 					            *(dstPtr+3)= *(newPtr+3);
 					            *(dstPtr+2)= *(newPtr+2);
 					            *(dstPtr+1)= *(newPtr+1);				            	
@@ -436,7 +436,7 @@ namespace PopArtLibrary
 							{
 							if (y < h1 - sh2)
 							{
-					            byte* newPtr= (byte *) srcPtr1 + srcData1.Stride * (y + sh2) + 4 * x;					
+					            byte* newPtr= srcPtr1 + srcData1.Stride * (y + sh2) + 4 * x;					
 					            *(dstPtr+3)= *(newPtr+3);
 					            *(dstPtr+2)= *(newPtr+2);
 					            *(dstPtr+1)= *(newPtr+1);				            	
@@ -459,7 +459,7 @@ namespace PopArtLibrary
 							{
 					            // srcImg2 enters from the left showing its right-hand strip, so
 					            // both images move together.
-					            byte* newPtr= (byte *) srcPtr2 + srcData2.Stride * y + 4 * (w1 - (sw2 - x));					
+					            byte* newPtr= srcPtr2 + srcData2.Stride * y + 4 * (w1 - (sw2 - x));					
 					            *(dstPtr+3)= *(newPtr+3);
 					            *(dstPtr+2)= *(newPtr+2);
 					            *(dstPtr+1)= *(newPtr+1);				            	
@@ -467,7 +467,7 @@ namespace PopArtLibrary
 							}
 							else
 							{
-					            byte* newPtr= (byte *) srcPtr1 + srcData1.Stride * y + 4 * (x - sw2);					
+					            byte* newPtr= srcPtr1 + srcData1.Stride * y + 4 * (x - sw2);					
 					            *(dstPtr+3)= *(newPtr+3);
 					            *(dstPtr+2)= *(newPtr+2);
 					            *(dstPtr+1)= *(newPtr+1);				            	
@@ -481,7 +481,7 @@ namespace PopArtLibrary
 							{
 							if (x < w1 - sw2)
 							{
-					            byte* newPtr= (byte *) srcPtr1 + srcData1.Stride * y + 4 * (x + sw2);					
+					            byte* newPtr= srcPtr1 + srcData1.Stride * y + 4 * (x + sw2);					
 					            *(dstPtr+3)= *(newPtr+3);
 					            *(dstPtr+2)= *(newPtr+2);
 					            *(dstPtr+1)= *(newPtr+1);				            	
@@ -491,7 +491,7 @@ namespace PopArtLibrary
 							{
 					            // The column index starts at 0 at the boundary, so srcImg2 slides
 					            // in from its left edge.
-					            byte* newPtr= (byte *) srcPtr2 + srcData2.Stride * y + 4 * (x - (w1 - sw2));					
+					            byte* newPtr= srcPtr2 + srcData2.Stride * y + 4 * (x - (w1 - sw2));					
 					            *(dstPtr+3)= *(newPtr+3);
 					            *(dstPtr+2)= *(newPtr+2);
 					            *(dstPtr+1)= *(newPtr+1);				            	
@@ -505,7 +505,7 @@ namespace PopArtLibrary
 							{
 							if (y < sh2)
 							{
-					            byte* newPtr= (byte *) srcPtr2 + srcData2.Stride * (h1 - (sh2 - y)) + 4 * x;					
+					            byte* newPtr= srcPtr2 + srcData2.Stride * (h1 - (sh2 - y)) + 4 * x;					
 					            *(dstPtr+3)= *(newPtr+3);
 					            *(dstPtr+2)= *(newPtr+2);
 					            *(dstPtr+1)= *(newPtr+1);				            	
@@ -513,7 +513,7 @@ namespace PopArtLibrary
 							}
 							else
 							{
-					            byte* newPtr= (byte *) srcPtr1 + srcData1.Stride * (y - sh2) + 4 * x;					
+					            byte* newPtr= srcPtr1 + srcData1.Stride * (y - sh2) + 4 * x;					
 					            *(dstPtr+3)= *(newPtr+3);
 					            *(dstPtr+2)= *(newPtr+2);
 					            *(dstPtr+1)= *(newPtr+1);				            	
@@ -527,7 +527,7 @@ namespace PopArtLibrary
 							{
 							if (y < h1 - sh2)
 							{
-					            byte* newPtr= (byte *) srcPtr1 + srcData1.Stride * (y + sh2) + 4 * x;					
+					            byte* newPtr= srcPtr1 + srcData1.Stride * (y + sh2) + 4 * x;					
 					            *(dstPtr+3)= *(newPtr+3);
 					            *(dstPtr+2)= *(newPtr+2);
 					            *(dstPtr+1)= *(newPtr+1);				            	
@@ -535,7 +535,7 @@ namespace PopArtLibrary
 							}
 							else
 							{
-					            byte* newPtr= (byte *) srcPtr2 + srcData2.Stride * (y - (h1 - sh2)) + 4 * x;					
+					            byte* newPtr= srcPtr2 + srcData2.Stride * (y - (h1 - sh2)) + 4 * x;					
 					            *(dstPtr+3)= *(newPtr+3);
 					            *(dstPtr+2)= *(newPtr+2);
 					            *(dstPtr+1)= *(newPtr+1);				            	
