@@ -44,10 +44,8 @@ namespace PopArtLibrary
 			BitmapData srcData = Utility.LockBits(srcImg, width, height, ImageLockMode.ReadOnly);
 			int scanLine = srcData.Stride - width * 4;
 
-			var scan0 = srcData.Scan0;
-			byte* srcP = (byte*)scan0.ToPointer();
-			var scan02 = dstData.Scan0;
-			byte* dstP = (byte*)scan02.ToPointer();
+			byte* srcP = (byte*)srcData.Scan0.ToPointer();
+			byte* dstP = (byte*)dstData.Scan0.ToPointer();
 
 			for (int y = 0; y < height; ++y)
 			{

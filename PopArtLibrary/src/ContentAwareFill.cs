@@ -55,8 +55,7 @@ namespace PopArtLibrary
 
 		public override Bitmap Apply(Bitmap srcImg)
 		{
-			Bitmap dstImg = Go(srcImg, null);
-			return dstImg;
+			return Go(srcImg, null);
 		}
 
 		public void Stop()

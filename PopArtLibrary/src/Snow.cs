@@ -91,8 +91,7 @@ namespace PopArtLibrary
 			// The padding is worked out from the mask's stride alone and used for both bitmaps, so
 			// the two must have the same stride; both are 32-bit and the same width.
 			var images2OffsetBytes = bitsImg2.Stride - width * 4;
-			var ptrImg = bitsImg2.Scan0;
-			var p = (byte*)ptrImg.ToPointer();
+			var p = (byte*)bitsImg2.Scan0.ToPointer();
 			var p2 = (byte*)bitsImg.Scan0.ToPointer();
 
 			var red = info.Color1.R;
