@@ -472,7 +472,7 @@ namespace FractalLibrary
 				{
 					// The stored string is turned back into bytes for the deserializer. An empty
 					// string means nothing was stored, and the set keeps its constructed defaults.
-					MemoryStream ms = new MemoryStream(System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(xml));
+					MemoryStream ms = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(xml));
 					ms.Position = 0;
 
 					fractalSet.ReadSettings((FractalSettings)serializer.Deserialize(ms), 0);

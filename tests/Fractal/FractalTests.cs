@@ -393,6 +393,11 @@ namespace Tests.Fractal
 			Assert.Equal(0.3, next.Filter.RealC);
 			Click(next, "menuQuarticMandelbrot");
 			Assert.Equal(0.004, next.Filter.Scale);
+
+			// A stored set whose text is not ASCII, such as a localized name, loads too.
+			FormMain.settings.SetString("Julia", FormMain.settings.GetString("Julia", "").Replace(">Julia<", ">Júlia<"));
+			Assert.Contains("Júlia", FormMain.settings.GetString("Julia", ""));
+			Assert.Equal(0.3, Start().Filter.RealC);
 		}
 
 		[Fact]
