@@ -479,6 +479,7 @@ namespace GraphingLibrary
 					trackZoom.Value ++;
 				else if (!zoomIn && trackZoom.Value > trackZoom.Minimum) 
 					trackZoom.Value --;
+				prevZoom = trackZoom.Value;
 			}
 			catch (Exception ex) {MyMsgBox.ErrorBox(this, ex, staticVariables);}
 

@@ -205,6 +205,10 @@ namespace Tests.Graphing
 			Assert.True(Plotter.EndX - Plotter.StartX < moved[1] - moved[0]);
 			Click("btnReset");
 			Assert.Equal(start, Range);
+			// After a button zoom the slider goes on from where the button left it.
+			Click("btnZoomIn");
+			Get<MyTrackbar>("trackZoom").Value = 102;
+			Assert.Equal((start[1] - start[0]) / 1.44, Plotter.EndX - Plotter.StartX, 6);
 		}
 
 		[Fact]
