@@ -142,8 +142,7 @@ namespace GraphingLibrary
 				history[0].endX = expPlotter.EndX;
 				history[0].startY = expPlotter.StartY;
                 history[0].endY = expPlotter.EndY;
-                // The array itself is stored, not a copy, so later color edits also show in this
-                // entry.
+                // The setter stores a copy, so later color edits do not show in this entry.
                 history[0].Colors = colors;
 				hisIndex = 0;
 
@@ -838,9 +837,9 @@ namespace GraphingLibrary
 			    if (hisIndex == 0 || h.action == HisAction.COLORS)
 			    {
 				    History h1 = h;
-				    // On undo a slot without colors walks back to the nearest earlier slot that
-				    // has them. On redo or refresh only the current slot is used.
-				    if (count < 0) for (int i = hisIndex - 1; i >= 0; i--)
+				    // On undo the nearest slot at or before this one that has colors is used.
+				    // On redo or refresh only the current slot is used.
+				    if (count < 0) for (int i = hisIndex; i >= 0; i--)
 					    if (history[i].colors != null)
 					    {
 						    h1 = history[i];

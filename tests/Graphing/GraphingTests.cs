@@ -256,6 +256,11 @@ namespace Tests.Graphing
 			Assert.Equal(Color.Gold.ToArgb(), Get<Button>("btnColor1").BackColor.ToArgb());
 			// Nothing left to redo: the menu item is off like the button.
 			Assert.False(Get<ToolStripMenuItem>("menuRedo").Enabled);
+			// Undo after two colour steps goes back to the first one, not to the start.
+			colors[0] = Color.Silver;
+			Call("UpdateHistory", HisAction.LAYOUT);
+			Click("menuUndo");
+			Assert.Equal(Color.Gold.ToArgb(), colors[0].ToArgb());
 
 			Get<NumericUpDown>("penWidth").Value = 5;
 			Click("menuDefaultValues");
